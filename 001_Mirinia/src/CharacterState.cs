@@ -1,0 +1,11 @@
+/// <summary>
+/// Idle is 0, so an unset CharacterState is Idle.
+/// </summary>
+public enum CharacterState
+{
+	Idle,
+	Walking,
+	Trotting,
+	Running,
+	Jumping
+}

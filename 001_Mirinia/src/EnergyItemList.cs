@@ -1,0 +1,7 @@
+using Mirinia.Smokehead.UI.Market;
+using UnityEngine;
+
+public class EnergyItemList : ScriptableObject
+{
+    public EnergyItem[] energyList;
+}

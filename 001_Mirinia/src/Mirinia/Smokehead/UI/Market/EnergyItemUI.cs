@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Mirinia.Smokehead.UI.Market
+{
+    public class EnergyItemUI : MonoBehaviour
+    {
+        public Image imageIcon;
+        public Text value;
+        public Text info;
+        [SerializeField]
+        private ObjectManager objectManager;
+        public PlayerEnergyScreen playerEnergyScreen;
+        private EnergyItem item;
+
+        public void SetData(EnergyItem item, PlayerEnergyScreen playerEnergyScreen)
+        {
+            this.item = item;
+            this.playerEnergyScreen = playerEnergyScreen;
+            imageIcon.sprite = objectManager.GetSprite(TypeOfList.MarketItem, "pack" + item.imageId);
+            value.text = item.itemPrice.ToString();
+            info.text = item.itemDescription;
+        }
+
+        public void OnBuyButtonClick()
+        {
+            playerEnergyScreen.OnBuyButtonClick(item);
+        }
+    }
+}

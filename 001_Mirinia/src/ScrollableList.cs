@@ -1,0 +1,101 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+using System.Collections.Generic;
+using Mirinia.Smokehead.Store.Items;
+
+public class ScrollableList : MonoBehaviour
+{
+    [SerializeField]
+    private ScrollableItem itemPrefab;
+    [SerializeField]
+    public ScrollableItem[] itemsList;
+
+    private int columnCount = 10;
+
+    private int previousLenght;
+
+    [SerializeField]
+    private RectTransform screenNextImg;
+    [SerializeField]
+    private RectTransform patent;
+    [SerializeField]
+    private RectTransform containerRect;
+
+    [SerializeField]
+    private ScrollRect scroll;
+    private float scrollDifference;
+
+    public void OnStart(int itemCount)
+    {
+        itemsList = new ScrollableItem[itemCount];
+        SetItemInScrollView(itemCount);
+        CalculateScrollDifference();
+    }
+
+    private void SetItemInScrollView(int itemCount)
+    {
+        int k = 0;
+        int j = 0;
+        for (int i = 0; i < itemCount; i++)
+        {
+            if (i % columnCount == 0)
+                j++;
+            ScrollableItem t = Instantiate(itemPrefab);
+            t.name = t.name + " " + i + "";
+            t.transform.SetParent(this.gameObject.transform);
+            t.transform.localPosition = Vector3.zero;
+            t.transform.localScale = Vector3.one;
+            itemsList[k] = t;
+            k++;
+        }
+    }
+
+    private void CalculateScrollDifference()
+    {
+        float t = scroll.GetComponent<RectTransform>().sizeDelta.x / scroll.content.GetChild(0).GetComponent<LayoutElement>().minWidth;
+        float t2 = scroll.content.childCount - (int)t;
+
+        if (t2 > 0)
+            scrollDifference = 1 / t2;
+    }
+
+    public void DisableAllItems()
+    {
+        for (int i = 0; i < itemsList.Length; i++)
+        {
+            itemsList[i].gameObject.SetActive(false);
+        }
+    }
+
+    public void SetScroll()
+    {
+        StartCoroutine("SetNextImg");
+    }
+
+    public void CancleScrollSet()
+    {
+        CancelInvoke();
+    }
+
+    IEnumerator SetNextImg()
+    {
+        yield return new WaitForEndOfFrame();
+
+        float width = containerRect.rect.width;
+        if (width <= 800)
+        {
+            patent.offsetMax = new Vector2(patent.offsetMin.x + width, patent.offsetMax.y);
+        }
+
+        float parentWidth = patent.rect.width;
+
+        screenNextImg.localPosition = new Vector3(patent.localPosition.x + (parentWidth / 2) + 10, screenNextImg.localPosition.y, 0f);
+    }
+
+    public void SetScrollViewAtCurrenctSelectedItem(int index)
+    {
+        if (index > 0)
+            scroll.horizontalNormalizedPosition = (index * scrollDifference);
+    }
+}

@@ -1,0 +1,136 @@
+using UnityEngine;
+using Mirinia.Smokehead.Store.Normal.Data;
+using Mirinia.Smokehead.Player.Data;
+using System.Collections.Generic;
+using Mirinia.Smokehead;
+using UnityEngine.UI;
+
+/// <summary>
+/// Team scoreboard: separate good and bad team columns, spectators and both team scores.
+/// </summary>
+public class TeamMatchPlayerList : PlayerListBase
+{
+	[SerializeField]
+	public List<PlayerItemBar> goodTeamPlayers;
+	[SerializeField]
+	public List<PlayerItemBar> badTeamPlayers;
+	[SerializeField]
+	public List<PlayerItemBar> currentSpectrators;
+	public GameObject spectrator;
+	public Text goodTeamScore;
+	public Text badTeamScore;
+
+	void OnEnable()
+	{
+		// Clears every bar before filling, since the team sizes may have shrunk since the last
+		// showing.
+		DisableAllPlayerItems ();
+		
+		spectrator.SetActive (false);
+		DisableAllSpectratorItems ();
+		List<PlayerInfo> goodTeamPalyers;
+		// A team with no entry in the dictionary leaves its column empty.
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.good, out goodTeamPalyers))
+		{
+			EnableRequiredGoodPlayerItems(goodTeamPalyers);
+		}
+
+		List<PlayerInfo> badTeamPalyers;
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.bad, out badTeamPalyers))
+		{
+			EnableRequiredBadPlayerItems(badTeamPalyers);
+		}
+
+		List<PlayerInfo> spectrators;
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.spectrator, out spectrators))
+		{
+			EnableRequiredSpectratorItems(spectrators);
+			spectrator.SetActive (true);
+		}
+		else
+		{
+			spectrator.SetActive (false);
+		}
+
+		// Team scores are read from the multiplayer server each time the board opens, not pushed
+		// live.
+		goodTeamScore.text = string.Empty+GameManager.instance.multiPlayerServer.GoodTeamScore;
+		badTeamScore.text = string.Empty+GameManager.instance.multiPlayerServer.BadTeamScore;
+	}
+
+	/// <summary>
+	/// Same steps as OnEnable, for refreshing while the board is already visible.
+	/// </summary>
+	public override void UpdatePausePlayersList ()
+	{
+		DisableAllPlayerItems ();
+		
+		spectrator.SetActive (false);
+		DisableAllSpectratorItems ();
+		List<PlayerInfo> goodTeamPalyers;
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.good, out goodTeamPalyers))
+		{
+			EnableRequiredGoodPlayerItems(goodTeamPalyers);
+		}
+		
+		List<PlayerInfo> badTeamPalyers;
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.bad, out badTeamPalyers))
+		{
+			EnableRequiredBadPlayerItems(badTeamPalyers);
+		}
+		
+		List<PlayerInfo> spectrators;
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.spectrator, out spectrators))
+		{
+			EnableRequiredSpectratorItems(spectrators);
+			spectrator.SetActive (true);
+		}
+		else
+		{
+			spectrator.SetActive (false);
+		}
+		
+		goodTeamScore.text = string.Empty+GameManager.instance.multiPlayerServer.GoodTeamScore;
+		badTeamScore.text = string.Empty+GameManager.instance.multiPlayerServer.BadTeamScore;
+	}
+	
+	void DisableAllPlayerItems()
+	{
+		for (int i = 0; i < goodTeamPlayers.Count; i++) {
+			goodTeamPlayers[i].DisablePlayerItem();
+		}
+		for (int i = 0; i < badTeamPlayers.Count; i++) {
+			badTeamPlayers[i].DisablePlayerItem();
+		}
+	}
+	
+	void EnableRequiredGoodPlayerItems(List<PlayerInfo> goodTeamPalyers)
+	{
+		// The good team list cannot outnumber goodTeamPlayers bars, or indexing fails.
+		for (int i = 0; i < goodTeamPalyers.Count; i++) {
+			goodTeamPlayers[i].EnablePlayerItem(goodTeamPalyers[i]);
+		}
+	}
+
+	void EnableRequiredBadPlayerItems(List<PlayerInfo> badTeamPalyers)
+	{
+		// Same bound for the bad team column.
+		for (int i = 0; i < badTeamPalyers.Count; i++) {
+			badTeamPlayers[i].EnablePlayerItem(badTeamPalyers[i]);
+		}
+	}
+	
+	void DisableAllSpectratorItems()
+	{
+		for (int i = 0; i < currentSpectrators.Count; i++) {
+			currentSpectrators[i].DisablePlayerItem();
+		}
+	}
+	
+	void EnableRequiredSpectratorItems(List<PlayerInfo> spectatePalyers)
+	{
+		for (int i = 0; i < spectatePalyers.Count; i++) {
+			currentSpectrators[i].EnablePlayerItem(spectatePalyers[i]);
+		}
+	}
+}
