@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.CrashLog;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>The typed commands: press a public method of an active component, switch a toggle, type into an
+    /// InputField, wait, show the screen, quit. After each it prints the Text values that changed and new crash reports.</summary>
+    public class Shell
+    {
+        public const string Help = "commands: press <Type> <Method> [args...] | toggle <name> on|off | type <name> <text> | wait <seconds> | show | help | quit";
+        readonly TextWriter output;
+        readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
+        int reportsShown;
+
+        public Shell(TextWriter output) { this.output = output; }
+
+        /// <summary>Runs one command; false when the program should end.</summary>
+        public bool Execute(string line)
+        {
+            var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            switch (words[0].ToLowerInvariant())
+            {
+                case "quit": case "exit": return false;
+                case "help": output.WriteLine(Help); return true;
+                case "show": Show(); return true;
+                case "wait":
+                    if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) { output.WriteLine("usage: wait <seconds>"); return true; }
+                    Engine.RunSeconds(seconds);
+                    break;
+                case "press": Press(words.Skip(1).ToArray()); break;
+                case "toggle": SwitchToggle(words.Skip(1).ToArray()); break;
+                case "type": TypeText(line.Trim(), words); break;
+                default: output.WriteLine("unknown command; " + Help); return true;
+            }
+            Settle();
+            return true;
+        }
+
+        /// <summary>Runs a frame and prints what changed on screen.</summary>
+        public void Settle()
+        {
+            Engine.Step();
+            PrintChanges();
+        }
+
+        void PrintChanges()
+        {
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
+            {
+                if (shown.TryGetValue(text, out var before) && before == text.text) continue;
+                shown[text] = text.text;
+                if (text.text.Length > 0) output.WriteLine("[" + text.name + "] " + text.text);
+            }
+            var reports = CrashReporting.reports;
+            for (; reportsShown < reports.Count; reportsShown++) output.WriteLine("crash report: " + reports[reportsShown]);
+        }
+
+        void Show()
+        {
+            output.WriteLine("scene " + Engine.ActiveScene);
+            foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            {
+                var depth = 0;
+                for (var t = go.transform.parent; t != null; t = t.parent) depth++;
+                var types = string.Join(", ", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
+                var text = go.GetComponent<Text>();
+                output.WriteLine(new string(' ', depth * 2) + go.name + (types.Length > 0 ? " (" + types + ")" : "") + (text != null && text.text.Length > 0 ? ": " + text.text : ""));
+            }
+        }
+
+        void Press(string[] words)
+        {
+            if (words.Length < 2) { output.WriteLine("usage: press <Type> <Method> [args...]"); return; }
+            var target = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == words[0] && (!(c is Behaviour b) || b.enabled));
+            if (target == null) { output.WriteLine("no active " + words[0]); return; }
+            var args = words.Skip(2).ToArray();
+            var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == words[1] && m.GetParameters().Length == args.Length);
+            if (method == null) { output.WriteLine(words[0] + " has no public " + words[1] + " taking " + args.Length + " argument(s)"); return; }
+            object[] values;
+            try { values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray(); }
+            catch (Exception e) { output.WriteLine(e.Message); return; }
+            Engine.UserCall(() => method.Invoke(target, values));
+        }
+
+        /// <summary>A number, a word (string or enum name), or the name of an object carrying the component wanted.</summary>
+        static object Convert(string arg, Type type)
+        {
+            if (type == typeof(string)) return arg;
+            if (type.IsEnum) return Enum.Parse(type, arg, true);
+            if (type == typeof(GameObject)) return GameObject.Find(arg) ?? throw new ArgumentException("no active object " + arg);
+            if (typeof(Component).IsAssignableFrom(type))
+                return GameObject.Find(arg)?.GetComponent(type) ?? throw new ArgumentException("no active " + arg + " with " + type.Name);
+            return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+        }
+
+        void SwitchToggle(string[] words)
+        {
+            var toggle = words.Length == 2 ? GameObject.Find(words[0])?.GetComponent<Toggle>() : null;
+            if (toggle == null) { output.WriteLine("usage: toggle <name of an active toggle> on|off"); return; }
+            var on = words[1].Equals("on", StringComparison.OrdinalIgnoreCase);
+            Engine.UserCall(() => toggle.isOn = on);
+        }
+
+        void TypeText(string line, string[] words)
+        {
+            var field = words.Length >= 2 ? GameObject.Find(words[1])?.GetComponent<InputField>() : null;
+            if (field == null) { output.WriteLine("usage: type <name of an active InputField> <text>"); return; }
+            var start = line.IndexOf(words[1], line.IndexOf(' ')) + words[1].Length;
+            var text = line.Substring(start).Trim();
+            Engine.UserCall(() => { field.text = text; field.onEndEdit.Invoke(text); });
+        }
+    }
+}
