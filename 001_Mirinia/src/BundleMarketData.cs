@@ -8,7 +8,7 @@ using Mirinia.Smokehead.Store.Scriptable;
 using Mirinia.Smokehead.Player.Data;
 using Mirinia.Smokehead.UI.Screen;
 
-public class BundleMarketServerData
+public class ServerData
 {
     public string error;
     public string version;

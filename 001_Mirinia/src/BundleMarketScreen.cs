@@ -85,7 +85,7 @@ public class BundleMarketScreen : ScreenBase
 
 		if (www.error == null) 
 		{
-			BundleMarketServerData dataFromServer = JsonConvert.DeserializeObject<BundleMarketServerData>(UnityUtility.DecryptData(www.text));
+			ServerData dataFromServer = JsonConvert.DeserializeObject<ServerData>(UnityUtility.DecryptData(www.text));
 
 			bundleList = JsonConvert.DeserializeObject<List<BundleData>> (dataFromServer.data);
 

@@ -208,13 +208,13 @@ public class DataManager : MonoBehaviour
     #region Save ScriptableData Into Local
 
     /// <summary>
-    /// Writes playerMissiondata under the "PlayerMissionData" key, the same key
-    /// SavePlayerMissionDataToLocal uses for playerMissionData. Whichever runs last decides what
+    /// Writes playerMissionData under the "PlayerMissionData" key, the same key
+    /// SavePlayerMissionDataToLocal uses. Whichever runs last decides what
     /// the load methods read back.
     /// </summary>
     public void SaveMissionScriptableDataToLocal()
     {
-        PlayerPrefSerialization.Save("PlayerMissionData", playerMissiondata);
+        PlayerPrefSerialization.Save("PlayerMissionData", playerMissionData);
     }
 
     /// <summary>
@@ -507,8 +507,6 @@ public class DataManager : MonoBehaviour
     #endregion
 
     #region Set and Update ScriptableData
-
-    public PlayerMissionData playerMissiondata;
 
     /// <summary>
     /// Copies every version counter and the bundle value from the given data into the local
@@ -1054,7 +1052,7 @@ public class DataManager : MonoBehaviour
     {
         toItem.PlayerName = fromItem.PlayerName;
         toItem.PlayerId = fromItem.PlayerId;
-        toItem.PlayerFBFirstName = fromItem.PlayerFBID;
+        toItem.PlayerFBID = fromItem.PlayerFBID;
         toItem.PlayerFBFirstName = fromItem.PlayerFBFirstName;
         toItem.PlayerFBLastName = fromItem.PlayerFBLastName;
         toItem.Cash = fromItem.Cash;
@@ -1137,7 +1135,7 @@ public class DataManager : MonoBehaviour
         energyMarketItemDataList.energyList = energyItemList.energyList;
     }
 
-    public void SetEnergyData(EnergyItem[] energyItemList)
+    public void SetEnergyData(MarketItem[] energyItemList)
     {
         energyMarketItemDataList.energyList = energyItemList;
     }

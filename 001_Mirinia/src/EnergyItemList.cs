@@ -3,5 +3,5 @@ using UnityEngine;
 
 public class EnergyItemList : ScriptableObject
 {
-    public EnergyItem[] energyList;
+    public MarketItem[] energyList;
 }

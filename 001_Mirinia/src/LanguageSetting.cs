@@ -1,4 +1,4 @@
-using Mirinia.Velbevia.Player.Data;
+using Mirinia.Smokehead.Player.Data;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -14,7 +14,7 @@ public class MissonManager
 
     public static event Action<GameDataType> SendMsgOnMissionCompletion;
 
-    public void UpdateMissionStatus(MissionType missionType, string gameModeId, string mapId, string weaponeId, int score)
+    public void UpdateMissionStatus(MissionType missionType, string gameModeId, string mapId, string weaponeId, int score = 0)
     {
         // Only the first three missions are updated, so playerMissions must hold at least three
         // entries. The server post runs even when nothing changed.

@@ -140,7 +140,7 @@ public class ServerDataManager: MonoBehaviour
 
                 LoadVersionDependableDataFromServer(serverVersionData.data, dataManager.versionData);
 
-                while (count < 13)
+                while (count < MAX_COUNT)
                 {
 
                     yield return null;
@@ -337,7 +337,7 @@ public class ServerDataManager: MonoBehaviour
         }
         else
         {
-            bool isDataLoadedEarlier = PlayerPrefs.GetInt("scilencerDataLoadeds") == 1 ? true : false;
+            bool isDataLoadedEarlier = PlayerPrefs.GetInt("tacDeviceDataLoadeds") == 1 ? true : false;
             if (isDataLoadedEarlier)
             {
                 if (SetDataText != null)
@@ -362,7 +362,7 @@ public class ServerDataManager: MonoBehaviour
         }
         else
         {
-            bool isDataLoadedEarlier = PlayerPrefs.GetInt("tacDeviceDataLoadeds") == 1 ? true : false;
+            bool isDataLoadedEarlier = PlayerPrefs.GetInt("textureDataLoadeds") == 1 ? true : false;
             if (isDataLoadedEarlier)
             {
                 if (SetDataText != null)
@@ -808,7 +808,7 @@ public class ServerDataManager: MonoBehaviour
 
     IEnumerator LoadTacDeviceDataFromServer()
     {
-        bool isTacDeviceDataLoadedEarlier = PlayerPrefs.GetInt("scilencerDataLoadeds") == 1? true: false;
+        bool isTacDeviceDataLoadedEarlier = PlayerPrefs.GetInt("tacDeviceDataLoadeds") == 1? true: false;
         WWW www = new WWW("http://gameserver.example/api/v1/gamedata/store/tactical/get");
         yield return www;
         if (www.error == null)
@@ -851,7 +851,7 @@ public class ServerDataManager: MonoBehaviour
 
     IEnumerator LoadTextureDataFromServer()
     {
-        bool isTextureDataLoadedEarlier = PlayerPrefs.GetInt("tacDeviceDataLoadeds") == 1? true: false;
+        bool isTextureDataLoadedEarlier = PlayerPrefs.GetInt("textureDataLoadeds") == 1? true: false;
         WWW www = new WWW("http://gameserver.example/api/v1/gamedata/store/texture/get");
         yield return www;
         if (www.error == null)
@@ -866,7 +866,7 @@ public class ServerDataManager: MonoBehaviour
                 List<WeaponeTexture> list = JsonConvert.DeserializeObject<List<WeaponeTexture>>(serverStoreData.data);
                 dataManager.SetWeaponeTextureScriptableData(list.ToArray());
                 dataManager.SaveWeaponTextureScriptableDataToLocal();
-                PlayerPrefs.SetInt("tacDeviceDataLoadeds", 1);
+                PlayerPrefs.SetInt("textureDataLoadeds", 1);
 
                 count += 1;
             }
@@ -1079,7 +1079,7 @@ public class ServerDataManager: MonoBehaviour
 
     public void LoadEnergyData(string data)
     {
-        List<EnergyItem> marketItem = JsonConvert.DeserializeObject<List<EnergyItem>>(data);
+        List<MarketItem> marketItem = JsonConvert.DeserializeObject<List<MarketItem>>(data);
         dataManager.SetEnergyData(marketItem.ToArray());
     }
 
@@ -1291,7 +1291,7 @@ public class ServerDataManager: MonoBehaviour
             ServerMissionData dataFromServer = JsonConvert.DeserializeObject<ServerMissionData>(UnityUtility.DecryptData(www.text));
             if (dataFromServer.error == string.Empty)
             {
-                dataManager.playerMissiondata.playerMissions = dataFromServer.data;
+                dataManager.playerMissionData.playerMissions = dataFromServer.data;
                 dataManager.playerMissionData.timer = dataFromServer.refresh_after;
                 dataManager.SaveMissionScriptableDataToLocal();
                 PlayerPrefs.SetInt("missionDataLoadeds", 1);
@@ -1521,7 +1521,7 @@ public class ServerDataManager: MonoBehaviour
             GrenadeScriptableData grenadeData = dataManager.GetGrenade(playerData.purchasedGrenadeList[i]);
             grenadeData.IsPurchased = true;
             grenadeData.IsUnlock = true;
-            if (grenadeData.ItemID == playerData.CurrentWeaponIDList[WeaponType.GRENADE])
+            if (grenadeData.ItemID == playerData.CurrentWeaponIDList[(int)WeaponType.GRENADE])
             {
                 grenadeData.IsInUse = true;
             }
@@ -1539,7 +1539,7 @@ public class ServerDataManager: MonoBehaviour
             GunScriptableData gunData = dataManager.GetGun(playerData.purchasedGunList[i].gunID);
             gunData.IsPurchased = true;
             gunData.IsUnlock = true;
-            if (gunData.ItemID == playerData.CurrentWeaponIDList[WeaponType.PISTOLS] || gunData.ItemID == playerData.CurrentWeaponIDList[WeaponType.RIFLES])
+            if (gunData.ItemID == playerData.CurrentWeaponIDList[(int)WeaponType.PISTOLS] || gunData.ItemID == playerData.CurrentWeaponIDList[(int)WeaponType.RIFLES])
             {
                 gunData.IsInUse = true;
             }

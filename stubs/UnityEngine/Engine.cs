@@ -41,6 +41,17 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Roots() { return roots.Where(g => !g.destroyed).ToList(); }
         internal static IEnumerable<GameObject> SceneObjects() { return Roots().SelectMany(r => r.Subtree()).Where(g => !g.destroyed); }
 
+        /// <summary>A builder's AddComponent with the inspector's values: <paramref name="set"/> runs before the fill rule and Awake.</summary>
+        public static T AddComponent<T>(GameObject go, Action<T> set) where T : Component
+        {
+            var c = (T)Activator.CreateInstance(typeof(T), true);
+            c.gameObjectRef = go;
+            go.components.Add(c);
+            set(c);
+            Added(c);
+            return c;
+        }
+
         internal static void Added(Component c)
         {
             var go = c.gameObject;
@@ -219,7 +230,7 @@ namespace UnityEngine
             if (y is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= c.until;
             if (y is Coroutine other) return other.done;
             if (y is CustomYieldInstruction ci) return !ci.keepWaiting;
-            if (y is WWW www) return www.isDone;
+            if (y is WWW www) return www.Finish();
             return c.waitFrame < Time.frameCount;
         }
 
@@ -342,6 +353,10 @@ namespace UnityEngine
             a = ScriptableObject.CreateInstance(type);
             assets[type] = a;
             ApplyJson(a, type.Name);
+            // An asset's own slots for another project asset (one with a JSON file) point at that one asset.
+            foreach (var f in SerializedFields(type))
+                if (f.GetValue(a) == null && typeof(ScriptableObject).IsAssignableFrom(f.FieldType) && File.Exists(Path.Combine(AssetsPath, f.FieldType.Name + ".json")))
+                    f.SetValue(a, Asset(f.FieldType));
             return a;
         }
 

@@ -16,7 +16,6 @@ namespace UnityEngine
 
     public class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task task;
         string result = "", failure;
 
@@ -40,12 +39,19 @@ namespace UnityEngine
         {
             try
             {
-                var response = form == null ? await client.GetAsync(target)
-                    : await client.PostAsync(target, new FormUrlEncodedContent(form.fields));
+                var response = await Networking.Http.Send(target, form?.fields);
                 result = await response.Content.ReadAsStringAsync();
                 if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (Exception e) { failure = e.InnerException?.Message ?? e.Message; }
+        }
+
+        /// <summary>The frame loop's wait: frames are not real time, so a coroutine waiting on a request
+        /// resumes in the next frame once the answer (or the transport error) is in.</summary>
+        internal bool Finish()
+        {
+            try { task.Wait(); } catch (AggregateException) { }
+            return true;
         }
 
         public string url { get; }
@@ -54,5 +60,19 @@ namespace UnityEngine
         public string error { get { return isDone ? failure : null; } }
         public string text { get { return isDone ? result : ""; } }
         public void Dispose() { }
+    }
+}
+
+namespace UnityEngine.Networking
+{
+    /// <summary>The HTTP transport under WWW.</summary>
+    internal static class Http
+    {
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+
+        internal static Task<HttpResponseMessage> Send(string url, List<KeyValuePair<string, string>> form)
+        {
+            return form == null ? client.GetAsync(url) : client.PostAsync(url, new FormUrlEncodedContent(form));
+        }
     }
 }

@@ -31,7 +31,7 @@ namespace UnityEngine
         public override bool Equals(object other)
         {
             if (other == null) return IsNull(this);
-            return other is Object o && this == o;
+            return ReferenceEquals(this, other);
         }
         public override int GetHashCode() { return instanceId; }
 

@@ -227,14 +227,16 @@ namespace UnityEngine
     public class AudioClip : Object { public float length { get; set; } }
     public class Mesh : Object { }
 
-    /// <summary>How the inspector's values (Assets/&lt;Type&gt;.json) are read: the serialized fields, by name.</summary>
+    /// <summary>How the inspector's values (Assets/&lt;Type&gt;.json) are read: as Unity serializes, the serialized fields by name,
+    /// of engine objects and of [Serializable] classes.</summary>
     internal static class Serialization
     {
         class FieldResolver : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
             {
-                if (!typeof(Object).IsAssignableFrom(objectType)) return base.GetSerializableMembers(objectType);
+                bool unityRule = typeof(Object).IsAssignableFrom(objectType) || objectType.IsSerializable && !objectType.FullName.StartsWith("System.");
+                if (!unityRule) return base.GetSerializableMembers(objectType);
                 return Engine.SerializedFields(objectType).Cast<MemberInfo>().ToList();
             }
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)

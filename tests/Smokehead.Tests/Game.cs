@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -17,12 +20,23 @@ namespace Smokehead.Tests
         public Game()
         {
             Debug.Quiet = true;
+            // No game server: the code's server hosts point at a closed loopback port.
+            Environment.SetEnvironmentVariable("SMOKEHEAD_SERVER", "127.0.0.1:" + ClosedPort());
             Engine.Reset();
             PlayerPrefs.Open(null);
             Scenes.Register();
             Shell = new Shell(Output);
             Engine.LoadSceneNow(Engine.SceneName(0));
             Shell.Settle();
+        }
+
+        static int ClosedPort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         /// <summary>Runs typed commands and returns what they printed.</summary>

@@ -159,14 +159,10 @@ namespace Mirinia.Smokehead.Player.Data
             set => previousRank = value;
         } 
 
-        /// <summary>
-        /// Reads and writes totalScore, so this and TotalScore share one value and totalExperiance
-        /// is not touched here.
-        /// </summary>
         public int TotalExperiance
         {
-            get => totalScore;
-            set => totalScore = value;
+            get => totalExperiance;
+            set => totalExperiance = value;
         }
 
         public int TotalScore

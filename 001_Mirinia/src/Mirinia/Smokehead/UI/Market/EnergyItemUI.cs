@@ -11,9 +11,9 @@ namespace Mirinia.Smokehead.UI.Market
         [SerializeField]
         private ObjectManager objectManager;
         public PlayerEnergyScreen playerEnergyScreen;
-        private EnergyItem item;
+        private MarketItem item;
 
-        public void SetData(EnergyItem item, PlayerEnergyScreen playerEnergyScreen)
+        public void SetData(MarketItem item, PlayerEnergyScreen playerEnergyScreen)
         {
             this.item = item;
             this.playerEnergyScreen = playerEnergyScreen;

@@ -1,0 +1,10 @@
+namespace Mirinia.Smokehead.Stats
+{
+    public enum AchivementTypeCategory
+    {
+        Weapon,
+        GameMode,
+        Player,
+        Grenade
+    }
+}

@@ -1,0 +1,9 @@
+namespace Mirinia.Smokehead.Stats
+{
+    public enum GameMode
+    {
+        DeathMatch,
+        TeamElimation,
+        FlagMatch
+    }
+}

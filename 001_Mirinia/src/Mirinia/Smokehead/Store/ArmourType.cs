@@ -1,0 +1,8 @@
+namespace Mirinia.Smokehead.Store
+{
+    public enum ArmourType
+    {
+        Jacket,
+        Mask
+    }
+}

@@ -1,0 +1,11 @@
+namespace Mirinia.Smokehead.Store
+{
+    public enum BlackMarketItemCategory
+    {
+        Gun,
+        Grenade,
+        Character,
+        Jacket,
+        Mask
+    }
+}

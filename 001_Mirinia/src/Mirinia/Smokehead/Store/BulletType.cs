@@ -1,0 +1,9 @@
+namespace Mirinia.Smokehead.Store
+{
+    public enum BulletType
+    {
+        Raycast,
+        Bullet,
+        Projectile
+    }
+}

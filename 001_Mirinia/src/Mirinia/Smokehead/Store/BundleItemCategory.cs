@@ -1,0 +1,17 @@
+namespace Mirinia.Smokehead.Store
+{
+    public enum BundleItemCategory
+    {
+        Gun,
+        Grenade,
+        Character,
+        Jacket,
+        Mask,
+        Silencer,
+        Scope,
+        Bullet,
+        Texture,
+        TacDevice,
+        Energy
+    }
+}

@@ -1,0 +1,11 @@
+namespace Mirinia.Smokehead.Store
+{
+    public enum GunAccessoriesCategory
+    {
+        Silencer,
+        Scope,
+        Bullet,
+        Texture,
+        TacDevice
+    }
+}

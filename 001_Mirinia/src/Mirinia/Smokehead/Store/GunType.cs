@@ -1,0 +1,10 @@
+namespace Mirinia.Smokehead.Store
+{
+    public enum GunType
+    {
+        Pistol,
+        Rifel,
+        Sniper,
+        SMG
+    }
+}

@@ -1,0 +1,9 @@
+namespace Mirinia.Smokehead.Store
+{
+    public enum ScopeType
+    {
+        Normal,
+        Scope,
+        RenderTexture
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Mirinia.Smokehead.Store.Scriptable
+{
+    [Serializable]
+    public class JacketScriptableData : ArmourScriptableData
+    {
+    }
+}

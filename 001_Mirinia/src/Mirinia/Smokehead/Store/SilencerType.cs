@@ -1,0 +1,6 @@
+namespace Mirinia.Smokehead.Store
+{
+    public enum SilencerType
+    {
+    }
+}

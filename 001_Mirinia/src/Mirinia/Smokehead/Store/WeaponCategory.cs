@@ -1,0 +1,11 @@
+namespace Mirinia.Smokehead.Store
+{
+    public enum WeaponCategory
+    {
+        Gun,
+        Pistol,
+        Knife,
+        Grenade,
+        None
+    }
+}
