@@ -7,6 +7,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.CrashLog;
 using UnityEngine.UI;
+using Server = GameServer.Server;
 
 namespace Host
 {
@@ -14,12 +15,26 @@ namespace Host
     /// InputField, wait, show the screen, quit. After each it prints the Text values that changed and new crash reports.</summary>
     public class Shell
     {
-        public const string Help = "commands: press <Type> <Method> [args...] | toggle <name> on|off | type <name> <text> | wait <seconds> | show | help | quit";
+        public const string Help = "commands: press <Type> <Method> [args...] | toggle <name> on|off | type <name> <text> | wait <seconds> | show"
+            + " | restart | server <ProfileProperty> <value> | help | quit";
         readonly TextWriter output;
+        readonly Server server;
         readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
         int reportsShown;
 
-        public Shell(TextWriter output) { this.output = output; }
+        public Shell(TextWriter output, Server server) { this.output = output; this.server = server; }
+
+        /// <summary>Starts the game: the scenes registered anew, PlayerPrefs read from their file, scene 0 loaded.</summary>
+        public void Start(string playerPrefs)
+        {
+            Engine.Reset();
+            PlayerPrefs.Open(playerPrefs);
+            Scenes.Register();
+            shown.Clear();
+            reportsShown = 0;
+            Engine.LoadSceneNow(Engine.SceneName(0));
+            Settle();
+        }
 
         /// <summary>Runs one command; false when the program should end.</summary>
         public bool Execute(string line)
@@ -33,9 +48,15 @@ namespace Host
                 case "show": Show(); return true;
                 case "wait":
                     if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) { output.WriteLine("usage: wait <seconds>"); return true; }
-                    Engine.RunSeconds(seconds);
+                    for (int frames = (int)Math.Ceiling(seconds / Engine.FrameLength); frames > 1; frames--) Settle();
                     break;
                 case "press": Press(words.Skip(1).ToArray()); break;
+                case "restart": Start(PlayerPrefs.File); return true;
+                case "server":
+                    if (words.Length != 3) { output.WriteLine("usage: server <ProfileProperty> <value>"); return true; }
+                    server.SetProfileValue(PlayerPrefs.GetString(ServerDataManager.PLAYER_EMAIL_ID), words[1], words[2]);
+                    output.WriteLine("server: " + words[1] + " = " + words[2]);
+                    return true;
                 case "toggle": SwitchToggle(words.Skip(1).ToArray()); break;
                 case "type": TypeText(line.Trim(), words); break;
                 default: output.WriteLine("unknown command; " + Help); return true;

@@ -561,7 +561,7 @@ public class ServerDataManager: MonoBehaviour
         {
             if (SetDataText != null)
             {
-                SetDataText("Loading Latest Bundles..");
+                SetDataText("Latest Bullet data Loaded...");
             }
             ServerData serverStoreData = JsonConvert.DeserializeObject<ServerData>(UnityUtility.DecryptData(www.text));
             if (serverStoreData.error == string.Empty)

@@ -360,6 +360,14 @@ namespace UnityEngine
             return a;
         }
 
+        /// <summary>A fresh object holding the inspector's values of its type (Assets/&lt;Type&gt;.json), outside any scene.</summary>
+        public static T Read<T>() where T : class
+        {
+            var o = (T)Activator.CreateInstance(typeof(T), true);
+            ApplyJson(o, typeof(T).Name);
+            return o;
+        }
+
         internal static bool ApplyJson(object target, string typeName)
         {
             var file = Path.Combine(AssetsPath, typeName + ".json");

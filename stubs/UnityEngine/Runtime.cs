@@ -82,6 +82,8 @@ namespace UnityEngine
     {
         static Dictionary<string, JToken> values = new Dictionary<string, JToken>();
         static string file;
+        /// <summary>The file the prefs are kept in; null when they are in memory.</summary>
+        public static string File { get { return file; } }
 
         static PlayerPrefs() { Open(Environment.GetEnvironmentVariable("SMOKEHEAD_PLAYERPREFS")); }
 
@@ -89,8 +91,8 @@ namespace UnityEngine
         public static void Open(string path)
         {
             file = string.IsNullOrEmpty(path) ? null : path;
-            values = file != null && File.Exists(file)
-                ? JsonConvert.DeserializeObject<Dictionary<string, JToken>>(File.ReadAllText(file)) ?? new Dictionary<string, JToken>()
+            values = file != null && System.IO.File.Exists(file)
+                ? JsonConvert.DeserializeObject<Dictionary<string, JToken>>(System.IO.File.ReadAllText(file)) ?? new Dictionary<string, JToken>()
                 : new Dictionary<string, JToken>();
         }
 
@@ -100,7 +102,7 @@ namespace UnityEngine
             if (file == null) return;
             var dir = Path.GetDirectoryName(Path.GetFullPath(file));
             Directory.CreateDirectory(dir);
-            File.WriteAllText(file, JsonConvert.SerializeObject(values, Formatting.Indented));
+            System.IO.File.WriteAllText(file, JsonConvert.SerializeObject(values, Formatting.Indented));
         }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); Save(); }

@@ -5,29 +5,28 @@ using System.Net.Sockets;
 using Host;
 using UnityEngine;
 using Xunit;
+using Server = GameServer.Server;
 
 // The engine stand-in is one process-wide world: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Smokehead.Tests
 {
-    /// <summary>Starts the game as the host does (same scene builders, same typed commands), with PlayerPrefs in memory.</summary>
-    public class Game
+    /// <summary>Starts the game as the host does (same scene builders, same typed commands). PlayerPrefs are in memory
+    /// unless a file is given; without the server stand-in the code's server hosts point at a closed loopback port.</summary>
+    public class Game : IDisposable
     {
         public readonly StringWriter Output = new StringWriter();
         public readonly Shell Shell;
+        public readonly Server Server;
 
-        public Game()
+        public Game(bool withServer = false, string playerPrefsFile = null)
         {
             Debug.Quiet = true;
-            // No game server: the code's server hosts point at a closed loopback port.
-            Environment.SetEnvironmentVariable("SMOKEHEAD_SERVER", "127.0.0.1:" + ClosedPort());
-            Engine.Reset();
-            PlayerPrefs.Open(null);
-            Scenes.Register();
-            Shell = new Shell(Output);
-            Engine.LoadSceneNow(Engine.SceneName(0));
-            Shell.Settle();
+            Server = withServer ? new Server() : null;
+            Environment.SetEnvironmentVariable("SMOKEHEAD_SERVER", withServer ? Server.Address : "127.0.0.1:" + ClosedPort());
+            Shell = new Shell(Output, Server);
+            Shell.Start(playerPrefsFile);
         }
 
         static int ClosedPort()
@@ -46,5 +45,7 @@ namespace Smokehead.Tests
             foreach (var c in commands) Shell.Execute(c);
             return Output.ToString();
         }
+
+        public void Dispose() { Server?.Dispose(); }
     }
 }

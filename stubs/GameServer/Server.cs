@@ -1,0 +1,224 @@
+// Stand-in for the game's web server (not the maker's server): a plain HTTP server on 127.0.0.1 that answers the
+// paths the game requests (/api/v1/...). Form fields are read with UnityUtility.DecryptData and answers are JSON
+// written with UnityUtility.EncryptData, the protocol's encryption. It keeps players by email in memory for the
+// run and serves the game's own data files (001_Mirinia/Assets) as its catalogue.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Mirinia.Smokehead.Player.Data;
+using Mirinia.Smokehead.Stats;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+namespace GameServer
+{
+    public class Server : IDisposable
+    {
+        /// <summary>What the server keeps of a player: the JSON texts the game sends and reads back.</summary>
+        public class Player
+        {
+            public string playerData;
+            public string playerProfile;
+        }
+
+        readonly HttpListener listener = new HttpListener();
+        readonly Dictionary<string, Func<Dictionary<string, string>, object>> paths = new Dictionary<string, Func<Dictionary<string, string>, object>>();
+        readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
+        readonly Dictionary<string, string> catalogue = new Dictionary<string, string>();
+        readonly object state = new object();
+        public int Port { get; }
+        /// <summary>host:port, the value of the host-mapping setting SMOKEHEAD_SERVER.</summary>
+        public string Address { get { return "127.0.0.1:" + Port; } }
+
+        public Server()
+        {
+            var data = Engine.Read<DataManager>();
+            catalogue["bullet"] = JsonConvert.SerializeObject(data.bulletList);
+            catalogue["grenade"] = JsonConvert.SerializeObject(data.grenadeList);
+            catalogue["gun"] = JsonConvert.SerializeObject(data.gunList);
+            catalogue["knife"] = JsonConvert.SerializeObject(data.knifeList);
+            catalogue["scope"] = JsonConvert.SerializeObject(data.scopeList);
+            catalogue["silencer"] = JsonConvert.SerializeObject(data.silencerList);
+            catalogue["tactical"] = JsonConvert.SerializeObject(data.tacDeviceList);
+            catalogue["texture"] = JsonConvert.SerializeObject(data.weaponTextureList);
+            catalogue["jacket"] = JsonConvert.SerializeObject(data.jacketList);
+            catalogue["mask"] = JsonConvert.SerializeObject(data.maskList);
+            catalogue["character"] = JsonConvert.SerializeObject(data.characterList);
+            catalogue["gold"] = JsonConvert.SerializeObject(data.goldMarketItemDataList.itemList);
+            catalogue["cash"] = JsonConvert.SerializeObject(data.cashMarketItemDataList.itemList);
+            catalogue["energy"] = JsonConvert.SerializeObject(Engine.Read<EnergyItemList>().energyList);
+            catalogue["achievement"] = JsonConvert.SerializeObject(new { achivementList = Engine.Read<AchivementsListScriptable>().achivementList });
+
+            paths["gamedata/status"] = Status;
+            foreach (var name in catalogue.Keys.Where(k => k != "gold" && k != "cash" && k != "energy" && k != "achievement"))
+                paths["gamedata/store/" + name + "/get"] = form => Catalogue(name);
+            foreach (var name in new[] { "achievement", "gold", "cash", "energy" })
+                paths["gamedata/" + name + "/get"] = form => Catalogue(name);
+            paths["player/register"] = Register;
+            paths["player/profile/set"] = form => Store(form, (p, json) => p.playerProfile = json);
+            paths["player/data/set"] = form => Store(form, (p, json) => p.playerData = json);
+            paths["mission/get"] = Missions;
+
+            Port = FreePort();
+            listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+            listener.Start();
+            new Thread(Listen) { IsBackground = true, Name = "GameServer" }.Start();
+        }
+
+        static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        void Listen()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = listener.GetContext(); }
+                catch (HttpListenerException) { return; }
+                catch (ObjectDisposedException) { return; }
+                ThreadPool.QueueUserWorkItem(_ => Answer(context));
+            }
+        }
+
+        void Answer(HttpListenerContext context)
+        {
+            var path = context.Request.Url.AbsolutePath.Trim('/');
+            const string prefix = "api/v1/";
+            int status = 200;
+            string body;
+            try
+            {
+                if (!path.StartsWith(prefix) || !paths.TryGetValue(path.Substring(prefix.Length), out var handler))
+                {
+                    status = 404;
+                    body = "no such path: " + path;
+                }
+                else
+                {
+                    object answer;
+                    lock (state) answer = handler(ReadForm(context.Request));
+                    body = UnityUtility.EncryptData(answer as string ?? JsonConvert.SerializeObject(answer));
+                }
+            }
+            catch (Exception e)
+            {
+                status = 500;
+                body = e.Message;
+            }
+            var bytes = Encoding.UTF8.GetBytes(body);
+            context.Response.StatusCode = status;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+
+        static Dictionary<string, string> ReadForm(HttpListenerRequest request)
+        {
+            var form = new Dictionary<string, string>();
+            if (!request.HasEntityBody) return form;
+            string text;
+            using (var reader = new StreamReader(request.InputStream, Encoding.UTF8)) text = reader.ReadToEnd();
+            foreach (var pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
+            {
+                var kv = pair.Split('=', 2);
+                var value = WebUtility.UrlDecode(kv.Length > 1 ? kv[1] : "");
+                form[WebUtility.UrlDecode(kv[0])] = UnityUtility.DecryptData(value);
+            }
+            return form;
+        }
+
+        static string Field(Dictionary<string, string> form, string name)
+        {
+            if (!form.TryGetValue(name, out var value) || value == "") throw new ArgumentException("missing field " + name);
+            return value;
+        }
+
+        // ---- answers ------------------------------------------------------------------------------
+        object Status(Dictionary<string, string> form)
+        {
+            Field(form, "gameVersion");
+            return new
+            {
+                error = "",
+                data = Engine.Read<VersionScriptableData>(),
+                ad = "{}",
+                gameVersionSettings = new GameVersionSettings { updateForceFully = false },
+            };
+        }
+
+        object Catalogue(string name)
+        {
+            return new { error = "", data = catalogue[name] };
+        }
+
+        /// <summary>A known email gets its stored data (isExists true); a new one becomes a new player from the defaults.</summary>
+        object Register(Dictionary<string, string> form)
+        {
+            var email = Field(form, "email");
+            bool exists = players.TryGetValue(email, out var player);
+            if (!exists)
+            {
+                var profile = Engine.Read<PlayerProfile>();
+                profile.PlayerId = email;
+                player = new Player
+                {
+                    playerData = JsonConvert.SerializeObject(Engine.Read<PlayerData>()),
+                    playerProfile = JsonConvert.SerializeObject(profile),
+                };
+                players[email] = player;
+            }
+            return new { error = "", isExists = exists, data = new { player_data = player.playerData, player_profile = player.playerProfile } };
+        }
+
+        object Store(Dictionary<string, string> form, Action<Player, string> set)
+        {
+            var email = Field(form, "email");
+            if (!players.TryGetValue(email, out var player)) return new { error = "unknown player " + email };
+            set(player, Field(form, "data"));
+            return new { error = "" };
+        }
+
+        object Missions(Dictionary<string, string> form)
+        {
+            Field(form, "email");
+            var missions = Engine.Read<PlayerMissionData>();
+            return new { error = "", data = missions.playerMissions, refresh_after = missions.timer };
+        }
+
+        // ---- the server side's own calls (tests and the host's "server" command; game code never calls them) ----
+        /// <summary>The stored player of an email, or null.</summary>
+        public Player Find(string email)
+        {
+            lock (state) return players.TryGetValue(email, out var p) ? p : null;
+        }
+
+        /// <summary>Changes one value of a stored player's profile, as an operator would on the server.</summary>
+        public void SetProfileValue(string email, string property, string value)
+        {
+            lock (state)
+            {
+                var player = players[email];
+                var profile = JObject.Parse(player.playerProfile);
+                profile[property] = JToken.FromObject(int.TryParse(value, out var number) ? (object)number : value);
+                player.playerProfile = profile.ToString(Formatting.None);
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+            listener.Close();
+        }
+    }
+}

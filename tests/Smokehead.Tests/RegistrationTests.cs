@@ -1,0 +1,67 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.CrashLog;
+using Xunit;
+
+namespace Smokehead.Tests
+{
+    /// <summary>The Registration scene's jobs: first start, returning player, server not reachable.</summary>
+    public class RegistrationTests
+    {
+        [Fact]
+        public void First_start_syncs_the_catalogues_asks_a_name_registers_the_guest_and_opens_the_profile()
+        {
+            using (var game = new Game(withServer: true))
+            {
+                var printed = game.Run("wait 1");
+                Assert.Contains("[StatusText] Enter your name", printed);
+                Assert.Equal(1, PlayerPrefs.GetInt("gunDataLoadeds"));
+                Assert.Equal(1, PlayerPrefs.GetInt("versionDataLoaded"));
+
+                game.Run("type NameField Bob", "press RegisterScreen OnRegisterClick", "wait 1");
+
+                var email = PlayerPrefs.GetString("email_ID");
+                Assert.Equal(1, PlayerPrefs.GetInt("register"));
+                Assert.StartsWith("guest_", email);
+                Assert.NotNull(game.Server.Find(email));
+                Assert.Equal("PlayerProfile", Engine.ActiveScene);
+                Assert.Equal("Bob", DataManager.instance.playerProfile.PlayerName);
+                Assert.Equal(email, DataManager.instance.playerProfile.PlayerId);
+                Assert.True(DataManager.instance.GetGun("G_RIFLE1").IsInUse);
+            }
+        }
+
+        [Fact]
+        public void A_returning_player_is_logged_in_with_the_servers_data_without_being_asked_a_name()
+        {
+            var prefs = Path.GetTempFileName();
+            File.Delete(prefs);
+            try
+            {
+                using (var game = new Game(withServer: true, playerPrefsFile: prefs))
+                {
+                    game.Run("wait 1", "type NameField Bob", "press RegisterScreen OnRegisterClick", "wait 1");
+                    game.Run("server Gold 4321");
+
+                    var printed = game.Run("restart", "wait 1");
+
+                    Assert.DoesNotContain("Enter your name", printed);
+                    Assert.Equal("PlayerProfile", Engine.ActiveScene);
+                    Assert.Equal(4321, DataManager.instance.playerProfile.Gold);
+                    Assert.Equal("Bob", DataManager.instance.playerProfile.PlayerName);
+                }
+            }
+            finally { File.Delete(prefs); }
+        }
+
+        [Fact]
+        public void Without_the_server_start_up_shows_the_local_version_and_stays()
+        {
+            var game = new Game();
+            var printed = game.Output.ToString() + game.Run("wait 2");
+            Assert.Contains("[StatusText] Local Version", printed);
+            Assert.Equal("Registration", Engine.ActiveScene);
+            Assert.Empty(CrashReporting.reports);
+        }
+    }
+}
