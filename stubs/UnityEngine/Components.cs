@@ -10,6 +10,16 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        /// <summary>The point in the camera's view: x and y from 0 to 1 across the view, z the distance in front.</summary>
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            var v = transform.InverseTransformPoint(position);
+            float halfHeight = orthographic ? orthographicSize : Mathf.Abs(v.z) * (float)System.Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+            if (halfHeight == 0f) return new Vector3(0.5f, 0.5f, v.z);
+            return new Vector3(v.x / (2f * halfHeight * aspect) + 0.5f, v.y / (2f * halfHeight) + 0.5f, v.z);
+        }
     }
 
     public class AudioSource : Behaviour
@@ -28,5 +38,27 @@ namespace UnityEngine
         public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip shot) { lastOneShot = shot; }
         public void PlayOneShot(AudioClip shot, float volumeScale) { lastOneShot = shot; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public float length;
+    }
+
+    /// <summary>Keeps the parameters it is given; nothing is animated. Every state lasts one second.</summary>
+    public class Animator : Behaviour
+    {
+        readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
+        public float speed { get; set; } = 1f;
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetTrigger(string name) { parameters[name] = true; }
+        public void ResetTrigger(string name) { parameters.Remove(name); }
+        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
+        public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
+        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
+        public void Play(string stateName) { parameters["state:" + stateName] = true; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = 1f }; }
     }
 }

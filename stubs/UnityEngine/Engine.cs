@@ -41,6 +41,24 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Roots() { return roots.Where(g => !g.destroyed).ToList(); }
         internal static IEnumerable<GameObject> SceneObjects() { return Roots().SelectMany(r => r.Subtree()).Where(g => !g.destroyed); }
 
+        /// <summary>Runs an action at the start of the next frame (a plug-in's callbacks, one frame after their cause).</summary>
+        public static void NextFrame(Action action) { nextFrame.Add(action); }
+        static readonly List<Action> nextFrame = new List<Action>();
+
+        /// <summary>Calls the method of that name on every MonoBehaviour of the active objects, as a plug-in's
+        /// SendMessage to all does; what a receiver throws is logged.</summary>
+        public static void SendToAll(string methodName, params object[] args)
+        {
+            foreach (var mb in SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+            {
+                if (mb.destroyed) continue;
+                var m = FindMethod(mb.GetType(), methodName);
+                if (m == null || m.GetParameters().Length != args.Length) continue;
+                try { m.Invoke(mb, args); }
+                catch (TargetInvocationException e) { Report(e.InnerException); }
+            }
+        }
+
         /// <summary>A builder's AddComponent with the inspector's values: <paramref name="set"/> runs before the fill rule and Awake.</summary>
         public static T AddComponent<T>(GameObject go, Action<T> set) where T : Component
         {
@@ -140,7 +158,7 @@ namespace UnityEngine
             if (methodCache.TryGetValue((type, name), out var m)) return m;
             for (var t = type; t != null && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+                    .Where(x => x.Name == name && x.GetParameters().Length <= 2).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
             return methodCache[(type, name)] = m;
         }
 
@@ -267,6 +285,9 @@ namespace UnityEngine
         public static void Step()
         {
             Time.Advance(FrameLength);
+            var due = nextFrame.ToList();
+            nextFrame.Clear();
+            foreach (var action in due) UserCall(action);
             foreach (var mb in behaviours.ToList())
                 if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed) { mb.started = true; CallMessage(mb, "Start", null); }
             foreach (var mb in behaviours.ToList())
@@ -380,7 +401,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in roots.ToList()) DestroyNow(g);
-            roots.Clear(); behaviours.Clear(); coroutines.Clear(); scheduled.Clear(); pendingDestroy.Clear();
+            roots.Clear(); behaviours.Clear(); coroutines.Clear(); scheduled.Clear(); pendingDestroy.Clear(); nextFrame.Clear();
             scenes.Clear(); prefabs.Clear(); assets.Clear(); pendingScene = null; ActiveScene = "";
             Time.Reset();
             PlayerPrefs.Open(Environment.GetEnvironmentVariable("SMOKEHEAD_PLAYERPREFS"));

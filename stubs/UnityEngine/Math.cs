@@ -198,3 +198,21 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>A curve of keys; here only the straight line the code asks for.</summary>
+    [System.Serializable]
+    public class AnimationCurve
+    {
+        public float timeStart, valueStart, timeEnd = 1f, valueEnd = 1f;
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            return new AnimationCurve { timeStart = timeStart, valueStart = valueStart, timeEnd = timeEnd, valueEnd = valueEnd };
+        }
+        public float Evaluate(float time)
+        {
+            return timeEnd == timeStart ? valueEnd : Mathf.Lerp(valueStart, valueEnd, (time - timeStart) / (timeEnd - timeStart));
+        }
+    }
+}

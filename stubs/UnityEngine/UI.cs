@@ -135,8 +135,14 @@ namespace UnityEngine.UI
         public void SetAllTogglesOff() { foreach (var t in toggles.ToList()) t.isOn = false; }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : Selectable, IPointerClickHandler
     {
+        /// <summary>A click on an active, interactable toggle switches it.</summary>
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (isActiveAndEnabled && interactable) isOn = !isOn;
+        }
+
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged { get; } = new ToggleEvent();
         ToggleGroup toggleGroup;

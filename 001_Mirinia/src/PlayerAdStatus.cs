@@ -1,0 +1,9 @@
+/// <summary>
+/// What AdsShowManager reports of a reward video.
+/// </summary>
+public enum PlayerAdStatus
+{
+    Loaded,
+    Unavailable,
+    Watched
+}
