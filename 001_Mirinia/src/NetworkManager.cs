@@ -1,4 +1,9 @@
 using System;
+using ExitGames.Client.Photon;
+using Mirinia.Smokehead.Player.Data;
+using Mirinia.Smokehead.Store.Scriptable;
+using Mirinia.Smokehead.Store.Scriptable.Weapon;
+using MyNewtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +13,14 @@ using UnityEngine;
 public class NetworkManager : MonoBehaviour
 {
     public const string GAME_VERSION = "1.0";
+    /// <summary>
+    /// The player property that carries the player's loadout (JSON of RPCPlayerData) to the other players.
+    /// </summary>
+    public const string PLAYER_DATA_KEY = "data";
+    /// <summary>
+    /// Grenades a player carries into each life.
+    /// </summary>
+    public const int GRENADES_PER_LIFE = 2;
 
     private static NetworkManager _instance;
 
@@ -62,6 +75,67 @@ public class NetworkManager : MonoBehaviour
     {
         PhotonNetwork.autoJoinLobby = joinLobby;
         PhotonNetwork.ConnectToBestCloudServer(GAME_VERSION);
+    }
+
+    /// <summary>
+    /// Publishes the player's current loadout, appearance, health and armour as a player property,
+    /// so every client builds this player the same way.
+    /// </summary>
+    public void SetPlayerDataOnNetwork()
+    {
+        PlayerData playerData = DataManager.instance.playerData;
+        playerData.SetCurrentData();
+        BaseWeaponScriptableData[] weapons = playerData.CurrentWeaponList();
+        RPCWeapon[] rpcWeapons = new RPCWeapon[weapons.Length];
+        for (int i = 0; i < weapons.Length; i++)
+        {
+            rpcWeapons[i] = ToRPCWeapon(weapons[i]);
+        }
+        CharacterScriptableData character = playerData.CurrentCharacter();
+        RPCPlayerData rpcPlayerData = new RPCPlayerData
+        {
+            RPCWeapon = rpcWeapons,
+            Health = playerData.BaseHealth(),
+            ArmorHealth = playerData.CurrentJacket().Health + playerData.CurrentMask().Health,
+            GrenadeCount = GRENADES_PER_LIFE,
+            LegDamageResistancePercentage = character.LegDamageResistancePercentage,
+            HandDamageResistancePercentage = character.HandDamageResistancePercentage,
+            TorsoDamageResistancePercentage = character.TorsoDamageResistancePercentage,
+            HeadDamageResistancePercentage = character.HeadDamageResistancePercentage,
+            GrenadeDamageResistancePercentage = character.GrenadeDamageResistancePercentage,
+            KnifeDamageResistancePercentage = character.KnifeDamageResistancePercentage,
+            CharacterType = Array.IndexOf(DataManager.instance.characterList, character),
+            MaskType = (int)playerData.CurrentMask().CharacterAccessories,
+            JacketType = (int)playerData.CurrentJacket().CharacterAccessories,
+        };
+        Hashtable properties = new Hashtable();
+        properties[PLAYER_DATA_KEY] = JsonConvert.SerializeObject(rpcPlayerData);
+        PhotonNetwork.player.SetCustomProperties(properties);
+    }
+
+    static RPCWeapon ToRPCWeapon(BaseWeaponScriptableData weapon)
+    {
+        RPCWeapon rpcWeapon = new RPCWeapon
+        {
+            WeaponPath = weapon.HandPrefabPath(),
+            WeaponCategory = (int)weapon.WeaponCategory,
+            WeaponType = (int)weapon.WeaponType,
+        };
+        if (weapon.CurrentTexture() != null)
+        {
+            rpcWeapon.WeaponTexturePath = weapon.CurrentTexture().FullBodyPath();
+        }
+        GunScriptableData gun = weapon as GunScriptableData;
+        if (gun != null)
+        {
+            rpcWeapon.IsScopeAvailable = gun.CurrentScope() != null;
+            rpcWeapon.ScopePath = rpcWeapon.IsScopeAvailable ? gun.CurrentScope().HandPrefabPath() : null;
+            rpcWeapon.IsTacticalAvailable = gun.CurrentTacticalDevice() != null;
+            rpcWeapon.TacticalPath = rpcWeapon.IsTacticalAvailable ? gun.CurrentTacticalDevice().HandPrefabPath() : null;
+            rpcWeapon.IsSilencerAvailable = gun.CurrentSilencer() != null;
+            rpcWeapon.SilencerPath = rpcWeapon.IsSilencerAvailable ? gun.CurrentSilencer().HandPrefabPath() : null;
+        }
+        return rpcWeapon;
     }
 
     void OnJoinedLobby()

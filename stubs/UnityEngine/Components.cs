@@ -61,4 +61,27 @@ namespace UnityEngine
         public void Play(string stateName) { parameters["state:" + stateName] = true; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = 1f }; }
     }
+
+    public class Renderer : Component
+    {
+        Material instance;
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get; set; }
+        /// <summary>This renderer's own copy of its shared material, made on first use.</summary>
+        public Material material
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = sharedMaterial == null ? new Material() : (Material)Instantiate(sharedMaterial, Vector3.zero, Quaternion.identity);
+                    sharedMaterial = instance;
+                }
+                return instance;
+            }
+            set { instance = value; sharedMaterial = value; }
+        }
+    }
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
 }

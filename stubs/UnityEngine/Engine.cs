@@ -468,11 +468,11 @@ namespace UnityEngine
         // ---- Instantiate: a copy of the object tree with its components' fields ------------------------
         internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
-            if (original is ScriptableObject so)
+            if (!(original is GameObject) && !(original is Component))
             {
-                var copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
-                foreach (var f in AllFields(so.GetType())) f.SetValue(copy, f.GetValue(so));
-                copy.name = so.name + "(Clone)";
+                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
+                foreach (var f in AllFields(original.GetType())) f.SetValue(copy, f.GetValue(original));
+                copy.name = original.name + "(Clone)";
                 return copy;
             }
             var srcGo = original as GameObject ?? ((Component)original).gameObject;

@@ -146,6 +146,16 @@ namespace UnityEngine
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     }
 
+    /// <summary>The chosen graphics level; nothing is drawn.</summary>
+    public static class QualitySettings
+    {
+        public static string[] names { get; } = { "Low", "Medium", "High" };
+        static int level = 1;
+        public static int GetQualityLevel() { return level; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+        public static void SetQualityLevel(int index) { level = index; }
+    }
+
     public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, R = 114, Mouse0 = 323 }

@@ -106,6 +106,14 @@ namespace UnityEngine.UI
         public void SetNativeSize() { }
     }
 
+    public class LayoutElement : UIBehaviour
+    {
+        public float minWidth { get; set; } = -1f;
+        public float minHeight { get; set; } = -1f;
+        public float preferredWidth { get; set; } = -1f;
+        public float preferredHeight { get; set; } = -1f;
+    }
+
     public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
 
     public class Selectable : UIBehaviour
@@ -115,8 +123,16 @@ namespace UnityEngine.UI
         public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } }
     }
 
+    public struct SpriteState
+    {
+        public Sprite highlightedSprite;
+        public Sprite pressedSprite;
+        public Sprite disabledSprite;
+    }
+
     public class Button : Selectable, IPointerClickHandler
     {
+        public SpriteState spriteState { get; set; }
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
         /// <summary>A click on an active, interactable button raises onClick.</summary>

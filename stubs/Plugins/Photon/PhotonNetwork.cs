@@ -29,6 +29,8 @@ public static class PhotonNetwork
 {
     const int PingMilliseconds = 40;
     public static readonly NetworkingPeer networkingPeer = new NetworkingPeer();
+    /// <summary>The local player.</summary>
+    public static PhotonPlayer player { get; private set; } = new PhotonPlayer(true, 1);
     public static PeerState connectionStateDetailed { get; private set; } = PeerState.Uninitialized;
     public static bool connected { get { return connectionStateDetailed != PeerState.Uninitialized && connectionStateDetailed != PeerState.Connecting && connectionStateDetailed != PeerState.Disconnected; } }
     public static bool insideLobby { get { return connectionStateDetailed == PeerState.JoinedLobby; } }
@@ -87,5 +89,6 @@ public static class PhotonNetwork
         networkingPeer.CloudRegion = CloudRegionCode.none;
         autoJoinLobby = true;
         BackgroundTimeout = 60f;
+        player = new PhotonPlayer(true, 1);
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Mirinia.Smokehead.Player.Data;
+using Mirinia.Smokehead.Store.Scriptable;
 using Mirinia.Smokehead.Store.Scriptable.Weapon;
 using Mirinia.Smokehead.UI.Store;
 

@@ -1,13 +1,13 @@
-using Acme.Smokehead.Store;
-using Acme.Smokehead.Store.Items;
-using Acme.Smokehead.Store.Scriptable;
-using Acme.Smokehead.Store.Scriptable.Weapon;
-using Acme.Smokehead.UI.ScreenPackage;
+using Mirinia.Smokehead.Store;
+using Mirinia.Smokehead.Store.Items;
+using Mirinia.Smokehead.Store.Scriptable;
+using Mirinia.Smokehead.Store.Scriptable.Weapon;
+using Mirinia.Smokehead.UI.ScreenPackage;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Acme.Smokehead.UI.Screen.Store
+namespace Mirinia.Smokehead.UI.Screen.Store
 {
     /// <summary>
     /// Weapon screen.
@@ -526,7 +526,7 @@ namespace Acme.Smokehead.UI.Screen.Store
             currentSelectedItem = tempSelectedItem;
             SetCurrentModalActivation(true);
             // The cast assumes the upgrade button is only reachable for guns.
-            weaponCustomizationScreen.ResetScreen(((GunScrollableItem)currentSelectedItem).itemData);
+            weaponCustomizationScreen.ResetScreen((GunScriptableData)((GunScrollableItem)currentSelectedItem).itemData);
         }
 
         /// <summary>
@@ -541,7 +541,7 @@ namespace Acme.Smokehead.UI.Screen.Store
 
             if (!currentSelectedItem.itemData.IsPurchased)
             {
-                if (currentSelectedItem.itemData.ValueType == ValueType.Gold)
+                if (currentSelectedItem.itemData.ValueType == CostType.Gold)
                 {
                     // A failed deduction, presumably from insufficient funds, aborts before any
                     // equip state changes.
