@@ -28,6 +28,7 @@ namespace Host
         public void Start(string playerPrefs)
         {
             Engine.Reset();
+            PhotonNetwork.Reset();
             PlayerPrefs.Open(playerPrefs);
             Scenes.Register();
             shown.Clear();

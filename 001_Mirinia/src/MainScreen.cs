@@ -308,8 +308,9 @@ public class MainScreen : ScreenBase
     public void UpdateRegion(CustomToogle toogle)
     {
         // Toggle groups also fire for the toggle being switched off; only the newly selected one
-        // acts.
-        if (toogle.isOn)
+        // acts, and only when it names another region than the one selected: Awake and
+        // OnJoinedLobby switch the toggle of the current region on, which is no new choice.
+        if (toogle.isOn && regions[toogle.buttonNo] != NetworkManager.instance.regionSelected)
         {
             currentRegion.text = string.Empty + regions[toogle.buttonNo];
             NetworkManager.instance.SetUpPlayerRegion(regions[toogle.buttonNo]);

@@ -25,7 +25,25 @@ namespace GameServer
         {
             public string playerData;
             public string playerProfile;
+            public int energy = MaxEnergy;
+            /// <summary>When the next energy point comes back (while below the maximum).</summary>
+            public DateTime nextRefill;
         }
+
+        public const int MaxEnergy = 10;
+        public const int EnergyRequiredPerPlay = 1;
+        public static readonly TimeSpan EnergyRefillTime = TimeSpan.FromMinutes(10);
+
+        /// <summary>A region's name and how many players are connected to it.</summary>
+        public class Region
+        {
+            public int regionCode;
+            public int noOfPlayer;
+        }
+
+        /// <summary>What players sent with the help screen.</summary>
+        public readonly List<Dictionary<string, string>> Feedback = new List<Dictionary<string, string>>();
+        readonly Dictionary<string, int> playerRegions = new Dictionary<string, int>();
 
         readonly HttpListener listener = new HttpListener();
         readonly Dictionary<string, Func<Dictionary<string, string>, object>> paths = new Dictionary<string, Func<Dictionary<string, string>, object>>();
@@ -64,6 +82,12 @@ namespace GameServer
             paths["player/profile/set"] = form => Store(form, (p, json) => p.playerProfile = json);
             paths["player/data/set"] = form => Store(form, (p, json) => p.playerData = json);
             paths["mission/get"] = Missions;
+            paths["region/get"] = form => Regions();
+            paths["region/connected"] = RegionConnected;
+            paths["player/feedback"] = SaveFeedback;
+            paths["player/energy/get"] = form => Energy(form, 0);
+            paths["player/energy/add"] = form => Energy(form, int.Parse(Field(form, "energy")));
+            paths["player/energy/spent"] = form => Energy(form, -int.Parse(Field(form, "energy")));
 
             Port = FreePort();
             listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
@@ -196,6 +220,57 @@ namespace GameServer
             return new { error = "", data = missions.playerMissions, refresh_after = missions.timer };
         }
 
+        /// <summary>The player count of each of the five regions (RegionCode order), from the players' last connections.</summary>
+        object Regions()
+        {
+            var regions = Enumerable.Range(0, 5).Select(code => new Region { regionCode = code, noOfPlayer = playerRegions.Values.Count(r => r == code) }).ToArray();
+            return new { error = "", data = new { isShowData = true, regionsList = regions } };
+        }
+
+        object RegionConnected(Dictionary<string, string> form)
+        {
+            playerRegions[Field(form, "email")] = (int)float.Parse(Field(form, "region"), System.Globalization.CultureInfo.InvariantCulture);
+            return new { error = "" };
+        }
+
+        object SaveFeedback(Dictionary<string, string> form)
+        {
+            Feedback.Add(new Dictionary<string, string> { ["email"] = Field(form, "email"), ["message"] = form.TryGetValue("message", out var m) ? m : "", ["type"] = Field(form, "type") });
+            return new { error = "" };
+        }
+
+        /// <summary>Refills what time has given back, applies the change (spending more than there is changes
+        /// nothing) and answers the player's energy.</summary>
+        object Energy(Dictionary<string, string> form, int change)
+        {
+            var email = Field(form, "email");
+            if (!players.TryGetValue(email, out var player)) return new { error = "unknown player " + email };
+            var now = DateTime.UtcNow;
+            while (player.energy < MaxEnergy && now >= player.nextRefill)
+            {
+                player.energy++;
+                player.nextRefill += EnergyRefillTime;
+            }
+            if (player.energy + change >= 0)
+            {
+                if (player.energy >= MaxEnergy && player.energy + change < MaxEnergy) player.nextRefill = now + EnergyRefillTime;
+                player.energy += change;
+            }
+            var refillAfter = player.energy >= MaxEnergy ? 0 : (player.nextRefill - now).TotalSeconds;
+            return new
+            {
+                error = "",
+                data = new CurrentEnergyDataFromServer
+                {
+                    energy = player.energy,
+                    energy_refill_after = (float)refillAfter,
+                    energy_pack = -1,
+                    energy_pack_finish_after = 0,
+                    energy_required_per_play = EnergyRequiredPerPlay,
+                },
+            };
+        }
+
         // ---- the server side's own calls (tests and the host's "server" command; game code never calls them) ----
         /// <summary>The stored player of an email, or null.</summary>
         public Player Find(string email)
@@ -217,6 +292,7 @@ namespace GameServer
 
         public void Dispose()
         {
+            if (!listener.IsListening) return;
             listener.Stop();
             listener.Close();
         }

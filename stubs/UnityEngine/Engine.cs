@@ -365,7 +365,8 @@ namespace UnityEngine
             }
             finally { buildingAsset = false; }
         }
-        internal static GameObject Prefab(string path) { prefabs.TryGetValue(path, out var p); return p; }
+        /// <summary>The prefab registered under a Resources path, or null.</summary>
+        public static GameObject Prefab(string path) { prefabs.TryGetValue(path, out var p); return p; }
 
         /// <summary>The project's one asset of a ScriptableObject type: Assets/&lt;Type&gt;.json where it exists, else blank.</summary>
         public static ScriptableObject Asset(Type type)

@@ -77,7 +77,7 @@ namespace Smokehead.Tests
             profile.TotalTimeDeathMatchPlayed = 3000;
             profile.TotalTimeTeamMatchPlayed = 725;
             Engine.LoadSceneNow("PlayerProfile");
-            GameObject.Find("Canvas").transform.Find("PlayerStatistics").gameObject.SetActive(true);
+            Mirinia.Smokehead.UI.ScreenManager.instance.SetScreen(ScreenPanel.PROFILE_SCREEN, MarketType.NON);
             game.Shell.Settle();
 
             string Row(int n) => GameObject.Find("Label" + n).GetComponent<UnityEngine.UI.Text>().text + "=" + GameObject.Find("Value" + n).GetComponent<UnityEngine.UI.Text>().text;

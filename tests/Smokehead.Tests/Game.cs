@@ -38,6 +38,17 @@ namespace Smokehead.Tests
             return port;
         }
 
+        /// <summary>Registers a new player as a user does and waits for the profile scene's lobby; returns what it printed.</summary>
+        public string EnterProfile()
+        {
+            return Run("wait 1", "type NameField Bob", "press RegisterScreen OnRegisterClick", "wait 1");
+        }
+
+        /// <summary>Whether the named object is in the scene and active.</summary>
+        public static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+        public static string TextOf(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
+
         /// <summary>Runs typed commands and returns what they printed.</summary>
         public string Run(params string[] commands)
         {
