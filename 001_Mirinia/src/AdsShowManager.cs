@@ -2,6 +2,12 @@ using System;
 using Ads;
 using UnityEngine;
 
+namespace Mirinia.Smokehead.ADS
+{
+    // The namespace the store screens import for ads; the ad classes themselves are global, as most
+    // of their users have no such using.
+}
+
 /// <summary>
 /// Shows interstitial and reward-video ads through the ad service and reports to its listeners
 /// whether a reward video can be watched and when one was watched.

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Result screen shown after a match: slides between the player's own results and the whole-game
 /// results, and shows the round restart countdown on every timer label.
 /// </summary>
-public class GameOverPanel : Mirinia.Velbevia.GamePlayUI.PanelBase
+public class GameOverPanel : Mirinia.Smokehead.GamePlayUI.PanelBase
 {
     public GameObject yourResult;
     public GameObject gameResult;

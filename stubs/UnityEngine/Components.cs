@@ -85,3 +85,14 @@ namespace UnityEngine
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
 }
+
+namespace UnityEngine.Audio
+{
+    /// <summary>Keeps the exposed parameters it is given; nothing is heard.</summary>
+    public class AudioMixer : Object
+    {
+        readonly System.Collections.Generic.Dictionary<string, float> parameters = new System.Collections.Generic.Dictionary<string, float>();
+        public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
+        public bool GetFloat(string name, out float value) { return parameters.TryGetValue(name, out value); }
+    }
+}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Mirinia.Velbevia.GamePlayUI
+namespace Mirinia.Smokehead.GamePlayUI
 {
     /// <summary>
     /// In-match header with the time left and two score labels. In death match the labels hold the

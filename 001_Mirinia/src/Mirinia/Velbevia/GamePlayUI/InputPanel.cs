@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Mirinia.Velbevia.GamePlayUI
+namespace Mirinia.Smokehead.GamePlayUI
 {
     /// <summary>
     /// Read-only access to the HUD widgets for crosshair, ammo, health and armor.

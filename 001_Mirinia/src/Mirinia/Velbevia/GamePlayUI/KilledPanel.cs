@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Mirinia.Velbevia.GamePlayUI
+namespace Mirinia.Smokehead.GamePlayUI
 {
     /// <summary>
     /// Has no behaviour of its own beyond what PanelBase provides.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Mirinia.Velbevia.GamePlayUI
+namespace Mirinia.Smokehead.GamePlayUI
 {   
     /// <summary>
     /// Shows the 2D mini-map only while this panel is active.

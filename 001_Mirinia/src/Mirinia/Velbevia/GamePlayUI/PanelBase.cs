@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace Mirinia.Velbevia.GamePlayUI
+namespace Mirinia.Smokehead.GamePlayUI
 {
     /// <summary>
     /// Base class for all in-match panels. UI actions reach the game manager through one static
@@ -20,7 +20,7 @@ namespace Mirinia.Velbevia.GamePlayUI
         #endregion KEYS
 
         // @note invoke even to game manager
-        protected virtual void InvokeEvent(UIActionType uiActionType, object objectType)
+        protected virtual void InvokeEvent(UIActionType uiActionType, object objectType = null)
         {
             // Throws if nothing has subscribed to the event yet.
             SendMessageToGameManager(uiActionType, objectType);

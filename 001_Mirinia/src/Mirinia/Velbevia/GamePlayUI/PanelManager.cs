@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Mirinia.Velbevia.GamePlayUI
+namespace Mirinia.Smokehead.GamePlayUI
 {
     /// <summary>
     /// Single entry point that maps panel types to the scene's panel instances.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-namespace Mirinia.Velbevia.GamePlayUI
+namespace Mirinia.Smokehead.GamePlayUI
 {
     /// <summary>
     /// Restart costs energy: shows the price and either restarts or exits.

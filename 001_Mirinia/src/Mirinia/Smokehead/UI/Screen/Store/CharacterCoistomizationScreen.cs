@@ -250,7 +250,7 @@ namespace Mirinia.Smokehead.UI.Screen.Store
 
             if (!currentSelectedItem.itemData.IsPurchased)
             {
-                if (currentSelectedItem.itemData.ValueType == Mirinia.Smokehead.Store.Currency.Gold)
+                if (currentSelectedItem.itemData.ValueType == Mirinia.Smokehead.Store.CostType.Gold)
                 {
                     if (!topMenu.SubstructGold(currentSelectedItem.itemData.Cost))
                     {

@@ -18,7 +18,7 @@ namespace Mirinia.Smokehead.UI.Screen.Store
     public class CharacterScreen : UIScreen
     {
         #region VARIABLES
-        [SerializeField] private JsonManager jsonManager;
+        [SerializeField] private DataManager jsonManager;
 
         [SerializeField] private ScrollableList characterScroll;
 
@@ -187,7 +187,7 @@ namespace Mirinia.Smokehead.UI.Screen.Store
 
             if (!currentSelectedItem.itemData.IsPurchased)
            {
-                if (currentSelectedItem.itemData.ValueType == Mirinia.Smokehead.Store.Currency.Gold)
+                if (currentSelectedItem.itemData.ValueType == Mirinia.Smokehead.Store.CostType.Gold)
                 {
                     if (!topMenu.SubstructGold(currentSelectedItem.itemData.Cost))
                     {
