@@ -15,7 +15,7 @@ namespace Host
     /// InputField, wait, show the screen, quit. After each it prints the Text values that changed and new crash reports.</summary>
     public class Shell
     {
-        public const string Help = "commands: press <Type> <Method> [args...] | toggle <name> on|off | type <name> <text> | wait <seconds> | show"
+        public const string Help = "commands: press <Type> <Method> [args...] | toggle <name> on|off | type <name> <text or slider value> | wait <seconds> | show"
             + " | restart | server <ProfileProperty> <value> | help | quit";
         readonly TextWriter output;
         readonly Server server;
@@ -29,6 +29,7 @@ namespace Host
         {
             Engine.Reset();
             PhotonNetwork.Reset();
+            Facebook.Unity.FB.Reset();
             PlayerPrefs.Open(playerPrefs);
             Scenes.Register();
             shown.Clear();
@@ -132,12 +133,21 @@ namespace Host
             Engine.UserCall(() => toggle.isOn = on);
         }
 
+        /// <summary>Types text into a named InputField, or moves a named Slider to a value.</summary>
         void TypeText(string line, string[] words)
         {
-            var field = words.Length >= 2 ? GameObject.Find(words[1])?.GetComponent<InputField>() : null;
-            if (field == null) { output.WriteLine("usage: type <name of an active InputField> <text>"); return; }
+            var target = words.Length >= 3 ? GameObject.Find(words[1]) : null;
+            var field = target?.GetComponent<InputField>();
+            var slider = target?.GetComponent<Slider>();
+            if (field == null && slider == null) { output.WriteLine("usage: type <name of an active InputField or Slider> <text or value>"); return; }
             var start = line.IndexOf(words[1], line.IndexOf(' ')) + words[1].Length;
             var text = line.Substring(start).Trim();
+            if (slider != null)
+            {
+                if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value)) { output.WriteLine("a slider takes a number"); return; }
+                Engine.UserCall(() => slider.value = value);
+                return;
+            }
             Engine.UserCall(() => { field.text = text; field.onEndEdit.Invoke(text); });
         }
     }

@@ -82,6 +82,7 @@ namespace GameServer
             paths["player/profile/set"] = form => Store(form, (p, json) => p.playerProfile = json);
             paths["player/data/set"] = form => Store(form, (p, json) => p.playerData = json);
             paths["mission/get"] = Missions;
+            paths["player/email/replace"] = ReplaceEmail;
             paths["region/get"] = form => Regions();
             paths["region/connected"] = RegionConnected;
             paths["player/feedback"] = SaveFeedback;
@@ -210,6 +211,17 @@ namespace GameServer
             var email = Field(form, "email");
             if (!players.TryGetValue(email, out var player)) return new { error = "unknown player " + email };
             set(player, Field(form, "data"));
+            return new { error = "" };
+        }
+
+        /// <summary>Moves the player of the email "to" (the guest's) to the email "from" (the account's).</summary>
+        object ReplaceEmail(Dictionary<string, string> form)
+        {
+            var guest = Field(form, "to");
+            var account = Field(form, "from");
+            if (!players.TryGetValue(guest, out var player)) return new { error = "unknown player " + guest };
+            players.Remove(guest);
+            players[account] = player;
             return new { error = "" };
         }
 
