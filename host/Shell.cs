@@ -15,7 +15,7 @@ namespace Host
     /// InputField, wait, show the screen, quit. After each it prints the Text values that changed and new crash reports.</summary>
     public class Shell
     {
-        public const string Help = "commands: press <Type> <Method> [args...] | toggle <name> on|off | type <name> <text or slider value> | wait <seconds> | show"
+        public const string Help = "commands: press <Type>[#n] <Method> [args...] | toggle <name> on|off | type <name> <text or slider value> | wait <seconds> | show"
             + " | restart | server <ProfileProperty> <value> | help | quit";
         readonly TextWriter output;
         readonly Server server;
@@ -102,7 +102,10 @@ namespace Host
         void Press(string[] words)
         {
             if (words.Length < 2) { output.WriteLine("usage: press <Type> <Method> [args...]"); return; }
-            var target = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == words[0] && (!(c is Behaviour b) || b.enabled));
+            // "Type#n" is the n-th active component of that type (from 0), for lists of items.
+            var typeName = words[0].Split('#')[0];
+            int index = words[0].Contains("#") && int.TryParse(words[0].Split('#')[1], out var n) ? n : 0;
+            var target = UnityEngine.Object.FindObjectsOfType<Component>().Where(c => c.GetType().Name == typeName && (!(c is Behaviour b) || b.enabled)).Skip(index).FirstOrDefault();
             if (target == null) { output.WriteLine("no active " + words[0]); return; }
             var args = words.Skip(2).ToArray();
             var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)

@@ -75,7 +75,7 @@ public class ScrollableList : MonoBehaviour
 
     public void CancleScrollSet()
     {
-        CancelInvoke();
+        StopCoroutine("SetNextImg");
     }
 
     IEnumerator SetNextImg()

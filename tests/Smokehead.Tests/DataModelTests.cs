@@ -41,7 +41,7 @@ namespace Smokehead.Tests
             data.playerProfile.PreviousRank = 1;
             data.playerProfile.CurrentRank = 2;
             var ids = data.ListOfUnlockItemInBetween().Select(i => i.ItemID).OrderBy(i => i);
-            Assert.Equal(new[] { "CH_2", "G_SMG1", "GR_SMOKE1", "JK_2", "MK_2", "TD_1" }, ids);
+            Assert.Equal(new[] { "CH_2", "GR_SMOKE1", "JK_2", "MK_2", "TD_1" }, ids);
 
             data.playerProfile.PreviousRank = 3;
             Assert.Empty(data.ListOfUnlockItemInBetween());

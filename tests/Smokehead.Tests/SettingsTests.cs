@@ -96,7 +96,7 @@ namespace Smokehead.Tests
             var form = new WWWForm();
             form.AddField("email", UnityUtility.EncryptData(email));
             var www = new WWW("http://gameserver.example/api/v1/player/register", form);
-            Engine.RunUntil(() => www.isDone);
+            while (!www.isDone) System.Threading.Thread.Sleep(5);
             Assert.Null(www.error);
             return email;
         }

@@ -71,12 +71,11 @@ namespace Mirinia.Smokehead.Store.Items
             switch (((ArmourScriptableData)itemData).ArmoutType)
             {
                 case ArmourType.Jacket:
-                    // The ID is added without a duplicate check. Only unpurchased items reach this
-                    // path from the screen, and owned items are re-equipped.
-                    playerData.purchasedJacketIDList.Add(itemData.ItemID);
+                    // Re-equipping an owned item comes here too, so an owned id is not added again.
+                    AddOnce(playerData.purchasedJacketIDList, itemData.ItemID);
                     break;
                 case ArmourType.Mask:
-                    playerData.purchasedMaskIDList.Add(itemData.ItemID);
+                    AddOnce(playerData.purchasedMaskIDList, itemData.ItemID);
                     break;
             }
 			base.BuyItem();

@@ -52,9 +52,10 @@ namespace Mirinia.Smokehead.Store.Items
 
             playerData.CurrentMaskID = ((CharacterScriptableData)itemData).MaskID;
             playerData.CurrentJacketID = ((CharacterScriptableData)itemData).JacketID;
-            playerData.purchasedCharacterIDList.Add(itemData.ItemID);
-            playerData.purchasedMaskIDList.Add(((CharacterScriptableData)itemData).MaskID);
-            playerData.purchasedJacketIDList.Add(((CharacterScriptableData)itemData).JacketID);
+            // Re-equipping an owned character comes here too, so owned ids are not added again.
+            AddOnce(playerData.purchasedCharacterIDList, itemData.ItemID);
+            AddOnce(playerData.purchasedMaskIDList, ((CharacterScriptableData)itemData).MaskID);
+            AddOnce(playerData.purchasedJacketIDList, ((CharacterScriptableData)itemData).JacketID);
             base.BuyItem();
         }
     }

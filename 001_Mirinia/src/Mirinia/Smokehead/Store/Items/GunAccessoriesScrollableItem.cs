@@ -93,6 +93,35 @@ namespace Mirinia.Smokehead.Store.Items
             SetPopBtn(itemData);
            
             gunData.RemoveCurrentAccessories((Accessories)itemData);
+            RemoveData();
+            PlayerPrefSerialization.Save(gunData.ItemID, gunData);
+            DataManager.instance.serverDataManager.PostPlayerData();
+        }
+
+        /// <summary>
+        /// Clears the removed attachment's slot in the gun's record of the player data.
+        /// </summary>
+        private void RemoveData()
+        {
+            GunServerData gunServerData = playerData.GetGunServerData(gunData.ItemID);
+            switch (((Accessories)itemData).GunAccessoriesCategory)
+            {
+                case GunAccessoriesCategory.Bullet:
+                    gunServerData.currentBulletID = string.Empty;
+                    break;
+                case GunAccessoriesCategory.Scope:
+                    gunServerData.currentScopeID = string.Empty;
+                    break;
+                case GunAccessoriesCategory.Silencer:
+                    gunServerData.currentSilencerID = string.Empty;
+                    break;
+                case GunAccessoriesCategory.TacDevice:
+                    gunServerData.currentTacticalDeviceID = string.Empty;
+                    break;
+                case GunAccessoriesCategory.Texture:
+                    gunServerData.currentTextureID = string.Empty;
+                    break;
+            }
         }
     }
 }

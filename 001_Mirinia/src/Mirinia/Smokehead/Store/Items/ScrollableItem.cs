@@ -93,6 +93,14 @@ namespace Mirinia.Smokehead.Store.Items
             selectedImg.SetActive(true);
         }
 
+        protected static void AddOnce(System.Collections.Generic.List<string> purchasedList, string id)
+        {
+            if (!purchasedList.Contains(id))
+            {
+                purchasedList.Add(id);
+            }
+        }
+
         public virtual void BuyItem()
         {
             itemData.IsPurchased = true;
