@@ -114,7 +114,7 @@ namespace Host
             var characterLight = Child(characterModels, "CharacterLight", false);
             var model = StoreCharacterModel(characterModels);
 
-            var gunModels = Tagged(weaponObject, "UIGunParent", "UIGunParent");
+            var gunModels = Tagged(store, "UIGunParent", "UIGunParent");
             var customization = WeaponCustomization(customizationObject, gunModels);
             WeaponScreen(weaponObject, gunModels, customization);
             CharacterScreens(characterObject, outfitObject, model, characterModels, characterCamera, characterBackground, weaponCamera, characterLight, weaponLight);

@@ -110,6 +110,7 @@ namespace Smokehead.Tests
 
                 Assert.Equal(940, DataManager.instance.playerProfile.Gold);
                 Assert.Equal("SL_1", rifle.CurrentSilencerID);
+                Assert.True(Game.Shown("SilencerSuppressor"));
                 Assert.Equal(30, rifle.Damage);
                 Assert.Equal(65, rifle.Accuracy);
                 Assert.Equal(70, rifle.Range);
@@ -118,6 +119,7 @@ namespace Smokehead.Tests
 
                 game.Run("press WeaponeCoustomizationScreen OnRemoveBtnClick", "wait 1");
                 Assert.Equal("", rifle.CurrentSilencerID);
+                Assert.False(Game.Shown("SilencerSuppressor"));
                 Assert.Equal(32, rifle.Damage);
                 Assert.Equal("", (string)ServerData(game)["purchasedGunList"][0]["currentSilencerID"]);
             }
