@@ -126,7 +126,7 @@ public class BlackMarketScreen : Mirinia.Smokehead.UI.Screen.ScreenBase
     public bool OnBuyButtonClick(BlackMarketItem blackMarketItem, StoreScriptableData storeScriptableData)
     {
         bool isBuySuccessfull;
-        if (blackMarketItem.ValueType == RewardType.Gold)
+        if (blackMarketItem.ValueType == CostType.Gold)
             isBuySuccessfull = topMenu.SubstructGold(blackMarketItem.Cost);
         else
             isBuySuccessfull = topMenu.SubstructCash(blackMarketItem.Cost);
@@ -135,6 +135,8 @@ public class BlackMarketScreen : Mirinia.Smokehead.UI.Screen.ScreenBase
         {
             OnItemPurchased(storeScriptableData);
             DataManager.instance.serverDataManager.PostPlayerData();
+            blackMarketItem.Purchased = true;
+            StartCoroutine(PostBlackMarket(blackMarketItem));
             return true;
         }
 

@@ -147,7 +147,7 @@ public class BundleMarketScreen : ScreenBase
 				OnItemPurchased(item);
 			}
 
-			playerData.purchasedBulletIDList.Add (bundledata.id);
+			playerData.purchasedBundleIDList.Add (bundledata.id);
 			bundledata.purchased = true;
 
 			DataManager.instance.serverDataManager.PostPlayerData();

@@ -1011,6 +1011,7 @@ public class DataManager : MonoBehaviour
         toItem.purchasedCharacterIDList = fromItem.purchasedCharacterIDList;
         toItem.purchasedMaskIDList = fromItem.purchasedMaskIDList;
         toItem.purchasedJacketIDList = fromItem.purchasedJacketIDList;
+        toItem.purchasedBundleIDList = fromItem.purchasedBundleIDList;
 
         // Incoming grenade data replaces the current list only when it is present; a null list
         // leaves the existing list in place.

@@ -28,7 +28,15 @@ namespace GameServer
             public int energy = MaxEnergy;
             /// <summary>When the next energy point comes back (while below the maximum).</summary>
             public DateTime nextRefill;
+            /// <summary>Today's black market offers and the day they were made for.</summary>
+            public List<BlackMarketItem> blackMarket;
+            public DateTime blackMarketDay;
         }
+
+        /// <summary>Black market offers cost this share of the catalogue price.</summary>
+        public const float BlackMarketPriceShare = 0.8f;
+        readonly DataManager catalogueData;
+        readonly string bundles;
 
         public const int MaxEnergy = 10;
         public const int EnergyRequiredPerPlay = 1;
@@ -56,7 +64,8 @@ namespace GameServer
 
         public Server()
         {
-            var data = Engine.Read<DataManager>();
+            var data = catalogueData = Engine.Read<DataManager>();
+            bundles = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Bundles.json"));
             catalogue["bullet"] = JsonConvert.SerializeObject(data.bulletList);
             catalogue["grenade"] = JsonConvert.SerializeObject(data.grenadeList);
             catalogue["gun"] = JsonConvert.SerializeObject(data.gunList);
@@ -83,6 +92,9 @@ namespace GameServer
             paths["player/data/set"] = form => Store(form, (p, json) => p.playerData = json);
             paths["mission/get"] = Missions;
             paths["player/email/replace"] = ReplaceEmail;
+            paths["blackmarket/get"] = BlackMarket;
+            paths["blackmarket/set"] = SetBlackMarketItem;
+            paths["bundle/get"] = form => new { error = "", version = "1", data = bundles };
             paths["region/get"] = form => Regions();
             paths["region/connected"] = RegionConnected;
             paths["player/feedback"] = SaveFeedback;
@@ -225,6 +237,44 @@ namespace GameServer
             return new { error = "" };
         }
 
+        /// <summary>The player's offers of the day: each catalogue gun, grenade, character, jacket and mask that is
+        /// sold (cost above 0), at a share of its price in its currency; a new day brings fresh offers.</summary>
+        object BlackMarket(Dictionary<string, string> form)
+        {
+            var email = Field(form, "email");
+            if (!players.TryGetValue(email, out var player)) return new { error = "unknown player " + email };
+            var today = Now.Date;
+            if (player.blackMarket == null || player.blackMarketDay != today)
+            {
+                player.blackMarketDay = today;
+                player.blackMarket = Offers(catalogueData.gunList, Mirinia.Smokehead.Store.BlackMarketItemCategory.Gun)
+                    .Concat(Offers(catalogueData.grenadeList, Mirinia.Smokehead.Store.BlackMarketItemCategory.Grenade))
+                    .Concat(Offers(catalogueData.characterList, Mirinia.Smokehead.Store.BlackMarketItemCategory.Character))
+                    .Concat(Offers(catalogueData.jacketList, Mirinia.Smokehead.Store.BlackMarketItemCategory.Jacket))
+                    .Concat(Offers(catalogueData.maskList, Mirinia.Smokehead.Store.BlackMarketItemCategory.Mask)).ToList();
+            }
+            return new { error = "", data = player.blackMarket, refresh_after = (int)(today.AddDays(1) - Now).TotalSeconds };
+        }
+
+        static IEnumerable<BlackMarketItem> Offers(IEnumerable<Mirinia.Smokehead.Store.Scriptable.StoreScriptableData> items, Mirinia.Smokehead.Store.BlackMarketItemCategory category)
+        {
+            return items.Where(i => i.Cost > 0).Select(i => new BlackMarketItem
+            {
+                ItemID = i.ItemID, Cost = (int)(i.Cost * BlackMarketPriceShare), ValueType = i.ValueType, ItemType = category,
+            });
+        }
+
+        /// <summary>Keeps the state of one offer (bought) that the player sends.</summary>
+        object SetBlackMarketItem(Dictionary<string, string> form)
+        {
+            var email = Field(form, "email");
+            var sent = JsonConvert.DeserializeObject<BlackMarketItem>(Field(form, "data"));
+            var offer = players.TryGetValue(email, out var player) ? player.blackMarket?.FirstOrDefault(o => o.ItemID == sent.ItemID) : null;
+            if (offer == null) return new { error = "no offer " + sent.ItemID };
+            offer.Purchased = sent.Purchased;
+            return new { error = "" };
+        }
+
         object Missions(Dictionary<string, string> form)
         {
             Field(form, "email");
@@ -257,7 +307,7 @@ namespace GameServer
         {
             var email = Field(form, "email");
             if (!players.TryGetValue(email, out var player)) return new { error = "unknown player " + email };
-            var now = DateTime.UtcNow;
+            var now = Now;
             while (player.energy < MaxEnergy && now >= player.nextRefill)
             {
                 player.energy++;
@@ -283,7 +333,16 @@ namespace GameServer
             };
         }
 
+        TimeSpan clockOffset;
+        DateTime Now { get { return DateTime.UtcNow + clockOffset; } }
+
         // ---- the server side's own calls (tests and the host's "server" command; game code never calls them) ----
+        /// <summary>Moves the server's clock on (energy refills), as time passing would.</summary>
+        public void AdvanceClock(TimeSpan time)
+        {
+            lock (state) clockOffset += time;
+        }
+
         /// <summary>The stored player of an email, or null.</summary>
         public Player Find(string email)
         {

@@ -529,22 +529,31 @@ namespace UnityEngine
                     if (!f.IsInitOnly) yield return f;
         }
 
-        static object Remap(object value, Dictionary<Object, Object> map)
+        /// <summary>A copied field's value as Unity's copy gives it: references into the copied tree point at the copies;
+        /// arrays, lists, structs and [Serializable] classes are copied with their contents remapped the same way.</summary>
+        static object Remap(object value, Dictionary<Object, Object> map, int depth = 0)
         {
+            if (value == null || depth > 7) return value;
             if (value is Object o) return map.TryGetValue(o, out var m) ? m : o;
-            if (value is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+            var type = value.GetType();
+            if (value is Array a)
             {
                 var copy = (Array)a.Clone();
-                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map, depth + 1), i);
                 return copy;
             }
-            if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            if (value is IList list && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
-                var copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (var item in list) copy.Add(Remap(item, map));
+                var copy = (IList)Activator.CreateInstance(type);
+                foreach (var item in list) copy.Add(Remap(item, map, depth + 1));
                 return copy;
             }
-            return value;
+            bool composite = type.IsValueType ? !type.IsPrimitive && !type.IsEnum && type.Namespace != "System" : type.IsSerializable && type != typeof(string) && !type.FullName.StartsWith("System.");
+            if (!composite) return value;
+            var clone = type.IsValueType ? value : Activator.CreateInstance(type, true);
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                f.SetValue(clone, Remap(f.GetValue(value), map, depth + 1));
+            return clone;
         }
     }
 

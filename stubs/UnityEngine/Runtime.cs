@@ -251,6 +251,19 @@ namespace UnityEngine
                 if (!unityRule) return base.GetSerializableMembers(objectType);
                 return Engine.SerializedFields(objectType).Cast<MemberInfo>().ToList();
             }
+            protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
+            {
+                var properties = base.CreateProperties(type, memberSerialization);
+                if (typeof(Object).IsAssignableFrom(type))
+                {
+                    // An asset's name is kept as Unity keeps it, in m_Name.
+                    var name = base.CreateProperty(typeof(Object).GetProperty("name"), memberSerialization);
+                    name.PropertyName = "m_Name";
+                    properties.Add(name);
+                }
+                return properties;
+            }
+
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {
                 var p = base.CreateProperty(member, memberSerialization);

@@ -250,7 +250,7 @@ namespace Mirinia.Smokehead.UI.Screen.Store
 
             if (!currentSelectedItem.itemData.IsPurchased)
             {
-                if (currentSelectedItem.itemData.ValueType == Mirinia.Smokehead.Store.CostType.Gold)
+                if (currentSelectedItem.itemData.ValueType == Mirinia.Smokehead.Store.Scriptable.CostType.Gold)
                 {
                     if (!topMenu.SubstructGold(currentSelectedItem.itemData.Cost))
                     {

@@ -278,7 +278,7 @@ namespace Mirinia.Smokehead.UI.Screen.Store
             // coins or cash.
             if (!currentSelectedItem.itemData.IsPurchased)
             {
-                if (currentSelectedItem.itemData.ValueType == CostType.Gold)
+                if (currentSelectedItem.itemData.ValueType == Mirinia.Smokehead.Store.Scriptable.CostType.Gold)
                 {
                     // A failed deduction returns before anything changes, so nothing is equipped
                     // without payment.

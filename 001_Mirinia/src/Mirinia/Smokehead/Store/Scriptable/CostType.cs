@@ -1,4 +1,4 @@
-namespace Mirinia.Smokehead.Store
+namespace Mirinia.Smokehead.Store.Scriptable
 {
     public enum CostType
     {
