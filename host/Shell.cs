@@ -16,7 +16,7 @@ namespace Host
     public class Shell
     {
         public const string Help = "commands: press <Type>[#n] <Method> [args...] | toggle <name> on|off | type <name> <text or slider value> | wait <seconds> | show"
-            + " | restart | server <ProfileProperty> <value> | help | quit";
+            + " | restart | server <ProfileProperty> <value> | photon room <name> <map> <mode> <players> <max> | photon drop | help | quit";
         readonly TextWriter output;
         readonly Server server;
         readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
@@ -54,6 +54,7 @@ namespace Host
                     break;
                 case "press": Press(words.Skip(1).ToArray()); break;
                 case "restart": Start(PlayerPrefs.File); return true;
+                case "photon": Photon(words); break;
                 case "server":
                     if (words.Length != 3) { output.WriteLine("usage: server <ProfileProperty> <value>"); return true; }
                     server.SetProfileValue(PlayerPrefs.GetString(ServerDataManager.PLAYER_EMAIL_ID), words[1], words[2]);
@@ -117,10 +118,12 @@ namespace Host
             Engine.UserCall(() => method.Invoke(target, values));
         }
 
-        /// <summary>A number, a word (string or enum name), or the name of an object carrying the component wanted.</summary>
+        /// <summary>A number, a word (string or enum name), the name of an object carrying the component wanted, or any word
+        /// for a pointer event (a click).</summary>
         static object Convert(string arg, Type type)
         {
             if (type == typeof(string)) return arg;
+            if (typeof(UnityEngine.EventSystems.BaseEventData).IsAssignableFrom(type)) return Activator.CreateInstance(type);
             if (type.IsEnum) return Enum.Parse(type, arg, true);
             if (type == typeof(GameObject)) return GameObject.Find(arg) ?? throw new ArgumentException("no active object " + arg);
             if (typeof(Component).IsAssignableFrom(type))
@@ -134,6 +137,26 @@ namespace Host
             if (toggle == null) { output.WriteLine("usage: toggle <name of an active toggle> on|off"); return; }
             var on = words[1].Equals("on", StringComparison.OrdinalIgnoreCase);
             Engine.UserCall(() => toggle.isOn = on);
+        }
+
+        /// <summary>The Photon cloud's side: a room another player made, or the connection dropping.</summary>
+        void Photon(string[] words)
+        {
+            if (words.Length == 2 && words[1] == "drop")
+            {
+                PhotonNetwork.Cloud.DropConnection();
+                output.WriteLine("photon: the connection dropped");
+                return;
+            }
+            if (words.Length != 7 || words[1] != "room" || !Enum.TryParse<MPGameType>(words[4], true, out var mode)
+                || !int.TryParse(words[5], out var players) || !byte.TryParse(words[6], out var max))
+            {
+                output.WriteLine("usage: photon room <name> <map> <DeathMatch|TeamFlag|TeamEliminationMatch> <players> <max> | photon drop");
+                return;
+            }
+            var properties = new ExitGames.Client.Photon.Hashtable { { NetworkManager.MAP_SCENE_KEY, words[3] }, { NetworkManager.MAP_NAME_KEY, words[3] }, { NetworkManager.GAME_TYPE_KEY, (byte)mode } };
+            PhotonNetwork.Cloud.AddRoom(words[2], max, players, properties, new[] { NetworkManager.MAP_NAME_KEY, NetworkManager.GAME_TYPE_KEY });
+            output.WriteLine("photon: room " + words[2] + " made by another player");
         }
 
         /// <summary>Types text into a named InputField, or moves a named Slider to a value.</summary>

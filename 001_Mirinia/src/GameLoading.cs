@@ -29,10 +29,10 @@ public class GameLoading : MonoBehaviour
 
         if( PhotonNetwork.room != null )
         {
-            // "MI" is used as a build index. Without it, no level is loaded.
+            // "MI" names the map's scene, as LoadingMapScene reads it. Without it, no level is loaded.
             if( PhotonNetwork.room.customProperties.ContainsKey( "MI" ) )
             {
-                int selectedMap = ( int )PhotonNetwork.room.customProperties[ "MI" ];             
+                string selectedMap = ( string )PhotonNetwork.room.customProperties[ "MI" ];             
                 PhotonNetwork.LoadLevel( selectedMap );
             }
         }

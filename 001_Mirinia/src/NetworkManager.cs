@@ -22,6 +22,24 @@ public class NetworkManager : MonoBehaviour
     /// </summary>
     public const int GRENADES_PER_LIFE = 2;
 
+    /// <summary>
+    /// Room properties: the map's scene, the map's name, the game mode (MPGameType as a byte) and
+    /// the player levels the room takes. The lobby lists the map's name and the mode.
+    /// </summary>
+    public const string MAP_SCENE_KEY = "MI";
+    public const string MAP_NAME_KEY = "MN";
+    public const string GAME_TYPE_KEY = "GT";
+    public const string MIN_LEVEL_KEY = "minL";
+    public const string MAX_LEVEL_KEY = "maxL";
+    private static readonly string[] LOBBY_PROPERTIES = { MAP_NAME_KEY, GAME_TYPE_KEY };
+    public const byte QUICK_PLAY_MAX_PLAYERS = 8;
+
+    /// <summary>
+    /// The maps a quick match can be made on, by name (each map's scene is named after it).
+    /// </summary>
+    public string[] quickPlayMaps;
+    private QuickJoinProperties quickJoinRequest;
+
     private static NetworkManager _instance;
 
     public NetworkMessages networkMesages;
@@ -136,6 +154,86 @@ public class NetworkManager : MonoBehaviour
             rpcWeapon.SilencerPath = rpcWeapon.IsSilencerAvailable ? gun.CurrentSilencer().HandPrefabPath() : null;
         }
         return rpcWeapon;
+    }
+
+    /// <summary>
+    /// Creates a room with the given options: a private room is not listed in the lobby.
+    /// </summary>
+    public void CreateNewRoom(RoomProperties roomProperties)
+    {
+        Hashtable properties = new Hashtable();
+        properties[MAP_SCENE_KEY] = roomProperties.mapIndex;
+        properties[MAP_NAME_KEY] = roomProperties.mapName;
+        properties[GAME_TYPE_KEY] = (byte)roomProperties.gameType;
+        properties[MIN_LEVEL_KEY] = roomProperties.minRoomLevel;
+        properties[MAX_LEVEL_KEY] = roomProperties.maxRoomLevel;
+        RoomOptions options = new RoomOptions
+        {
+            MaxPlayers = roomProperties.maxNumberOfPlayers,
+            IsVisible = !roomProperties.isPrivate,
+            CustomRoomProperties = properties,
+            CustomRoomPropertiesForLobby = LOBBY_PROPERTIES,
+        };
+        PhotonNetwork.CreateRoom(roomProperties.roomName, options, TypedLobby.Default);
+    }
+
+    public RoomInfo[] FindRoomsToPlay()
+    {
+        return PhotonNetwork.GetRoomList();
+    }
+
+    /// <summary>
+    /// Joins a room of the chosen map and mode ("Any" and MPGameType.Any take every one); when
+    /// there is none, a room for them is made.
+    /// </summary>
+    public void JoinRoomUsingQuickPlay(QuickJoinProperties quickJoinProperties)
+    {
+        quickJoinRequest = quickJoinProperties;
+        Hashtable expected = new Hashtable();
+        if (quickJoinProperties.mapName != "Any")
+            expected[MAP_NAME_KEY] = quickJoinProperties.mapName;
+        if (quickJoinProperties.gameType != MPGameType.Any)
+            expected[GAME_TYPE_KEY] = (byte)quickJoinProperties.gameType;
+        PhotonNetwork.JoinRandomRoom(expected, 0);
+    }
+
+    void OnPhotonRandomJoinFailed()
+    {
+        if (quickJoinRequest == null)
+            return;
+        string map = quickJoinRequest.mapName != "Any" ? quickJoinRequest.mapName : quickPlayMaps[0];
+        CreateNewRoom(new RoomProperties
+        {
+            maxNumberOfPlayers = QUICK_PLAY_MAX_PLAYERS,
+            region = regionSelected,
+            mapIndex = map,
+            mapName = map,
+            gameType = quickJoinRequest.gameType != MPGameType.Any ? quickJoinRequest.gameType : MPGameType.DeathMatch,
+        });
+        quickJoinRequest = null;
+    }
+
+    /// <summary>
+    /// In a room, the player's loadout and match record are made known to the other players.
+    /// </summary>
+    void OnJoinedRoom()
+    {
+        quickJoinRequest = null;
+        SetPlayerDataOnNetwork();
+        PlayerProfile profile = DataManager.instance.playerProfile;
+        PhotonNetwork.player.name = profile.PlayerName;
+        PlayerInfo info = new PlayerInfo
+        {
+            playerId = PhotonNetwork.player.ID,
+            name = profile.PlayerName,
+            team = PlayerExtension.Team.none,
+            rankId = profile.CurrentRank,
+            level = profile.CurrentRank,
+            location = regionSelected,
+            ping = PhotonNetwork.GetPing(),
+            killSignId = profile.KillSignID,
+        };
+        PhotonNetwork.player.SetLocalInfo(JsonConvert.SerializeObject(info));
     }
 
     void OnJoinedLobby()

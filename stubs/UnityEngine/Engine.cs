@@ -42,19 +42,26 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> SceneObjects() { return Roots().SelectMany(r => r.Subtree()).Where(g => !g.destroyed); }
 
         /// <summary>Runs an action at the start of the next frame (a plug-in's callbacks, one frame after their cause).</summary>
-        public static void NextFrame(Action action) { nextFrame.Add(action); }
-        static readonly List<Action> nextFrame = new List<Action>();
+        public static void NextFrame(Action action)
+        {
+            // A call between frames (a user's input) belongs to the coming frame, so its answer comes in the one after.
+            nextFrame.Add(new KeyValuePair<int, Action>(Time.frameCount + (inStep ? 1 : 2), action));
+        }
+        static readonly List<KeyValuePair<int, Action>> nextFrame = new List<KeyValuePair<int, Action>>();
+        static bool inStep;
 
         /// <summary>Calls the method of that name on every MonoBehaviour of the active objects, as a plug-in's
-        /// SendMessage to all does; what a receiver throws is logged.</summary>
+        /// SendMessage to all does (a receiver may take the arguments or none); what a receiver throws is logged.</summary>
         public static void SendToAll(string methodName, params object[] args)
         {
             foreach (var mb in SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
             {
                 if (mb.destroyed) continue;
                 var m = FindMethod(mb.GetType(), methodName);
-                if (m == null || m.GetParameters().Length != args.Length) continue;
-                try { m.Invoke(mb, args); }
+                if (m == null) continue;
+                var count = m.GetParameters().Length;
+                if (count != 0 && count != args.Length) continue;
+                try { m.Invoke(mb, count == 0 ? new object[0] : args); }
                 catch (TargetInvocationException e) { Report(e.InnerException); }
             }
         }
@@ -285,9 +292,16 @@ namespace UnityEngine
         public static void Step()
         {
             Time.Advance(FrameLength);
-            var due = nextFrame.ToList();
-            nextFrame.Clear();
-            foreach (var action in due) UserCall(action);
+            inStep = true;
+            try { StepFrame(); }
+            finally { inStep = false; }
+        }
+
+        static void StepFrame()
+        {
+            var due = nextFrame.Where(a => a.Key <= Time.frameCount).ToList();
+            nextFrame.RemoveAll(a => a.Key <= Time.frameCount);
+            foreach (var action in due) UserCall(action.Value);
             foreach (var mb in behaviours.ToList())
                 if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed) { mb.started = true; CallMessage(mb, "Start", null); }
             foreach (var mb in behaviours.ToList())

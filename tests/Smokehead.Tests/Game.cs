@@ -44,6 +44,16 @@ namespace Smokehead.Tests
             return Run("wait 1", "type NameField Bob", "press RegisterScreen OnRegisterClick", "wait 1");
         }
 
+        /// <summary>The player's energy as the server counts it.</summary>
+        public static int ServerEnergy()
+        {
+            var form = new WWWForm();
+            form.AddField("email", UnityUtility.EncryptData(PlayerPrefs.GetString("email_ID")));
+            var www = new WWW("http://game.example/api/v1/player/energy/get", form);
+            while (!www.isDone) System.Threading.Thread.Sleep(5);
+            return (int)Newtonsoft.Json.Linq.JObject.Parse(UnityUtility.DecryptData(www.text))["data"]["energy"];
+        }
+
         /// <summary>Whether the named object is in the scene and active.</summary>
         public static bool Shown(string name) { return GameObject.Find(name) != null; }
 

@@ -18,15 +18,6 @@ namespace Smokehead.Tests
             return game;
         }
 
-        static int ServerEnergy(Game game)
-        {
-            var form = new WWWForm();
-            form.AddField("email", UnityUtility.EncryptData(PlayerPrefs.GetString("email_ID")));
-            var www = new WWW("http://game.example/api/v1/player/energy/get", form);
-            while (!www.isDone) System.Threading.Thread.Sleep(5);
-            return (int)JObject.Parse(UnityUtility.DecryptData(www.text))["data"]["energy"];
-        }
-
         [Fact]
         public void Each_market_tab_lists_its_packs_from_the_data()
         {
@@ -78,12 +69,12 @@ namespace Smokehead.Tests
                 var energy = GameObject.FindObjectOfType<EnergyManager>();
                 Assert.Equal("10", Game.TextOf("EnergyText"));
                 game.Run("press EnergyManager SubstructEnergy 1 QuickMatch", "wait 1");
-                Assert.Equal(9, ServerEnergy(game));
+                Assert.Equal(9, Game.ServerEnergy());
                 Assert.Equal("9", Game.TextOf("EnergyText"));
 
                 game.Run("press EnergyManager SubstructEnergy 11 QuickMatch", "wait 1");
                 Assert.True(Game.Shown("ENERGYPopup"));
-                Assert.Equal(9, ServerEnergy(game));
+                Assert.Equal(9, Game.ServerEnergy());
 
                 game.Server.AdvanceClock(TimeSpan.FromMinutes(10));
                 game.Run("wait 601");

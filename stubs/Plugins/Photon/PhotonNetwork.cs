@@ -1,10 +1,16 @@
 // Stand-in for Photon PUN (classic) (not Photon's code): one client in this process. Connecting reaches a master
-// server of the chosen region and joins the lobby; callbacks go by name to every MonoBehaviour of the active objects,
-// one frame after the call that causes them. The setting SMOKEHEAD_PHOTON_UNREACHABLE=1 makes every connect hang
-// in Connecting, as when the cloud does not answer. The project's own PUN enums and interfaces (Enums.cs,
-// PunInterfaces.cs, ExitGames/) are used, not redefined.
+// server of the chosen region and joins the lobby; rooms are created, listed, joined (by name or at random with
+// expected properties) and left; callbacks go by name to every MonoBehaviour of the active objects, one frame after
+// the call that causes them. The setting SMOKEHEAD_PHOTON_UNREACHABLE=1 makes every connect hang in Connecting, as
+// when the cloud does not answer. PhotonNetwork.Cloud holds the server side's own calls (rooms made by other
+// players, a lost connection), for tests and the host; game code never calls them. The project's own PUN enums and
+// interfaces (Enums.cs, PunInterfaces.cs, ExitGames/) are used, not redefined.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using ExitGames.Client.Photon;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public enum PeerState
 {
@@ -17,6 +23,12 @@ public enum PeerState
     Leaving,
     Disconnecting,
     Disconnected
+}
+
+public enum DisconnectCause
+{
+    DisconnectByServerTimeout,
+    DisconnectByClientTimeout
 }
 
 /// <summary>The connection's peer: the region it is connected to.</summary>
@@ -38,6 +50,19 @@ public static class PhotonNetwork
     public static string gameVersion { get; private set; }
     /// <summary>Seconds the connection is kept while the application is in the background.</summary>
     public static float BackgroundTimeout { get; set; } = 60f;
+
+    static readonly List<Room> rooms = new List<Room>();
+    static int nextPlayerId = 2;
+
+    /// <summary>The room the client is in, or null.</summary>
+    public static Room room { get; private set; }
+    public static PhotonPlayer[] playerList { get { return room == null ? new[] { player } : room.players.ToArray(); } }
+    public static PhotonPlayer[] otherPlayers { get { return playerList.Where(p => !p.isLocal).ToArray(); } }
+    public static PhotonPlayer masterClient { get { return room == null ? player : room.master; } }
+    public static bool isMasterClient { get { return masterClient == player; } }
+    public static bool inRoom { get { return room != null; } }
+    /// <summary>The server's time in seconds, shared by every client of a room.</summary>
+    public static double time { get { return Time.unscaledTime; } }
 
     static bool Unreachable { get { return Environment.GetEnvironmentVariable("SMOKEHEAD_PHOTON_UNREACHABLE") == "1"; } }
 
@@ -75,9 +100,120 @@ public static class PhotonNetwork
     public static void Disconnect()
     {
         if (connectionStateDetailed == PeerState.Uninitialized || connectionStateDetailed == PeerState.Disconnected) return;
+        LeaveCurrentRoom();
         connectionStateDetailed = PeerState.Disconnected;
         networkingPeer.CloudRegion = CloudRegionCode.none;
         Engine.NextFrame(() => Engine.SendToAll("OnDisconnectedFromPhoton"));
+    }
+
+    static bool CanEnterRoom { get { return connectionStateDetailed == PeerState.JoinedLobby || connectionStateDetailed == PeerState.ConnectedToMaster; } }
+
+    static void Enter(Room target)
+    {
+        target.Add(player);
+        room = target;
+        connectionStateDetailed = PeerState.Joined;
+        Engine.NextFrame(() => Engine.SendToAll("OnJoinedRoom"));
+    }
+
+    static void Fail(string callback, short code, string message)
+    {
+        Engine.NextFrame(() => Engine.SendToAll(callback, new object[] { new object[] { code, message } }));
+    }
+
+    /// <summary>Creates a room and joins it (a null name gets a new one); a taken name fails.</summary>
+    public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
+    {
+        if (!CanEnterRoom) return false;
+        roomName = string.IsNullOrEmpty(roomName) ? Guid.NewGuid().ToString("N") : roomName;
+        if (rooms.Any(r => r.name == roomName))
+        {
+            Fail("OnPhotonCreateRoomFailed", 32766, "A game with the specified id already exist.");
+            return true;
+        }
+        var created = new Room(roomName, roomOptions ?? new RoomOptions());
+        rooms.Add(created);
+        Enter(created);
+        Engine.NextFrame(() => Engine.SendToAll("OnCreatedRoom"));
+        return true;
+    }
+
+    /// <summary>Joins a room by name; an unknown, closed or full room fails.</summary>
+    public static bool JoinRoom(string roomName)
+    {
+        if (!CanEnterRoom) return false;
+        var target = rooms.FirstOrDefault(r => r.name == roomName);
+        if (target == null) Fail("OnPhotonJoinRoomFailed", 32758, "Game does not exist");
+        else if (!target.open || target.IsFull) Fail("OnPhotonJoinRoomFailed", 32765, "Game full");
+        else Enter(target);
+        return true;
+    }
+
+    /// <summary>Joins an open, visible room that is not full and holds every expected property; with none, fails.</summary>
+    public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
+    {
+        if (!CanEnterRoom) return false;
+        var target = rooms.FirstOrDefault(r => r.open && r.visible && !r.IsFull
+            && (expectedMaxPlayers == 0 || r.maxPlayers == expectedMaxPlayers)
+            && (expectedCustomRoomProperties == null || expectedCustomRoomProperties.All(p => Equals(r.customProperties[p.Key], p.Value))));
+        if (target == null) Fail("OnPhotonRandomJoinFailed", 32760, "No match found");
+        else Enter(target);
+        return true;
+    }
+
+    public static bool LeaveRoom()
+    {
+        if (room == null) return false;
+        LeaveCurrentRoom();
+        connectionStateDetailed = autoJoinLobby ? PeerState.JoinedLobby : PeerState.ConnectedToMaster;
+        Engine.NextFrame(() => Engine.SendToAll("OnLeftRoom"));
+        if (autoJoinLobby) Engine.NextFrame(() => Engine.SendToAll("OnJoinedLobby"));
+        return true;
+    }
+
+    static void LeaveCurrentRoom()
+    {
+        if (room == null) return;
+        room.Remove(player);
+        if (room.playerCount == 0) rooms.Remove(room);
+        room = null;
+    }
+
+    /// <summary>The rooms the lobby lists: the visible ones, with their lobby properties.</summary>
+    public static RoomInfo[] GetRoomList()
+    {
+        return rooms.Where(r => r.visible).Select(r => r.Listing()).ToArray();
+    }
+
+    public static void LoadLevel(string levelName) { SceneManager.LoadScene(levelName); }
+    public static void LoadLevel(int levelNumber) { SceneManager.LoadScene(levelNumber); }
+
+    /// <summary>The server side's own calls: what other players and the network do. Game code never calls them.</summary>
+    public static class Cloud
+    {
+        /// <summary>A room another player made (with its players), in the lobby's list from the next frame.</summary>
+        public static Room AddRoom(string roomName, byte maxPlayers, int players, Hashtable properties, string[] lobbyProperties, bool visible = true)
+        {
+            var made = new Room(roomName, new RoomOptions { MaxPlayers = maxPlayers, IsVisible = visible, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = lobbyProperties });
+            for (int i = 0; i < players; i++) made.Add(new PhotonPlayer(false, nextPlayerId++) { name = roomName + " player " + (i + 1) });
+            rooms.Add(made);
+            if (insideLobby) Engine.NextFrame(() => Engine.SendToAll("OnReceivedRoomListUpdate"));
+            return made;
+        }
+
+        /// <summary>The connection drops, as when the network goes.</summary>
+        public static void DropConnection()
+        {
+            if (!connected) return;
+            LeaveCurrentRoom();
+            connectionStateDetailed = PeerState.Disconnected;
+            networkingPeer.CloudRegion = CloudRegionCode.none;
+            Engine.NextFrame(() =>
+            {
+                Engine.SendToAll("OnConnectionFail", DisconnectCause.DisconnectByServerTimeout);
+                Engine.SendToAll("OnDisconnectedFromPhoton");
+            });
+        }
     }
 
     public static int GetPing() { return connected ? PingMilliseconds : 0; }
@@ -87,6 +223,8 @@ public static class PhotonNetwork
     {
         connectionStateDetailed = PeerState.Uninitialized;
         networkingPeer.CloudRegion = CloudRegionCode.none;
+        rooms.Clear();
+        room = null;
         autoJoinLobby = true;
         BackgroundTimeout = 60f;
         player = new PhotonPlayer(true, 1);
