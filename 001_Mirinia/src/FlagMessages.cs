@@ -1,5 +1,4 @@
 using Mirinia.Smokehead.GamePlayUI;
-using Smokehead.GamePlayUI;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

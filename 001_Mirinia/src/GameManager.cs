@@ -8,7 +8,6 @@ using Mirinia.Smokehead.Player;
 using Mirinia.Smokehead.Player.Data;
 using Mirinia.Smokehead.GamePlayUI;
 using Mirinia.Smokehead.Stats;
-using Mirinia.Smokehead.Registration.Data;
 using Mirinia.Smokehead.Store;
 using Mirinia.Smokehead.Store.Scriptable.Weapon;
 using Mirinia.Smokehead.ObjectPool;
@@ -377,7 +376,7 @@ public class GameManager : GameBasic
         }
     }
     //Sample function to invoke events from other scripts
-    public void InvokeEvent(UIActionType uiActionType, object objectType)
+    public void InvokeEvent(UIActionType uiActionType, object objectType = null)
     {
         switch (uiActionType)
         {

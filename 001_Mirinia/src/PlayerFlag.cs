@@ -2,7 +2,7 @@ using ExitGames.Client.Photon;
 
 using UnityEngine;
 
-using PlayerExtension;
+using static PlayerExtension;
 
 /// <summary>
 /// Shows a carried flag on this player and syncs whether the player holds one.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mirinia.Smokehead.Store.Normal.Data;
 using Mirinia.Smokehead.Player.Data;
 using System.Collections.Generic;
 using Mirinia.Smokehead;

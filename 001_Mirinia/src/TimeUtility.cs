@@ -11,4 +11,13 @@ public static class TimeUtility
         int total = (int)seconds;
         return string.Format("{0:00}:{1:00}:{2:00}", total / 3600, total % 3600 / 60, total % 60);
     }
+
+    /// <summary>
+    /// Minutes and seconds, e.g. 125 seconds gives "02:05".
+    /// </summary>
+    public static string GetTimeInMinSecs(float seconds)
+    {
+        int total = (int)seconds;
+        return string.Format("{0:00}:{1:00}", total / 60, total % 60);
+    }
 }

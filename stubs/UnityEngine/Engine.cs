@@ -66,6 +66,16 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Calls a script's method by name with the given arguments (private ones too), if it has one.</summary>
+        public static void CallMethod(MonoBehaviour target, string methodName, params object[] args)
+        {
+            var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == args.Length);
+            if (m == null) return;
+            try { m.Invoke(target, args); }
+            catch (TargetInvocationException e) { Report(e.InnerException); }
+        }
+
         /// <summary>A builder's AddComponent with the inspector's values: <paramref name="set"/> runs before the fill rule and Awake.</summary>
         public static T AddComponent<T>(GameObject go, Action<T> set) where T : Component
         {

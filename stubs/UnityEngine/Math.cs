@@ -46,6 +46,7 @@ namespace UnityEngine
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+        public static Vector3 ClampMagnitude(Vector3 v, float maxLength) { return v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v; }
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
         {
             var d = target - current; var m = d.magnitude;
@@ -143,6 +144,7 @@ namespace UnityEngine
     {
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Vector2 size { get { return new Vector2(width, height); } }
     }
 
     public static class Mathf
@@ -214,5 +216,25 @@ namespace UnityEngine
         {
             return timeEnd == timeStart ? valueEnd : Mathf.Lerp(valueStart, valueEnd, (time - timeStart) / (timeEnd - timeStart));
         }
+    }
+}
+
+namespace UnityEngine
+{
+    public struct Plane
+    {
+        public Vector3 normal;
+        public float distance;
+        public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; distance = -Vector3.Dot(normal, inPoint); }
+        /// <summary>Whether the point is on the side the normal points to.</summary>
+        public bool GetSide(Vector3 point) { return Vector3.Dot(normal, point) + distance > 0f; }
+    }
+
+    /// <summary>Immediate-mode GUI: what is drawn is kept (the last texture drawn), nothing is shown.</summary>
+    public static class GUI
+    {
+        public static Color color { get; set; } = Color.white;
+        public static Rect lastDrawnRect { get; private set; }
+        public static void DrawTexture(Rect position, Texture image) { lastDrawnRect = position; }
     }
 }

@@ -185,6 +185,34 @@ public static class PhotonNetwork
         return rooms.Where(r => r.visible).Select(r => r.Listing()).ToArray();
     }
 
+    /// <summary>Makes the host's prefab registered under the name as a networked object of the local player:
+    /// its PhotonView gets a view id, the owner and the data, then its scripts get OnPhotonInstantiate.</summary>
+    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
+    {
+        return Spawn(prefabName, position, rotation, data, player);
+    }
+
+    internal static GameObject Spawn(string prefabName, Vector3 position, Quaternion rotation, object[] data, PhotonPlayer owner)
+    {
+        var prefab = Resources.Load<GameObject>(prefabName);
+        if (prefab == null)
+        {
+            Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder (and not in a subfolder)");
+            return null;
+        }
+        var go = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation);
+        var view = go.GetComponent<PhotonView>();
+        view.viewID = PhotonView.NextViewId();
+        view.owner = owner;
+        view.instantiationData = data;
+        view.prefabName = prefabName;
+        var info = new PhotonMessageInfo { sender = owner, timestamp = time, photonView = view };
+        foreach (var script in go.GetComponents<MonoBehaviour>()) Engine.CallMethod(script, "OnPhotonInstantiate", info);
+        return go;
+    }
+
+    public static void Destroy(GameObject targetGo) { UnityEngine.Object.Destroy(targetGo); }
+
     public static void LoadLevel(string levelName) { SceneManager.LoadScene(levelName); }
     public static void LoadLevel(int levelNumber) { SceneManager.LoadScene(levelNumber); }
 
@@ -229,4 +257,9 @@ public static class PhotonNetwork
         BackgroundTimeout = 60f;
         player = new PhotonPlayer(true, 1);
     }
+}
+
+namespace Photon
+{
+    // PUN's namespace of its MonoBehaviour bases; GameBasic.cs imports it and uses nothing of it.
 }

@@ -41,5 +41,12 @@ public class PhotonPlayer
         Engine.NextFrame(() => Engine.SendToAll("OnPhotonPlayerPropertiesChanged", new object[] { changed }));
     }
 
+    /// <summary>The player of the room (or the local player) with that id, or null.</summary>
+    public static PhotonPlayer Find(int id)
+    {
+        foreach (var p in PhotonNetwork.playerList) if (p.ID == id) return p;
+        return null;
+    }
+
     public override string ToString() { return "#" + ID + " '" + name + "'"; }
 }

@@ -247,7 +247,7 @@ namespace Mirinia.Smokehead.Player
                     {
                         // In deathmatch every hit is sent. In team modes a same-team hit only
                         // shows blood locally and deals no damage.
-                        if (GameManager.instance.GameType == GameType.DEATHMATCH)
+                        if (GameManager.instance.GameType == MPGameType.DeathMatch)
                         {
                             // Goes via the server to all clients, with the shooter's Photon player
                             // ID so the hit can be credited.

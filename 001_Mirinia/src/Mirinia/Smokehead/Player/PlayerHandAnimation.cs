@@ -1,0 +1,40 @@
+using UnityEngine;
+
+namespace Mirinia.Smokehead.Player
+{
+    /// <summary>
+    /// The hand's animations. Nothing is animated here: each one ends at once, and what its end
+    /// event does (the switched hand shown, the reloaded magazine) happens then.
+    /// </summary>
+    public class PlayerHandAnimation : MonoBehaviour
+    {
+        [SerializeField] private Animator animator;
+        private PlayerHand hand;
+
+        public void OnAwake(PlayerHand playerHand)
+        {
+            hand = playerHand;
+        }
+
+        /// <summary>
+        /// The weapon is put away; at the end the next hand is taken.
+        /// </summary>
+        public void ChangeWeapon()
+        {
+            animator.SetTrigger("ChangeWeapon");
+            hand.Transform.root.GetComponent<PlayerController>().ChangeHand();
+        }
+
+        public void Fire() { animator.SetTrigger("Fire"); }
+        public void Zoom(bool isZooming) { animator.SetBool("Zoom", isZooming); }
+
+        /// <summary>
+        /// The magazine is changed; at the end the weapon is refilled and can fire again.
+        /// </summary>
+        public void Reload()
+        {
+            animator.SetTrigger("Reload");
+            hand.OnReloadCompleted();
+        }
+    }
+}
