@@ -134,11 +134,5 @@ namespace Host
             Label(canvas, "LoadingMapText", "Loading the map . . .");
             Engine.AddComponent<LoadingMapScene>(canvas, l => l.popUpManager = currencyPopups);
         }
-
-        /// <summary>A map scene: what of the match is in the build.</summary>
-        static void MapScene()
-        {
-            Camera();
-        }
     }
 }

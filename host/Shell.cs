@@ -16,7 +16,7 @@ namespace Host
     public class Shell
     {
         public const string Help = "commands: press <Type>[#n] <Method> [args...] | toggle <name> on|off | type <name> <text or slider value> | wait <seconds> | show"
-            + " | restart | server <ProfileProperty> <value> | photon room <name> <map> <mode> <players> <max> | photon drop | help | quit";
+            + " | restart | server <ProfileProperty> <value> | photon room <name> <map> <mode> <players> <max> | photon join <name> <team> | photon drop | help | quit";
         readonly TextWriter output;
         readonly Server server;
         readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
@@ -148,10 +148,19 @@ namespace Host
                 output.WriteLine("photon: the connection dropped");
                 return;
             }
+            if (words.Length == 4 && words[1] == "join" && Enum.TryParse<PlayerExtension.Team>(words[3], true, out var team) && PhotonNetwork.room != null)
+            {
+                // What the other player's client sets when it enters the match: its card and its team.
+                var other = PhotonNetwork.Cloud.JoinPlayer(words[2]);
+                other.SetLocalInfo(Newtonsoft.Json.JsonConvert.SerializeObject(new PlayerInfo { playerId = other.ID, name = other.name, team = team }));
+                other.SetPlayerTeam(team);
+                output.WriteLine("photon: " + other.name + " joined the room");
+                return;
+            }
             if (words.Length != 7 || words[1] != "room" || !Enum.TryParse<MPGameType>(words[4], true, out var mode)
                 || !int.TryParse(words[5], out var players) || !byte.TryParse(words[6], out var max))
             {
-                output.WriteLine("usage: photon room <name> <map> <DeathMatch|TeamFlag|TeamEliminationMatch> <players> <max> | photon drop");
+                output.WriteLine("usage: photon room <name> <map> <DeathMatch|TeamFlag|TeamEliminationMatch> <players> <max> | photon join <name> <none|good|bad> | photon drop");
                 return;
             }
             var properties = new ExitGames.Client.Photon.Hashtable { { NetworkManager.MAP_SCENE_KEY, words[3] }, { NetworkManager.MAP_NAME_KEY, words[3] }, { NetworkManager.GAME_TYPE_KEY, (byte)mode } };

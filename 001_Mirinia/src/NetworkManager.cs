@@ -135,7 +135,7 @@ public class NetworkManager : MonoBehaviour
     {
         RPCWeapon rpcWeapon = new RPCWeapon
         {
-            WeaponPath = weapon.HandPrefabPath(),
+            WeaponPath = weapon.FullBodyPath(),
             WeaponCategory = (int)weapon.WeaponCategory,
             WeaponType = (int)weapon.WeaponType,
         };
@@ -147,11 +147,11 @@ public class NetworkManager : MonoBehaviour
         if (gun != null)
         {
             rpcWeapon.IsScopeAvailable = gun.CurrentScope() != null;
-            rpcWeapon.ScopePath = rpcWeapon.IsScopeAvailable ? gun.CurrentScope().HandPrefabPath() : null;
+            rpcWeapon.ScopePath = rpcWeapon.IsScopeAvailable ? gun.CurrentScope().FullBodyPath() : null;
             rpcWeapon.IsTacticalAvailable = gun.CurrentTacticalDevice() != null;
-            rpcWeapon.TacticalPath = rpcWeapon.IsTacticalAvailable ? gun.CurrentTacticalDevice().HandPrefabPath() : null;
+            rpcWeapon.TacticalPath = rpcWeapon.IsTacticalAvailable ? gun.CurrentTacticalDevice().FullBodyPath() : null;
             rpcWeapon.IsSilencerAvailable = gun.CurrentSilencer() != null;
-            rpcWeapon.SilencerPath = rpcWeapon.IsSilencerAvailable ? gun.CurrentSilencer().HandPrefabPath() : null;
+            rpcWeapon.SilencerPath = rpcWeapon.IsSilencerAvailable ? gun.CurrentSilencer().FullBodyPath() : null;
         }
         return rpcWeapon;
     }

@@ -309,11 +309,12 @@ namespace UnityEngine
 
         static void StepFrame()
         {
+            foreach (var mb in behaviours.ToList())
+                if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed) { mb.started = true; CallMessage(mb, "Start", null); }
+            // What arrives for the frame (network messages, a server's answer) is handled as a script's Update does: after the Starts.
             var due = nextFrame.Where(a => a.Key <= Time.frameCount).ToList();
             nextFrame.RemoveAll(a => a.Key <= Time.frameCount);
             foreach (var action in due) UserCall(action.Value);
-            foreach (var mb in behaviours.ToList())
-                if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed) { mb.started = true; CallMessage(mb, "Start", null); }
             foreach (var mb in behaviours.ToList())
                 if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) CallMessage(mb, "Update", null);
             RunInvokes();

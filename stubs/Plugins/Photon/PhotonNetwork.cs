@@ -200,12 +200,14 @@ public static class PhotonNetwork
             Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder (and not in a subfolder)");
             return null;
         }
+        // The prefab's view carries the new id, owner and data while it is copied, so the copy's Awake sees them.
+        var prefabView = prefab.GetComponent<PhotonView>();
+        prefabView.viewID = PhotonView.NextViewId();
+        prefabView.owner = owner;
+        prefabView.instantiationData = data;
+        prefabView.prefabName = prefabName;
         var go = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation);
         var view = go.GetComponent<PhotonView>();
-        view.viewID = PhotonView.NextViewId();
-        view.owner = owner;
-        view.instantiationData = data;
-        view.prefabName = prefabName;
         var info = new PhotonMessageInfo { sender = owner, timestamp = time, photonView = view };
         foreach (var script in go.GetComponents<MonoBehaviour>()) Engine.CallMethod(script, "OnPhotonInstantiate", info);
         return go;
@@ -227,6 +229,15 @@ public static class PhotonNetwork
             rooms.Add(made);
             if (insideLobby) Engine.NextFrame(() => Engine.SendToAll("OnReceivedRoomListUpdate"));
             return made;
+        }
+
+        /// <summary>Another player joins the room this client is in; the room's scripts hear of it in the next frame.</summary>
+        public static PhotonPlayer JoinPlayer(string playerName)
+        {
+            var joined = new PhotonPlayer(false, nextPlayerId++) { name = playerName };
+            room.Add(joined);
+            Engine.NextFrame(() => Engine.SendToAll("OnPhotonPlayerConnected", joined));
+            return joined;
         }
 
         /// <summary>The connection drops, as when the network goes.</summary>

@@ -48,7 +48,8 @@ public class PhotonStream
 
 public class PhotonView : MonoBehaviour
 {
-    static int nextViewId = 1;
+    // Scene views take the ids below 1001 (a scene sets them); instantiated views count from 1001.
+    static int nextViewId = 1001;
     public int viewID;
     public PhotonPlayer owner;
     public object[] instantiationData;

@@ -15,5 +15,18 @@ namespace Mirinia.Smokehead.Player
             playerController = GetComponent<PlayerController>();
             playerFullbody = GetComponentInChildren<PlayerFullbody>(true);
         }
+
+        /// <summary>
+        /// The round is over: the player stops playing until the next round's respawn; the other
+        /// clients' copy of it is put away, as a dead body is.
+        /// </summary>
+        [PunRPC]
+        private void OnGameOverRPC()
+        {
+            if (playerController.PhotonView.isMine)
+                playerController.OnPlayerDie();
+            else
+                playerController.DisablePlayer();
+        }
     }
 }
