@@ -485,7 +485,6 @@ public class GameManager : GameBasic
                         PlayTeamIntelMatch(selectedTeam);
                         break;
                 }
-                OnGameStart();
                 break;
 
             case UIActionType.GAME_MODE_ANIMATION_OVER:
