@@ -166,7 +166,7 @@ namespace Host
                 foreach (var popup in new[] { "score", "kill", "doubleKill", "tripleKill", "quadKill", "rageKill", "longShot", "headShot", "mission", "achivement" })
                 {
                     var go = Child(info, popup, false);
-                    Engine.AddComponent<DisableObject>(go, d => Set(d, "disableTime", 2f));
+                    Clear(Engine.AddComponent<DisableObject>(go, d => Set(d, "disableTime", 2f)), "photonView");
                     Set(p, popup, go);
                 }
             });
@@ -182,7 +182,7 @@ namespace Host
                 prefab = Engine.RegisterPrefab("Pool/" + t, go =>
                 {
                     if (t.ToString().EndsWith("Projectile")) { go.AddComponent<AudioSource>(); go.AddComponent<GrenadeProjectile>(); }
-                    else Engine.AddComponent<DisableObject>(go, d => { Set(d, "isRecycle", true); Set(d, "disableTime", 2f); });
+                    else Clear(Engine.AddComponent<DisableObject>(go, d => { Set(d, "isRecycle", true); Set(d, "disableTime", 2f); }), "photonView");
                 }),
             }).ToArray();
             var all = (PoolType[])Enum.GetValues(typeof(PoolType));
@@ -195,7 +195,7 @@ namespace Host
             pools.DummyObject = Engine.RegisterPrefab("Pool/Dummy", go => { });
         }
 
-        /// <summary>The catalogue's weapons in first person (the hands) and in third person, and the characters: built when a map opens,
+        /// <summary>The catalogue's weapons in first person (the hands) and in third person (put away until held), and the characters: built when a map opens,
         /// so each weapon points at the catalogue's own data, as the prefabs point at the data assets.</summary>
         static void WeaponPrefabs()
         {
@@ -211,6 +211,7 @@ namespace Host
                 }));
                 Engine.RegisterPrefab(gun.FullBodyPath(), go => Engine.AddComponent<FullBodyGun>(go, f =>
                 {
+                    go.SetActive(false);
                     foreach (var slot in new[] { "scopeSpawn", "silencerSpawn", "tacticalDeviceSpawn", "bulletSpawn" }) Set(f, slot, Child(go, slot).transform);
                     f.bulletRay = Engine.Prefab("Pool/Dummy");
                 }));
@@ -218,12 +219,12 @@ namespace Host
             foreach (var knife in data.knifeList)
             {
                 Hand(knife, hand => Engine.AddComponent<Knife>(hand, k => Set(k, "knifeScriptableData", knife)));
-                Engine.RegisterPrefab(knife.FullBodyPath(), go => go.AddComponent<FullBodyKnife>());
+                Engine.RegisterPrefab(knife.FullBodyPath(), go => { go.SetActive(false); go.AddComponent<FullBodyKnife>(); });
             }
             foreach (var grenade in data.grenadeList)
             {
                 Hand(grenade, hand => Engine.AddComponent<Grenade>(hand, g => Set(g, "grenadeScriptableData", grenade)));
-                Engine.RegisterPrefab(grenade.FullBodyPath(), go => go.AddComponent<FullBodyGrenade>());
+                Engine.RegisterPrefab(grenade.FullBodyPath(), go => { go.SetActive(false); go.AddComponent<FullBodyGrenade>(); });
             }
             foreach (var accessory in data.scopeList.Cast<Accessories>().Concat(data.silencerList).Concat(data.tacDeviceList))
             {
@@ -240,6 +241,7 @@ namespace Host
                 hand.AddComponent<AudioSource>();
                 hand.AddComponent<PlayerHandAnimation>();
                 addWeapon(hand);
+                Set(hand.GetComponent<WeaponBase>(), "raycastLayer", (LayerMask)(-1));
                 hand.AddComponent<WeaponHUD>();
                 hand.AddComponent<PlayerHand>();
             });
@@ -257,6 +259,7 @@ namespace Host
             var mainRoot = Child(player, "MainRoot", false);
             var cameraParent = Child(mainRoot, "CameraParent");
             cameraParent.tag = "CameraParent";
+            cameraParent.transform.localPosition = new Vector3(0, 1.6f, 0);
             var camera = Child(cameraParent, "PlayerCamera");
             camera.tag = "MainCamera";
             var handCamera = camera.AddComponent<Camera>();
@@ -275,11 +278,12 @@ namespace Host
                 foreach (var slot in new[] { "gunParent", "grenadeParent", "knifeParent" }) Set(f, slot, Child(body, slot).transform);
                 Set(f, "storeCharacter", character);
             });
-            foreach (var part in new[] { "Head", "Torso", "Hand", "Leg" })
+            foreach (var part in new[] { ("Head", 1.7f), ("Torso", 1.2f), ("Hand", 1f), ("Leg", 0.5f) })
             {
-                var bodyPart = Child(body, part);
-                bodyPart.tag = part;
-                bodyPart.AddComponent<Collider>();
+                var bodyPart = Child(body, part.Item1);
+                bodyPart.tag = part.Item1;
+                bodyPart.transform.localPosition = new Vector3(part.Item1 == "Hand" ? 0.4f : 0, part.Item2, 0);
+                bodyPart.AddComponent<SphereCollider>().radius = part.Item1 == "Head" ? 0.15f : 0.25f;
             }
 
             player.AddComponent<PlayerRPC>();

@@ -16,7 +16,7 @@ namespace Host
     public class Shell
     {
         public const string Help = "commands: press <Type>[#n] <Method> [args...] | toggle <name> on|off | type <name> <text or slider value> | wait <seconds> | show"
-            + " | restart | server <ProfileProperty> <value> | photon room <name> <map> <mode> <players> <max> | photon join <name> <team> | photon drop | help | quit";
+            + " | restart | server <ProfileProperty> <value> | photon room <name> <map> <mode> <players> <max> | photon join <name> <team> | photon spawn|leave <name> | photon hit <name> <body part> <damage> | photon die <name> <body part> | photon drop | help | quit";
         readonly TextWriter output;
         readonly Server server;
         readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
@@ -148,24 +148,59 @@ namespace Host
                 output.WriteLine("photon: the connection dropped");
                 return;
             }
-            if (words.Length == 4 && words[1] == "join" && Enum.TryParse<PlayerExtension.Team>(words[3], true, out var team) && PhotonNetwork.room != null)
-            {
-                // What the other player's client sets when it enters the match: its card and its team.
-                var other = PhotonNetwork.Cloud.JoinPlayer(words[2]);
-                other.SetLocalInfo(Newtonsoft.Json.JsonConvert.SerializeObject(new PlayerInfo { playerId = other.ID, name = other.name, team = team }));
-                other.SetPlayerTeam(team);
-                output.WriteLine("photon: " + other.name + " joined the room");
-                return;
-            }
+            if (words.Length >= 3 && OtherPlayer(words)) return;
             if (words.Length != 7 || words[1] != "room" || !Enum.TryParse<MPGameType>(words[4], true, out var mode)
                 || !int.TryParse(words[5], out var players) || !byte.TryParse(words[6], out var max))
             {
-                output.WriteLine("usage: photon room <name> <map> <DeathMatch|TeamFlag|TeamEliminationMatch> <players> <max> | photon join <name> <none|good|bad> | photon drop");
+                output.WriteLine("usage: photon room <name> <map> <DeathMatch|TeamFlag|TeamEliminationMatch> <players> <max> | photon join <name> <none|good|bad> | photon spawn|leave <name> | photon hit <name> <Head|Torso|Hand|Leg> <damage> | photon die <name> <Head|Torso|Hand|Leg> | photon drop");
                 return;
             }
             var properties = new ExitGames.Client.Photon.Hashtable { { NetworkManager.MAP_SCENE_KEY, words[3] }, { NetworkManager.MAP_NAME_KEY, words[3] }, { NetworkManager.GAME_TYPE_KEY, (byte)mode } };
             PhotonNetwork.Cloud.AddRoom(words[2], max, players, properties, new[] { NetworkManager.MAP_NAME_KEY, NetworkManager.GAME_TYPE_KEY });
             output.WriteLine("photon: room " + words[2] + " made by another player");
+        }
+
+        /// <summary>Another player's client, played from here: it joins with its card, team and loadout, instantiates its player
+        /// in front of ours, shoots us, dies by our hand, or leaves. False when the words are none of these.</summary>
+        bool OtherPlayer(string[] words)
+        {
+            if (PhotonNetwork.room == null) return false;
+            if (words[1] == "join" && words.Length == 4 && Enum.TryParse<PlayerExtension.Team>(words[3], true, out var team))
+            {
+                var joined = PhotonNetwork.Cloud.JoinPlayer(words[2]);
+                joined.SetLocalInfo(Newtonsoft.Json.JsonConvert.SerializeObject(new PlayerInfo { playerId = joined.ID, name = joined.name, team = team }));
+                joined.SetPlayerTeam(team);
+                // The same loadout as ours.
+                joined.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { NetworkManager.PLAYER_DATA_KEY, PhotonNetwork.player.GetData() } });
+                output.WriteLine("photon: " + joined.name + " joined the room");
+                return true;
+            }
+            var other = PhotonNetwork.playerList.FirstOrDefault(p => p.name == words[2] && !p.isLocal);
+            var ours = GameManager.instance != null ? GameManager.instance.playerController : null;
+            var its = UnityEngine.Object.FindObjectsOfType<Mirinia.Smokehead.Player.PlayerController>().FirstOrDefault(c => c.PhotonView.owner == other);
+            if (other == null) return false;
+            switch (words[1])
+            {
+                case "spawn" when ours != null && its == null:
+                    var path = DataManager.instance.playerData.CurrentCharacter().GetCharacterPrefabPath();
+                    PhotonNetwork.Cloud.Instantiate(other, path, ours.Position + ours.Forward * 5, Quaternion.identity, new object[] { (byte)other.GetPlayerTeam() });
+                    output.WriteLine("photon: " + other.name + " is in the match");
+                    return true;
+                case "hit" when ours != null && words.Length == 5 && float.TryParse(words[4], NumberStyles.Float, CultureInfo.InvariantCulture, out var damage):
+                    PhotonNetwork.Cloud.RPC(other, ours.PhotonView, "OnHit", words[3], ours.Position, "G_RIFLE1", damage, other.ID);
+                    output.WriteLine("photon: " + other.name + " hit you (" + words[3] + ", " + damage + ")");
+                    return true;
+                case "die" when ours != null && its != null && words.Length == 4:
+                    var weapon = ours.m_CurrentHand.Weapon;
+                    PhotonNetwork.Cloud.RPC(other, its.PhotonView, "OnPlayerDieRPC", 100f, words[3], its.Position, weapon.GetWeaponCategory(), weapon.GetWeaponId(), PhotonNetwork.player.ID);
+                    output.WriteLine("photon: " + other.name + " died by your " + weapon.GetWeaponId());
+                    return true;
+                case "leave":
+                    PhotonNetwork.Cloud.LeavePlayer(other);
+                    output.WriteLine("photon: " + other.name + " left the room");
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>Types text into a named InputField, or moves a named Slider to a value.</summary>

@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine (not Unity's code): physics holds values only; a raycast hits nothing.
+// Stand-in for the Unity engine (not Unity's code): no physics engine; a raycast meets colliders taken as spheres round their
+// objects, and a character controller moves freely.
+using System.Linq;
+
 namespace UnityEngine
 {
     public struct RaycastHit
@@ -27,17 +30,49 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, -1); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, -1); }
+
+        /// <summary>The nearest collider of the mask's layers the ray meets within the distance; one the ray starts inside is not met, as in Unity.
+        /// A character controller is the body's mover here, not a target.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default;
+            var found = false;
+            foreach (var c in Colliders(layerMask))
+            {
+                var center = c.transform.position;
+                var r = c.Radius;
+                var fromCenter = ray.origin - center;
+                var b = Vector3.Dot(fromCenter, ray.direction);
+                var inside = fromCenter.sqrMagnitude - r * r;
+                if (inside <= 0 || b * b - inside < 0) continue;
+                var t = -b - Mathf.Sqrt(b * b - inside);
+                if (t < 0 || t > maxDistance) continue;
+                maxDistance = t;
+                found = true;
+                var point = ray.GetPoint(t);
+                hitInfo = new RaycastHit { point = point, normal = (point - center).normalized, distance = t, collider = c };
+            }
+            return found;
+        }
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius)
+        {
+            return Colliders(-1).Where(c => (c.transform.position - position).magnitude <= radius + c.Radius).ToArray();
+        }
+
+        static System.Collections.Generic.IEnumerable<Collider> Colliders(int layerMask)
+        {
+            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !c.isTrigger && !(c is CharacterController) && (layerMask & (1 << c.gameObject.layer)) != 0);
+        }
     }
 
-    public class Collider : Component { public bool enabled { get; set; } = true; public bool isTrigger { get; set; } }
+    public class Collider : Component { public bool enabled { get; set; } = true; public bool isTrigger { get; set; } internal virtual float Radius { get { return 0.5f; } } }
     public class BoxCollider : Collider { }
     public class CapsuleCollider : Collider { }
-    public class SphereCollider : Collider { }
+    public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; internal override float Radius { get { return radius; } } }
 
     public class CharacterController : Collider
     {

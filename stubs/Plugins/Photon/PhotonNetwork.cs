@@ -240,6 +240,26 @@ public static class PhotonNetwork
             return joined;
         }
 
+        /// <summary>Another player's client instantiates a networked prefab: this client makes its copy (not its own).</summary>
+        public static GameObject Instantiate(PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation, object[] data)
+        {
+            return Spawn(prefabName, position, rotation, data, owner);
+        }
+
+        /// <summary>Another player's client calls an RPC on a view; this client receives it.</summary>
+        public static void RPC(PhotonPlayer sender, PhotonView view, string methodName, params object[] parameters)
+        {
+            Engine.UserCall(() => view.Receive(methodName, parameters, sender));
+        }
+
+        /// <summary>Another player leaves the room: its networked objects go with it, and the room's scripts hear of it in the next frame.</summary>
+        public static void LeavePlayer(PhotonPlayer left)
+        {
+            room.Remove(left);
+            foreach (var view in UnityEngine.Object.FindObjectsOfType<PhotonView>().Where(v => v.owner == left)) UnityEngine.Object.Destroy(view.gameObject);
+            Engine.NextFrame(() => Engine.SendToAll("OnPhotonPlayerDisconnected", left));
+        }
+
         /// <summary>The connection drops, as when the network goes.</summary>
         public static void DropConnection()
         {

@@ -1,10 +1,12 @@
+using System.Collections;
 using UnityEngine;
 
 namespace Mirinia.Smokehead.Player
 {
     /// <summary>
-    /// The hand's animations. Nothing is animated here: each one ends at once, and what its end
-    /// event does (the switched hand shown, the reloaded magazine) happens then.
+    /// The hand's animations. Nothing is animated here: each one ends at once (putting a weapon
+    /// away, in the next frame), and what its end event does (the switched hand shown, the reloaded
+    /// magazine) happens then.
     /// </summary>
     public class PlayerHandAnimation : MonoBehaviour
     {
@@ -17,11 +19,18 @@ namespace Mirinia.Smokehead.Player
         }
 
         /// <summary>
-        /// The weapon is put away; at the end the next hand is taken.
+        /// The weapon is put away; at the end (the next frame here) the hand the player switched to
+        /// is taken.
         /// </summary>
         public void ChangeWeapon()
         {
             animator.SetTrigger("ChangeWeapon");
+            StartCoroutine(WeaponPutAway());
+        }
+
+        IEnumerator WeaponPutAway()
+        {
+            yield return null;
             hand.Transform.root.GetComponent<PlayerController>().ChangeHand();
         }
 
