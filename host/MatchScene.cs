@@ -55,7 +55,9 @@ namespace Host
             Own<GameTimerPanel>(Child(canvas, "GameTimerPanel", false), t => { });
             Own<MiniMapPanel>(Child(canvas, "MiniMapPanel", false), m => { });
             var pause = Child(canvas, "PausePanel", false);
-            PlayerListBase list = mode == MPGameType.DeathMatch ? (PlayerListBase)pause.AddComponent<DeathMatchPlayerList>() : pause.AddComponent<TeamMatchPlayerList>();
+            PlayerListBase list = mode == MPGameType.DeathMatch
+                ? (PlayerListBase)Engine.AddComponent<DeathMatchPlayerList>(pause, l => { l.currentPlayers = Rows(pause, "Player", 8); l.currentSpectrators = Rows(pause, "Spectator", 8); })
+                : Engine.AddComponent<TeamMatchPlayerList>(pause, l => { l.goodTeamPlayers = Rows(pause, "Good", 4); l.badTeamPlayers = Rows(pause, "Bad", 4); l.currentSpectrators = Rows(pause, "Spectator", 8); });
             Engine.AddComponent<PausePanel>(pause, p => p.playerListBase = list);
             Own<SettingsPanel>(Child(canvas, "SettingsPanel", false), s => { });
             var respawn = Child(canvas, "RespawnPanel", false);
@@ -88,6 +90,12 @@ namespace Host
                             f.SetValue(c, Child(go, f.Name).AddComponent(f.FieldType));
                 set(c);
             });
+        }
+
+        /// <summary>A table's rows (hidden until a player fills one): name, score, kills, deaths, ratio, kill sign and rank.</summary>
+        static System.Collections.Generic.List<PlayerItemBar> Rows(GameObject table, string name, int count)
+        {
+            return Enumerable.Range(0, count).Select(i => Own<PlayerItemBar>(Child(table, name + "Row" + i, false), r => { })).ToList();
         }
 
         static void TeamSlot(SelectTeamPanel panel, string field, int id, GameObject parent)
@@ -132,8 +140,13 @@ namespace Host
             var yours = Child(over, "YourResult", false);
             Own<PlayerGameResultUI>(yours, p => { });
             var game = Child(over, "GameResult", false);
-            if (mode == MPGameType.DeathMatch) Own<GameResultDeathMatch>(game, g => { });
-            else Own<GameResultTeamMatch>(game, g => { });
+            if (mode == MPGameType.DeathMatch) Own<GameResultDeathMatch>(game, g => g.playerItemList = Rows(game, "Result", 8));
+            else Own<GameResultTeamMatch>(game, g =>
+            {
+                g.protectorPlayerItemList = Rows(game, "GoodResult", 4);
+                g.predatorsPlayerItemList = Rows(game, "BadResult", 4);
+                g.spectratorsPlayerItemList = Rows(game, "SpectatorResult", 8);
+            });
             Engine.AddComponent<GameOverPanel>(over, g =>
             {
                 g.yourResult = yours;
@@ -159,7 +172,7 @@ namespace Host
                 return slot;
             }).ToArray());
             var scoreInfo = Child(info, "ScoreInfo");
-            Engine.AddComponent<ScoreInfo>(scoreInfo, s => { Set(s, "scoreBase", (RectTransform)scoreInfo.transform); Set(s, "score", Label(scoreInfo, "ScoreText")); });
+            Engine.AddComponent<ScoreInfo>(scoreInfo, s => { Set(s, "scoreBase", (RectTransform)scoreInfo.transform); Set(s, "score", Label(scoreInfo, "ScoreText")); Set(s, "showTime", 2f); });
             Engine.AddComponent<GameInfoPanel>(info, p =>
             {
                 Set(p, "gameMode", banner);

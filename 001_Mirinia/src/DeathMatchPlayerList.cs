@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Mirinia.Smokehead;
 
 /// <summary>
-/// Deathmatch scoreboard: every player from the all team sorted into fixed bars, plus a separate
+/// Deathmatch scoreboard: every player of the death match (team none) sorted into fixed bars, plus a separate
 /// spectator section.
 /// </summary>
 public class DeathMatchPlayerList : PlayerListBase
@@ -25,7 +25,7 @@ public class DeathMatchPlayerList : PlayerListBase
 		DisableAllPlayerItems ();
 		spectrator.SetActive (false);
 		DisableAllSpectratorItems ();
-		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.all, out deathMatchPalyers))
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.none, out deathMatchPalyers))
 		{
 			// Sorts the shared list in place, so the order GameManager holds changes too.
 			deathMatchPalyers.Sort();
@@ -49,7 +49,7 @@ public class DeathMatchPlayerList : PlayerListBase
 		spectrator.SetActive (false);
 		DisableAllSpectratorItems ();
 		
-		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.all, out deathMatchPalyers))
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.none, out deathMatchPalyers))
 		{
 			deathMatchPalyers.Sort();
 			EnableRequiredPlayerItems(deathMatchPalyers);

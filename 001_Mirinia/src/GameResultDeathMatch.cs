@@ -33,7 +33,7 @@ public class GameResultDeathMatch : MonoBehaviour
         // remain.
         DisableAllPlayerItems();
         List<PlayerInfo> tempPlayerInfoList;
-        if (GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.deathMatch, out tempPlayerInfoList))
+        if (GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.none, out tempPlayerInfoList))
         {
             EnableRequiredPlayerItems(tempPlayerInfoList);
         }

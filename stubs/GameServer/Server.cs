@@ -25,6 +25,8 @@ namespace GameServer
         {
             public string playerData;
             public string playerProfile;
+            /// <summary>The player's missions with their progress, as the match last posted them.</summary>
+            public string missions;
             public int energy = MaxEnergy;
             /// <summary>When the next energy point comes back (while below the maximum).</summary>
             public DateTime nextRefill;
@@ -91,6 +93,7 @@ namespace GameServer
             paths["player/profile/set"] = form => Store(form, (p, json) => p.playerProfile = json);
             paths["player/data/set"] = form => Store(form, (p, json) => p.playerData = json);
             paths["mission/get"] = Missions;
+            paths["mission/set"] = form => Store(form, (p, json) => p.missions = json);
             paths["player/email/replace"] = ReplaceEmail;
             paths["blackmarket/get"] = BlackMarket;
             paths["blackmarket/set"] = SetBlackMarketItem;
@@ -277,8 +280,10 @@ namespace GameServer
 
         object Missions(Dictionary<string, string> form)
         {
-            Field(form, "email");
             var missions = Engine.Read<PlayerMissionData>();
+            // A player's own progress once a match has posted it; else the day's missions from the start.
+            if (players.TryGetValue(Field(form, "email"), out var player) && player.missions != null)
+                return new { error = "", data = JsonConvert.DeserializeObject<List<PlayerMission>>(player.missions), refresh_after = missions.timer };
             return new { error = "", data = missions.playerMissions, refresh_after = missions.timer };
         }
 

@@ -1,0 +1,182 @@
+using System.Linq;
+using System.Reflection;
+using Mirinia.Smokehead.Player;
+using Mirinia.Smokehead.Weapon;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Smokehead.Tests
+{
+    /// <summary>A death match round with another player, Ann, played through the Photon stand-in's side: firing, reloading, zooming,
+    /// switching, the grenade, being hit and killed, killing, and players coming and going.</summary>
+    public class CombatTests
+    {
+        static Game EnterRound()
+        {
+            var game = new Game(withServer: true);
+            game.EnterProfile();
+            game.Run("toggle QuickMatchButton on", "press QuickMatchPopUp JoinQuickStartGame", "wait 2",
+                "press LoadingPanel OnReadyButtonClick", "press SpawnPanel OnTapToPlay", "photon join Ann none", "wait 4",
+                "press RespawnPanel OnRespawnClick", "wait 0.2", "photon spawn Ann");
+            return game;
+        }
+
+        static PlayerController Ours { get { return GameManager.instance.playerController; } }
+
+        static string LastSound(Component weapon) { return weapon.GetComponent<AudioSource>().lastOneShot.name; }
+
+        [Fact]
+        public void A_shot_spends_the_magazine_with_flash_and_sound_reload_refills_it_and_an_empty_gun_dry_fires()
+        {
+            using (var game = EnterRound())
+            {
+                game.Run("press PlayerInput Fire", "wait 0.3", "press PlayerInput StopFire");
+                var gun = (Gun)Ours.m_CurrentHand.Weapon;
+                Assert.Equal("29\n90", Game.TextOf("ammoText"));
+                Assert.True(Game.Shown("muzzleFlash"));
+                Assert.Equal("fireClip", LastSound(gun));
+
+                game.Run("press PlayerInput Reload", "wait 0.1");
+                Assert.Equal("30\n89", Game.TextOf("ammoText"));
+
+                foreach (var field in new[] { "currentAmmo", "ammoLeft" })
+                    typeof(Gun).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gun, 0);
+                game.Run("press PlayerInput Reload", "wait 0.1");
+                Assert.Equal("dryFireClip", LastSound(gun));
+                Assert.Equal("0\n0", Game.TextOf("ammoText"));
+            }
+        }
+
+        [Fact]
+        public void Zoom_toggles_and_each_switch_changes_the_hand_the_HUD_and_the_stored_hand_index_and_the_knife_swings()
+        {
+            using (var game = EnterRound())
+            {
+                game.Run("press PlayerInput Zoom");
+                Assert.True(Ours.m_CurrentHand.Weapon.isZooming);
+                game.Run("press PlayerInput Zoom");
+                Assert.False(Ours.m_CurrentHand.Weapon.isZooming);
+
+                void Switch(string input, string hand, int index)
+                {
+                    game.Run("press PlayerInput " + input, "wait 0.1");
+                    Assert.Equal(hand, Ours.m_CurrentHand.name);
+                    Assert.True(Game.Shown(hand));
+                    Assert.Equal(index, PhotonNetwork.player.GetCurrentHandIndex());
+                }
+                Switch("SecondaryWeapon", "Glock(Clone)", 1);
+                Assert.Equal("12\n36", Game.TextOf("ammoText"));
+                Switch("Knife", "Kukri(Clone)", 2);
+                game.Run("press PlayerInput Fire", "wait 0.2", "press PlayerInput StopFire");
+                Assert.Equal("fireClip", LastSound(Ours.m_CurrentHand.Weapon));
+                Switch("NextWeapon", "AK47(Clone)", 0);
+                Switch("PreviousWeapon", "Kukri(Clone)", 2);
+                Switch("PrimaryWeapon", "AK47(Clone)", 0);
+                Assert.Equal("30\n90", Game.TextOf("ammoText"));
+            }
+        }
+
+        [Fact]
+        public void A_grenade_lowers_the_count_flies_from_the_pool_and_the_hand_returns_to_the_gun()
+        {
+            using (var game = EnterRound())
+            {
+                game.Run("press PlayerInput Grenade", "wait 0.2", "press PlayerInput ThrowGrenade");
+                Assert.Equal("1", Game.TextOf("grenadeCount"));
+                var projectile = Object.FindObjectOfType<GrenadeProjectile>();
+                Assert.Equal("DigiGrenadeProjectile(Clone)", projectile.name);
+                Assert.Equal("AK47(Clone)", Ours.m_CurrentHand.name);
+                game.Run("wait 3");
+                Assert.True(projectile.HasExploded);
+                Assert.False(projectile.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void Hits_take_armour_then_health_a_killing_hit_shows_the_killer_and_counts_the_death_and_respawn_restores_the_player()
+        {
+            using (var game = EnterRound())
+            {
+                game.Run("photon hit Ann Torso 50");
+                Assert.Equal("0", Game.TextOf("armorText"));
+                Assert.True(int.Parse(Game.TextOf("healthText")) < 100);
+                Assert.True(Game.Shown("bloodSprite"));
+
+                game.Run("photon hit Ann Head 200", "wait 0.5");
+                Assert.True(Game.Shown("RespawnPanel"));
+                Assert.Equal("Ann", Game.TextOf("killerName"));
+                Assert.Equal(1, DataManager.instance.playerProfile.TotalDeath);
+                Assert.False(Ours.IsAlive);
+
+                game.Run("wait 3", "press RespawnPanel OnRespawnClick", "wait 0.2");
+                Assert.True(Ours.IsAlive);
+                Assert.Equal("100", Game.TextOf("healthText"));
+                Assert.Equal("30\n90", Game.TextOf("ammoText"));
+                Assert.Contains(Ours.Position, GameObject.Find("SpawnPoints").GetComponent<GameZoneDeathMatch>().playerSpawnPoints.Select(p => p.transform.position));
+            }
+        }
+
+        [Fact]
+        public void A_kill_scores_counts_a_head_shot_raises_the_rank_at_its_threshold_and_posts_profile_and_missions()
+        {
+            using (var game = EnterRound())
+            {
+                var profile = DataManager.instance.playerProfile;
+                profile.TotalScore = 90;
+                game.Run("photon die Ann Head", "wait 1");
+                Assert.Equal("+30", Game.TextOf("ScoreText"));
+                Assert.True(Game.Shown("headShot"));
+                game.Run("wait 1");
+
+                var info = JsonConvert.DeserializeObject<PlayerInfo>(PhotonNetwork.player.GetLocalInfo());
+                Assert.Equal(1, info.kills);
+                Assert.Equal(30, info.score);
+                Assert.Equal(1, GameManager.instance.currentGame.totalHeadshot);
+                Assert.Equal(120, profile.TotalScore);
+                Assert.Equal(2, profile.CurrentRank);
+
+                var email = PlayerPrefs.GetString("email_ID");
+                Assert.Equal(1, (int)JObject.Parse(game.Server.Find(email).playerProfile)["TotalKills"]);
+                var missions = JArray.Parse(game.Server.Find(email).missions);
+                Assert.Equal(1, (int)missions[0]["CurrentCompleted"]);
+                Assert.Equal(30, (int)missions[2]["CurrentCompleted"]);
+            }
+        }
+
+        [Fact]
+        public void A_mission_completed_by_a_kill_is_marked_and_pops_up()
+        {
+            using (var game = EnterRound())
+            {
+                var scoreMission = DataManager.instance.playerMissionData.playerMissions[2];
+                scoreMission.CurrentCompleted = 990;
+                game.Run("photon die Ann Torso", "wait 0.5");
+                Assert.True(scoreMission.Completed);
+                Assert.True(Game.Shown("mission"));
+            }
+        }
+
+        [Fact]
+        public void Players_coming_and_going_show_in_the_feed_the_scoreboard_and_the_counts()
+        {
+            using (var game = EnterRound())
+            {
+                bool Feed(string line) => Object.FindObjectsOfType<UnityEngine.UI.Text>().Any(t => t.text.Contains(line));
+                game.Run("photon join Cy none", "wait 0.2");
+                Assert.True(Feed("Cy</color> </b> has joined game"));
+                Assert.Equal("3", Game.TextOf("teamBadScore"));
+                game.Run("press GameTimerPanel OnPausePressed");
+                Assert.Equal(new[] { "Bob", "Ann", "Cy" }, Enumerable.Range(0, 3).Select(i => GameObject.Find("PlayerRow" + i).transform.Find("name").GetComponent<UnityEngine.UI.Text>().text).OrderBy(n => n != "Bob").ThenBy(n => n));
+
+                game.Run("press PausePanel OnResumePressed", "photon leave Ann", "wait 0.2");
+                Assert.True(Feed("Ann</color> </b> has left game"));
+                Assert.Equal("2", Game.TextOf("teamBadScore"));
+                Assert.DoesNotContain(Object.FindObjectsOfType<PlayerController>(), c => !c.IsOwner);
+                game.Run("press GameTimerPanel OnPausePressed");
+                Assert.Null(GameObject.Find("PlayerRow2"));
+            }
+        }
+    }
+}
