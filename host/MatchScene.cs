@@ -129,7 +129,15 @@ namespace Host
                     Engine.AddComponent<GameTeamEliminationMatch>(zone, z => { z.goodPlayerSpawnPoints = side("GoodSpawn", -20); z.badPlayerSpawnPoints = side("BadSpawn", 20); });
                     break;
                 default:
-                    Engine.AddComponent<GameZoneIntelMatch>(zone, z => { z.goodPlayerSpawnPoints = side("GoodSpawn", -20); z.badPlayerSpawnPoints = side("BadSpawn", 20); });
+                    Engine.AddComponent<GameZoneIntelMatch>(zone, z =>
+                    {
+                        z.goodPlayerSpawnPoints = side("GoodSpawn", -20);
+                        z.badPlayerSpawnPoints = side("BadSpawn", 20);
+                        z.goodFlag = Child(zone, "GoodFlag").transform;
+                        z.goodFlag.position = new Vector3(-24, 0, 0);
+                        z.badFlag = Child(zone, "BadFlag").transform;
+                        z.badFlag.position = new Vector3(24, 0, 0);
+                    });
                     break;
             }
         }
