@@ -128,6 +128,8 @@ public class GameDataManager
             ShowUI(GameDataType.Kill);
         }
 
+        // Counted and reset only once the popup and the mission above have read the completion.
+        CheckForKillCompletion(serverGun);
 		Debug.Log("gun data " + serverGun.headShot);
         serverGun.totalKill++;
         DataManager.instance.playerData.SetGunServerData(serverGun);
@@ -150,8 +152,6 @@ public class GameDataManager
         SetDataInKill(doubleKill);
         SetDataInKill(tripleKill);
         SetDataInKill(quadKill);
-
-        CheckForKillCompletion(gun);
     }
 
     void CheckForKillCompletion(GunServerData gun)

@@ -212,7 +212,6 @@ public class GameManager : GameBasic
     void OnPhotonPlayerPropertiesChanged(object[] playerAndUpdatedProps)
     {
         OnPlayerPropertiesChangedInGame(playerAndUpdatedProps);
-        multiPlayerServer.OnPlayerPropertiesChangedInGame(playerAndUpdatedProps);
     }
 
 

@@ -119,7 +119,7 @@ namespace Smokehead.Tests
         }
 
         [Fact]
-        public void A_kill_scores_counts_a_head_shot_raises_the_rank_at_its_threshold_and_posts_profile_and_missions()
+        public void A_kill_scores_counts_a_head_shot_raises_the_rank_at_its_threshold_posts_profile_and_missions_and_a_second_is_a_double_kill()
         {
             using (var game = EnterRound())
             {
@@ -142,6 +142,10 @@ namespace Smokehead.Tests
                 var missions = JArray.Parse(game.Server.Find(email).missions);
                 Assert.Equal(1, (int)missions[0]["CurrentCompleted"]);
                 Assert.Equal(30, (int)missions[2]["CurrentCompleted"]);
+
+                game.Run("photon join Cy none", "photon spawn Cy", "photon die Cy Torso", "wait 0.5");
+                Assert.Equal(1, GameManager.instance.currentGame.doubleKill);
+                Assert.True(Game.Shown("doubleKill"));
             }
         }
 

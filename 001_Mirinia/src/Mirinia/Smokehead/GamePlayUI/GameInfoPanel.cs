@@ -63,6 +63,9 @@ namespace Mirinia.Smokehead.GamePlayUI {
 			case GameDataType.Kill:
 				kill.SetActive(true);
 				break;	
+			case GameDataType.DoubleKill:
+				doubleKill.SetActive(true);
+				break;
 			case GameDataType.LongShot:
 				longShot.SetActive(true);
 				break;
