@@ -67,7 +67,7 @@ namespace Host
             var restart = Child(canvas, "RestartPanel", false);
             Own<RestartPanel>(restart, r => r.energyManager = energy);
             GameInfo(canvas);
-            var panels = Engine.AddComponent<PanelManager>(canvas, p => Set(p, "selectTeamPanel", selectTeam));
+            Engine.AddComponent<PanelManager>(canvas, p => Set(p, "selectTeamPanel", selectTeam));
 
             // The local player is set at spawn, not in the scene.
             var manager = Child(null, "GameManager", false);
