@@ -79,6 +79,23 @@ namespace Smokehead.Tests
         }
 
         [Fact]
+        public void Crouching_lowers_the_view_and_shows_on_the_HUD_and_the_body_until_the_player_stands()
+        {
+            using (var game = EnterRound())
+            {
+                var view = GameObject.Find("MainRoot").transform;
+                var body = Ours.GetComponentInChildren<Mirinia.Smokehead.Player.Animation.PlayerFullbodyAnimation>(true);
+                game.Run("press PlayerInput Crouch");
+                Assert.True(view.localPosition.y < 0);
+                Assert.Equal("crouchUp", GameObject.Find("crouch").GetComponent<UnityEngine.UI.Image>().sprite.name);
+                Assert.True(body.GetComponentInChildren<Animator>(true).GetBool("Crouch"));
+                game.Run("press PlayerInput StandUp");
+                Assert.Equal(0, view.localPosition.y);
+                Assert.Equal("crouchDown", GameObject.Find("crouch").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            }
+        }
+
+        [Fact]
         public void A_grenade_lowers_the_count_flies_from_the_pool_and_the_hand_returns_to_the_gun()
         {
             using (var game = EnterRound())

@@ -658,6 +658,19 @@ namespace Mirinia.Smokehead.Player
             playerCamera.Crouch(isCrouch);
         }
 
+        public override void OnStartCrouchReaction()
+        {
+            ToggleCrouch(true);
+            GameManager.instance.OnCrouch(true);
+            fullBody.EnableCrouch();
+        }
+        public override void OnStopCrouchReaction()
+        {
+            ToggleCrouch(false);
+            GameManager.instance.OnCrouch(false);
+            fullBody.DisableCrouch();
+        }
+
         public override void OnStartPrimaryWeaponChangeReaction()
         {
             SwitchWeapon(WeaponCategory.Gun);
