@@ -121,7 +121,7 @@ namespace Smokehead.Tests
                 Assert.True(int.Parse(Game.TextOf("healthText")) < 100);
                 Assert.True(Game.Shown("bloodSprite"));
 
-                game.Run("photon hit Ann Head 200", "wait 0.5");
+                game.Run("press PlayerInput Knife", "wait 0.1", "photon hit Ann Head 200", "wait 0.5");
                 Assert.True(Game.Shown("RespawnPanel"));
                 Assert.Equal("Ann", Game.TextOf("killerName"));
                 Assert.Equal(1, DataManager.instance.playerProfile.TotalDeath);
@@ -131,6 +131,7 @@ namespace Smokehead.Tests
                 Assert.True(Ours.IsAlive);
                 Assert.Equal("100", Game.TextOf("healthText"));
                 Assert.Equal("30\n90", Game.TextOf("ammoText"));
+                Assert.Equal(0, PhotonNetwork.player.GetCurrentHandIndex());
                 Assert.Contains(Ours.Position, GameObject.Find("SpawnPoints").GetComponent<GameZoneDeathMatch>().playerSpawnPoints.Select(p => p.transform.position));
             }
         }

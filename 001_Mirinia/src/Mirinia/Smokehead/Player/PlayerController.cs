@@ -294,6 +294,7 @@ namespace Mirinia.Smokehead.Player
                 playerHandsArray[i].GameObject.SetActive(false);
             }
             activeHandIndex = 0;
+            PhotonNetwork.player.SetCurrentHandIndex(activeHandIndex);
             playerHandsArray[activeHandIndex].GameObject.SetActive(true);
             m_CurrentHand = playerHandsArray[activeHandIndex];
             playerCamera.SetWeapon(m_CurrentHand);
