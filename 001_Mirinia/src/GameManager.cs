@@ -753,7 +753,7 @@ public class GameManager : GameBasic
                 break;
             case PlayerExtension.Team.bad:
 
-                if (!goodTeamWon)
+                if (multiPlayerServer.BadTeamScore > multiPlayerServer.GoodTeamScore)
                 {
                     switch (type)
                     {

@@ -88,6 +88,18 @@ namespace Smokehead.Tests
         }
 
         [Fact]
+        public void A_team_round_without_a_lead_is_a_tie_won_by_neither_side()
+        {
+            using (var game = EnterMatch(modeSteps: 2))
+            {
+                game.Run("press LoadingPanel OnReadyButtonClick", "press SelectTeamPanel OnSelectTeam 1", "press SpawnPanel OnTapToPlay",
+                    "photon join Ann good", "wait 4", "press RespawnPanel OnRespawnClick", "wait 12");
+                Assert.Equal("Tie", Game.TextOf("badTeamResult"));
+                Assert.Equal(0, DataManager.instance.playerProfile.TotalFlagMatchWon);
+            }
+        }
+
+        [Fact]
         public void At_time_out_the_results_show_the_profile_is_posted_and_the_next_round_costs_energy_or_exit_goes_home()
         {
             using (var game = EnterMatch())
