@@ -718,6 +718,8 @@ public class GameManager : GameBasic
                 break;
         }
         currentGame.gameDuration = time;
+        // The next call counts from here, so no stretch of play is added twice.
+        gameStartTime = Time.time;
     }
 
     private void OnDeathMatchOver()

@@ -104,6 +104,7 @@ namespace Smokehead.Tests
         {
             using (var game = EnterMatch())
             {
+                var ready = Time.time;
                 game.Run("press LoadingPanel OnReadyButtonClick", "press SpawnPanel OnTapToPlay", "photon join Ann none", "wait 4", "press RespawnPanel OnRespawnClick", "wait 12");
                 Assert.True(Game.Shown("GameOverPanel") && Game.Shown("YourResult") && Game.Shown("GameResult"));
                 Assert.Equal("Bob", Game.TextOf("bestPlayerName"));
@@ -120,6 +121,7 @@ namespace Smokehead.Tests
                 game.Run("press GameTimerPanel OnPausePressed", "press PausePanel OnExitPressed", "wait 2");
                 Assert.Equal("PlayerProfile", Engine.ActiveScene);
                 Assert.Equal(2, (int)ServerProfile(game)["TotalDeathMatchPlayed"]);
+                Assert.InRange(DataManager.instance.playerProfile.TotalTimeDeathMatchPlayed, 40f, Time.time - ready);
             }
         }
     }
