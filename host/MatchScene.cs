@@ -84,10 +84,9 @@ namespace Host
         {
             return Engine.AddComponent<T>(go, c =>
             {
-                for (var t = typeof(T); t != typeof(MonoBehaviour); t = t.BaseType)
-                    foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && (f.FieldType == typeof(Text) || f.FieldType == typeof(Image)) && f.GetValue(c) == null)
-                            f.SetValue(c, Child(go, f.Name).AddComponent(f.FieldType));
+                foreach (var f in Engine.SerializedFields(typeof(T)))
+                    if ((f.FieldType == typeof(Text) || f.FieldType == typeof(Image)) && f.GetValue(c) == null)
+                        f.SetValue(c, Child(go, f.Name).AddComponent(f.FieldType));
                 set(c);
             });
         }
@@ -100,7 +99,7 @@ namespace Host
 
         static void TeamSlot(SelectTeamPanel panel, string field, int id, GameObject parent)
         {
-            var slot = typeof(SelectTeamPanel).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            var slot = Slot(typeof(SelectTeamPanel), field);
             var team = slot.GetValue(panel);
             Set(team, "id", id);
             Set(team, "noOfPlayersText", Label(parent, field + "Players"));

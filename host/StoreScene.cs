@@ -48,9 +48,7 @@ namespace Host
         {
             foreach (var name in fields)
             {
-                FieldInfo f = null;
-                for (var t = c.GetType(); f == null && t != null; t = t.BaseType)
-                    f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                var f = Slot(c.GetType(), name);
                 if (f.GetValue(c) is Component filled && filled.transform.IsChildOf(c.transform)) UnityEngine.Object.DestroyImmediate(filled.gameObject);
                 f.SetValue(c, null);
             }

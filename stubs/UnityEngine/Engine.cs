@@ -435,7 +435,8 @@ namespace UnityEngine
         }
 
         // ---- the fill rule: what a scene file would give a component's serialized fields ---------------------
-        internal static IEnumerable<FieldInfo> SerializedFields(Type type)
+        /// <summary>The fields the inspector shows (and a scene file holds) of a script or asset type, its base classes' included.</summary>
+        public static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
