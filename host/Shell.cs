@@ -16,11 +16,11 @@ namespace Host
     public class Shell
     {
         public const string Help = "commands: press <Type>[#n] <Method> [args...] | toggle <name> on|off | type <name> <text or slider value> | wait <seconds> | show"
-            + " | restart | server <ProfileProperty> <value> | photon room <name> <map> <mode> <players> <max> | photon join <name> <team> | photon spawn|leave <name> | photon hit <name> <body part> <damage> | photon die <name> <body part> | photon drop | help | quit";
+            + " | restart | server <ProfileProperty> <value> | photon room <name> <map> <mode> <players> <max> | photon join <name> <team> | photon spawn|leave <name> | photon hit <name> <body part> <damage> | photon die <name> | photon drop | help | quit";
         readonly TextWriter output;
         readonly Server server;
         readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
-        int reportsShown;
+        int reportsShown, deliveriesShown;
 
         public Shell(TextWriter output, Server server) { this.output = output; this.server = server; }
 
@@ -33,7 +33,7 @@ namespace Host
             PlayerPrefs.Open(playerPrefs);
             Scenes.Register();
             shown.Clear();
-            reportsShown = 0;
+            reportsShown = deliveriesShown = 0;
             Engine.LoadSceneNow(Engine.SceneName(0));
             Settle();
         }
@@ -85,6 +85,14 @@ namespace Host
             }
             var reports = CrashReporting.reports;
             for (; reportsShown < reports.Count; reportsShown++) output.WriteLine("crash report: " + reports[reportsShown]);
+            // Our hits as another player's client receives them.
+            var delivered = PhotonNetwork.Cloud.Delivered;
+            for (; deliveriesShown < delivered.Count; deliveriesShown++)
+                if (delivered[deliveriesShown].methodName == "OnHit")
+                {
+                    var hit = delivered[deliveriesShown].parameters;
+                    output.WriteLine("photon: " + delivered[deliveriesShown].receiver.name + "'s client got your hit (" + hit[0] + ", " + hit[2] + ", " + hit[3] + ")");
+                }
         }
 
         void Show()
@@ -152,11 +160,12 @@ namespace Host
             if (words.Length != 7 || words[1] != "room" || !Enum.TryParse<MPGameType>(words[4], true, out var mode)
                 || !int.TryParse(words[5], out var players) || !byte.TryParse(words[6], out var max))
             {
-                output.WriteLine("usage: photon room <name> <map> <DeathMatch|TeamFlag|TeamEliminationMatch> <players> <max> | photon join <name> <none|good|bad> | photon spawn|leave <name> | photon hit <name> <Head|Torso|Hand|Leg> <damage> | photon die <name> <Head|Torso|Hand|Leg> | photon drop");
+                output.WriteLine("usage: photon room <name> <map> <DeathMatch|TeamFlag|TeamEliminationMatch> <players> <max> | photon join <name> <none|good|bad> | photon spawn|leave <name> | photon hit <name> <Head|Torso|Hand|Leg> <damage> | photon die <name> | photon drop");
                 return;
             }
             var properties = new ExitGames.Client.Photon.Hashtable { { NetworkManager.MAP_SCENE_KEY, words[3] }, { NetworkManager.MAP_NAME_KEY, words[3] }, { NetworkManager.GAME_TYPE_KEY, (byte)mode } };
-            PhotonNetwork.Cloud.AddRoom(words[2], max, players, properties, new[] { NetworkManager.MAP_NAME_KEY, NetworkManager.GAME_TYPE_KEY });
+            var teams = mode == MPGameType.DeathMatch ? new PlayerExtension.Team[0] : new[] { PlayerExtension.Team.good, PlayerExtension.Team.bad };
+            PhotonNetwork.Cloud.AddRoom(words[2], max, players, properties, new[] { NetworkManager.MAP_NAME_KEY, NetworkManager.GAME_TYPE_KEY }, true, teams);
             output.WriteLine("photon: room " + words[2] + " made by another player");
         }
 
@@ -190,10 +199,14 @@ namespace Host
                     PhotonNetwork.Cloud.RPC(other, ours.PhotonView, "OnHit", words[3], ours.Position, "G_RIFLE1", damage, other.ID);
                     output.WriteLine("photon: " + other.name + " hit you (" + words[3] + ", " + damage + ")");
                     return true;
-                case "die" when ours != null && its != null && words.Length == 4:
-                    var weapon = ours.m_CurrentHand.Weapon;
-                    PhotonNetwork.Cloud.RPC(other, its.PhotonView, "OnPlayerDieRPC", 100f, words[3], its.Position, weapon.GetWeaponCategory(), weapon.GetWeaponId(), PhotonNetwork.player.ID);
-                    output.WriteLine("photon: " + other.name + " died by your " + weapon.GetWeaponId());
+                case "die" when its != null:
+                    // Its client reports the last of our hits that reached it: body part, point, weapon, damage.
+                    var last = PhotonNetwork.Cloud.Delivered.LastOrDefault(d => d.receiver == other && d.methodName == "OnHit");
+                    if (last == null) { output.WriteLine("photon: no hit of yours has reached " + other.name); return true; }
+                    var hit = last.parameters;
+                    var weaponId = (string)hit[2];
+                    PhotonNetwork.Cloud.RPC(other, its.PhotonView, "OnPlayerDieRPC", hit[3], hit[0], hit[1], DataManager.instance.GetWeapon(weaponId).WeaponCategory, weaponId, PhotonNetwork.player.ID);
+                    output.WriteLine("photon: " + other.name + " died by your " + weaponId + " (" + hit[0] + ", " + hit[3] + ")");
                     return true;
                 case "leave":
                     PhotonNetwork.Cloud.LeavePlayer(other);

@@ -27,6 +27,14 @@ namespace Smokehead.Tests
 
         static string LastSound(Component weapon) { return weapon.GetComponent<AudioSource>().lastOneShot.name; }
 
+        /// <summary>Fires at the other player (5 m ahead) until one of our hits reaches its client; that hit's damage.</summary>
+        static float Hit(Game game, string name)
+        {
+            bool Reached() => PhotonNetwork.Cloud.Delivered.Any(d => d.receiver.name == name && d.methodName == "OnHit");
+            for (int shot = 0; shot < 20 && !Reached(); shot++) game.Run("press PlayerInput Fire", "press PlayerInput StopFire", "wait 0.2");
+            return (float)PhotonNetwork.Cloud.Delivered.Last(d => d.receiver.name == name && d.methodName == "OnHit").parameters[3];
+        }
+
         [Fact]
         public void A_shot_spends_the_magazine_with_flash_and_sound_reload_refills_it_and_an_empty_gun_dry_fires()
         {
@@ -142,26 +150,30 @@ namespace Smokehead.Tests
             using (var game = EnterRound())
             {
                 var profile = DataManager.instance.playerProfile;
-                profile.TotalScore = 90;
-                game.Run("photon die Ann Head", "wait 1");
-                Assert.Equal("+30", Game.TextOf("ScoreText"));
+                Assert.Contains("no hit of yours has reached Ann", game.Run("photon die Ann"));
+                var score = (int)(Hit(game, "Ann") * 0.3f);
+                profile.TotalScore = 100 - score + 1;
+                game.Run("photon die Ann", "wait 1");
+                Assert.Equal("+" + score, Game.TextOf("ScoreText"));
                 Assert.True(Game.Shown("headShot"));
-                game.Run("wait 1");
 
                 var info = JsonConvert.DeserializeObject<PlayerInfo>(PhotonNetwork.player.GetLocalInfo());
                 Assert.Equal(1, info.kills);
-                Assert.Equal(30, info.score);
+                Assert.Equal(score, info.score);
                 Assert.Equal(1, GameManager.instance.currentGame.totalHeadshot);
-                Assert.Equal(120, profile.TotalScore);
+                Assert.Equal(101, profile.TotalScore);
                 Assert.Equal(2, profile.CurrentRank);
 
                 var email = PlayerPrefs.GetString("email_ID");
                 Assert.Equal(1, (int)JObject.Parse(game.Server.Find(email).playerProfile)["TotalKills"]);
                 var missions = JArray.Parse(game.Server.Find(email).missions);
                 Assert.Equal(1, (int)missions[0]["CurrentCompleted"]);
-                Assert.Equal(30, (int)missions[2]["CurrentCompleted"]);
+                Assert.Equal(score, (int)missions[2]["CurrentCompleted"]);
 
-                game.Run("photon join Cy none", "photon spawn Cy", "photon die Cy Torso", "wait 0.5");
+                // Ann's body stands where the next player comes: she leaves first.
+                game.Run("photon leave Ann", "photon join Cy none", "photon spawn Cy");
+                Hit(game, "Cy");
+                game.Run("photon die Cy", "wait 0.5");
                 Assert.Equal(1, GameManager.instance.currentGame.doubleKill);
                 Assert.True(Game.Shown("doubleKill"));
             }
@@ -173,8 +185,9 @@ namespace Smokehead.Tests
             using (var game = EnterRound())
             {
                 var scoreMission = DataManager.instance.playerMissionData.playerMissions[2];
-                scoreMission.CurrentCompleted = 990;
-                game.Run("photon die Ann Torso", "wait 0.5");
+                scoreMission.CurrentCompleted = 999;
+                Hit(game, "Ann");
+                game.Run("photon die Ann", "wait 0.5");
                 Assert.True(scoreMission.Completed);
                 Assert.True(Game.Shown("mission"));
             }

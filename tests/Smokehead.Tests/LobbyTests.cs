@@ -87,7 +87,7 @@ namespace Smokehead.Tests
         }
 
         [Fact]
-        public void A_private_room_is_joined_by_name_and_an_unknown_name_shows_the_join_failed_popup()
+        public void A_private_room_is_joined_by_name_its_match_starts_and_an_unknown_name_shows_the_join_failed_popup()
         {
             using (var game = EnterLobby())
             {
@@ -100,6 +100,11 @@ namespace Smokehead.Tests
                 game.Run("toggle PrivateRoomButton on", "type PrivateRoomNameInput Secret", "press PrivateRoomScreen OnRoomJoinPressed", "wait 1");
                 Assert.Equal("Secret", PhotonNetwork.room.name);
                 Assert.Equal("Terminal", Engine.ActiveScene);
+
+                game.Run("press LoadingPanel OnReadyButtonClick", "press SpawnPanel OnTapToPlay", "press GameTimerPanel OnPausePressed");
+                Assert.Empty(UnityEngine.CrashLog.CrashReporting.reports);
+                Assert.True(GameManager.instance.playerController.IsAlive);
+                Assert.Contains("Secret1", game.Output.ToString());
             }
         }
 

@@ -52,6 +52,8 @@ public static class PhotonNetwork
     public static float BackgroundTimeout { get; set; } = 60f;
 
     static readonly List<Room> rooms = new List<Room>();
+    // Every networked object made on this client, active or not, as Photon keeps them for their owner's leaving.
+    static readonly List<GameObject> instantiated = new List<GameObject>();
     static int nextPlayerId = 2;
 
     /// <summary>The room the client is in, or null.</summary>
@@ -207,6 +209,7 @@ public static class PhotonNetwork
         prefabView.instantiationData = data;
         prefabView.prefabName = prefabName;
         var go = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation);
+        instantiated.Add(go);
         var view = go.GetComponent<PhotonView>();
         var info = new PhotonMessageInfo { sender = owner, timestamp = time, photonView = view };
         foreach (var script in go.GetComponents<MonoBehaviour>()) Engine.CallMethod(script, "OnPhotonInstantiate", info);
@@ -221,11 +224,19 @@ public static class PhotonNetwork
     /// <summary>The server side's own calls: what other players and the network do. Game code never calls them.</summary>
     public static class Cloud
     {
-        /// <summary>A room another player made (with its players), in the lobby's list from the next frame.</summary>
-        public static Room AddRoom(string roomName, byte maxPlayers, int players, Hashtable properties, string[] lobbyProperties, bool visible = true)
+        /// <summary>A room another player made (with its players, on the given teams in turn), in the lobby's list from the next frame.</summary>
+        public static Room AddRoom(string roomName, byte maxPlayers, int players, Hashtable properties, string[] lobbyProperties, bool visible = true, params PlayerExtension.Team[] teams)
         {
             var made = new Room(roomName, new RoomOptions { MaxPlayers = maxPlayers, IsVisible = visible, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = lobbyProperties });
-            for (int i = 0; i < players; i++) made.Add(new PhotonPlayer(false, nextPlayerId++) { name = roomName + " player " + (i + 1) });
+            for (int i = 0; i < players; i++)
+            {
+                var other = new PhotonPlayer(false, nextPlayerId++) { name = roomName + (i + 1) };
+                var team = teams.Length > 0 ? teams[i % teams.Length] : PlayerExtension.Team.none;
+                // Its client set its card on joining, as NetworkManager.OnJoinedRoom does, and its team.
+                other.customProperties[PlayerLocalInfoExtensions.LOCAL_INFO_KEY] = Newtonsoft.Json.JsonConvert.SerializeObject(new PlayerInfo { playerId = other.ID, name = other.name, team = team });
+                other.customProperties[PlayerExtension.TEAM_KEY] = (byte)team;
+                made.Add(other);
+            }
             rooms.Add(made);
             if (insideLobby) Engine.NextFrame(() => Engine.SendToAll("OnReceivedRoomListUpdate"));
             return made;
@@ -246,17 +257,28 @@ public static class PhotonNetwork
             return Spawn(prefabName, position, rotation, data, owner);
         }
 
+        /// <summary>An RPC of this client that the cloud carried to another player's client (the owner of the view it was called on).</summary>
+        public class Delivery
+        {
+            public PhotonPlayer receiver;
+            public string methodName;
+            public object[] parameters;
+        }
+
+        /// <summary>This client's RPCs that reached other players' clients, in order.</summary>
+        public static readonly List<Delivery> Delivered = new List<Delivery>();
+
         /// <summary>Another player's client calls an RPC on a view; this client receives it.</summary>
         public static void RPC(PhotonPlayer sender, PhotonView view, string methodName, params object[] parameters)
         {
             Engine.UserCall(() => view.Receive(methodName, parameters, sender));
         }
 
-        /// <summary>Another player leaves the room: its networked objects go with it, and the room's scripts hear of it in the next frame.</summary>
+        /// <summary>Another player leaves the room: all its networked objects go with it, and the room's scripts hear of it in the next frame.</summary>
         public static void LeavePlayer(PhotonPlayer left)
         {
             room.Remove(left);
-            foreach (var view in UnityEngine.Object.FindObjectsOfType<PhotonView>().Where(v => v.owner == left)) UnityEngine.Object.Destroy(view.gameObject);
+            foreach (var go in instantiated.Where(g => g != null && g.GetComponent<PhotonView>().owner == left)) UnityEngine.Object.Destroy(go);
             Engine.NextFrame(() => Engine.SendToAll("OnPhotonPlayerDisconnected", left));
         }
 
@@ -283,6 +305,8 @@ public static class PhotonNetwork
         connectionStateDetailed = PeerState.Uninitialized;
         networkingPeer.CloudRegion = CloudRegionCode.none;
         rooms.Clear();
+        instantiated.Clear();
+        Cloud.Delivered.Clear();
         room = null;
         autoJoinLobby = true;
         BackgroundTimeout = 60f;

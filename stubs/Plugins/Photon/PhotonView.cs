@@ -56,9 +56,12 @@ public class PhotonView : MonoBehaviour
     public bool isMine { get { return owner == null || owner.isLocal; } }
     public string prefabName;
 
-    /// <summary>Calls the [PunRPC] method of that name on this object's scripts for the targets this client is among.</summary>
+    /// <summary>Calls the [PunRPC] method of that name on this object's scripts for the targets this client is among;
+    /// on another player's object it also reaches that player's client (PhotonNetwork.Cloud.Delivered).</summary>
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
+        if (!isMine && (target != PhotonTargets.MasterClient || owner == PhotonNetwork.masterClient))
+            PhotonNetwork.Cloud.Delivered.Add(new PhotonNetwork.Cloud.Delivery { receiver = owner, methodName = methodName, parameters = parameters });
         bool here = target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered
             && (target != PhotonTargets.MasterClient || PhotonNetwork.isMasterClient);
         if (!here) return;
