@@ -12,6 +12,8 @@ namespace Host
         {
             var prefs = Environment.GetEnvironmentVariable("SMOKEHEAD_PLAYERPREFS")
                 ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".smokehead", "PlayerPrefs.json");
+            if (Environment.GetEnvironmentVariable("SMOKEHEAD_SERVER_DATA") == null && prefs != "")
+                Environment.SetEnvironmentVariable("SMOKEHEAD_SERVER_DATA", Path.Combine(Path.GetDirectoryName(Path.GetFullPath(prefs)), "ServerData.json"));
             using (var server = new GameServer.Server())
             {
                 if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("SMOKEHEAD_SERVER")))

@@ -68,9 +68,11 @@ namespace Host
             return true;
         }
 
-        /// <summary>Runs a frame and prints what changed on screen.</summary>
+        /// <summary>Runs a frame (the server's clock moves with it) and prints what changed on screen.</summary>
         public void Settle()
         {
+            // Game time moves for the whole world: the server's clock too.
+            server?.AdvanceClock(TimeSpan.FromSeconds(Engine.FrameLength));
             Engine.Step();
             PrintChanges();
         }

@@ -135,6 +135,7 @@ public class BlackMarketScreen : Mirinia.Smokehead.UI.Screen.ScreenBase
         {
             OnItemPurchased(storeScriptableData);
             DataManager.instance.serverDataManager.PostPlayerData();
+            DataManager.instance.serverDataManager.PostPlayerProfile();
             blackMarketItem.Purchased = true;
             StartCoroutine(PostBlackMarket(blackMarketItem));
             return true;

@@ -151,6 +151,7 @@ public class BundleMarketScreen : ScreenBase
 			bundledata.purchased = true;
 
 			DataManager.instance.serverDataManager.PostPlayerData();
+			DataManager.instance.serverDataManager.PostPlayerProfile();
 			return true;
 		}
 

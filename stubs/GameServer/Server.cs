@@ -1,7 +1,9 @@
 // Stand-in for the game's web server (not the maker's server): a plain HTTP server on 127.0.0.1 that answers the
 // paths the game requests (/api/v1/...). Form fields are read with UnityUtility.DecryptData and answers are JSON
 // written with UnityUtility.EncryptData, the protocol's encryption. It keeps players by email in memory for the
-// run and serves the game's own data files (001_Mirinia/Assets) as its catalogue.
+// run, and in the JSON file the setting SMOKEHEAD_SERVER_DATA names (read at start, written as they change), and
+// serves the game's own data files (001_Mirinia/Assets) as its catalogue. It accepts game versions from the setting
+// SMOKEHEAD_SERVER_LOWEST_VERSION (110, the game's, when unset); an older one is told to update.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,15 +59,18 @@ namespace GameServer
 
         readonly HttpListener listener = new HttpListener();
         readonly Dictionary<string, Func<Dictionary<string, string>, object>> paths = new Dictionary<string, Func<Dictionary<string, string>, object>>();
-        readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
+        [JsonProperty] readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
         readonly Dictionary<string, string> catalogue = new Dictionary<string, string>();
         readonly object state = new object();
+        readonly string dataFile = Environment.GetEnvironmentVariable("SMOKEHEAD_SERVER_DATA");
+        readonly float lowestVersion = float.Parse(Environment.GetEnvironmentVariable("SMOKEHEAD_SERVER_LOWEST_VERSION") ?? "110", System.Globalization.CultureInfo.InvariantCulture);
         public int Port { get; }
         /// <summary>host:port, the value of the host-mapping setting SMOKEHEAD_SERVER.</summary>
         public string Address { get { return "127.0.0.1:" + Port; } }
 
         public Server()
         {
+            if (!string.IsNullOrEmpty(dataFile) && File.Exists(dataFile)) JsonConvert.PopulateObject(File.ReadAllText(dataFile), this);
             var data = catalogueData = Engine.Read<DataManager>();
             bundles = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Bundles.json"));
             catalogue["bullet"] = JsonConvert.SerializeObject(data.bulletList);
@@ -148,7 +153,11 @@ namespace GameServer
                 else
                 {
                     object answer;
-                    lock (state) answer = handler(ReadForm(context.Request));
+                    lock (state)
+                    {
+                        answer = handler(ReadForm(context.Request));
+                        Save();
+                    }
                     body = UnityUtility.EncryptData(answer as string ?? JsonConvert.SerializeObject(answer));
                 }
             }
@@ -187,13 +196,13 @@ namespace GameServer
         // ---- answers ------------------------------------------------------------------------------
         object Status(Dictionary<string, string> form)
         {
-            Field(form, "gameVersion");
+            var version = float.Parse(Field(form, "gameVersion"), System.Globalization.CultureInfo.InvariantCulture);
             return new
             {
                 error = "",
                 data = Engine.Read<VersionScriptableData>(),
                 ad = "{}",
-                gameVersionSettings = new GameVersionSettings { updateForceFully = false },
+                gameVersionSettings = new GameVersionSettings { updateForceFully = version < lowestVersion },
             };
         }
 
@@ -302,7 +311,7 @@ namespace GameServer
 
         object SaveFeedback(Dictionary<string, string> form)
         {
-            Feedback.Add(new Dictionary<string, string> { ["email"] = Field(form, "email"), ["message"] = form.TryGetValue("message", out var m) ? m : "", ["type"] = Field(form, "type") });
+            Feedback.Add(new Dictionary<string, string> { ["email"] = Field(form, "email"), ["message"] = Field(form, "message"), ["type"] = Field(form, "type") });
             return new { error = "" };
         }
 
@@ -338,7 +347,15 @@ namespace GameServer
             };
         }
 
-        TimeSpan clockOffset;
+        /// <summary>Writes the players and the clock to the data file, when there is one.</summary>
+        void Save()
+        {
+            if (string.IsNullOrEmpty(dataFile)) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(dataFile)));
+            File.WriteAllText(dataFile, JsonConvert.SerializeObject(new { players, clockOffset }));
+        }
+
+        [JsonProperty] TimeSpan clockOffset;
         DateTime Now { get { return DateTime.UtcNow + clockOffset; } }
 
         // ---- the server side's own calls (tests and the host's "server" command; game code never calls them) ----
@@ -363,6 +380,7 @@ namespace GameServer
                 var profile = JObject.Parse(player.playerProfile);
                 profile[property] = JToken.FromObject(int.TryParse(value, out var number) ? (object)number : value);
                 player.playerProfile = profile.ToString(Formatting.None);
+                Save();
             }
         }
 

@@ -76,7 +76,6 @@ namespace Smokehead.Tests
                 Assert.True(Game.Shown("ENERGYPopup"));
                 Assert.Equal(9, Game.ServerEnergy());
 
-                game.Server.AdvanceClock(TimeSpan.FromMinutes(10));
                 game.Run("wait 601");
                 Assert.Equal(10, energy.energyCount);
             }
@@ -97,6 +96,7 @@ namespace Smokehead.Tests
                 Assert.Equal("G_SMG1", data.CurrentWeaponIDList[0]);
                 Assert.Contains(data.purchasedGunList, g => g.gunID == "G_SMG1");
                 Assert.Contains("G_SMG1", game.Server.Find(PlayerPrefs.GetString("email_ID")).playerData);
+                Assert.Equal(36, (int)JObject.Parse(game.Server.Find(PlayerPrefs.GetString("email_ID")).playerProfile)["Cash"]);
                 Assert.True(Game.Shown("Purchased"));
             }
         }

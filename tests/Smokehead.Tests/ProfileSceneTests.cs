@@ -79,12 +79,14 @@ namespace Smokehead.Tests
         }
 
         [Fact]
-        public void Feedback_reaches_the_server_with_the_players_id_and_an_unreachable_server_shows_the_error()
+        public void Feedback_reaches_the_server_with_the_players_id_an_empty_one_is_refused_and_an_unreachable_server_shows_the_error()
         {
             using (var game = new Game(withServer: true))
             {
                 game.EnterProfile();
-                game.Run("press MainScreen OnHelpScreenClicked", "type FeedbackInput Great game", "press HelpScreen OnSendClick", "wait 1");
+                game.Run("press MainScreen OnHelpScreenClicked", "press HelpScreen OnSendClick", "wait 1");
+                Assert.Equal("You need to share some feedback", Game.TextOf("FeedbackResultText"));
+                game.Run("wait 2", "type FeedbackInput Great game", "press HelpScreen OnSendClick", "wait 1");
 
                 var sent = Assert.Single(game.Server.Feedback);
                 Assert.Equal("Great game", sent["message"]);

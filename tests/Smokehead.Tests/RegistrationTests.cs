@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.CrashLog;
@@ -5,7 +6,7 @@ using Xunit;
 
 namespace Smokehead.Tests
 {
-    /// <summary>The Registration scene's jobs: first start, returning player, server not reachable.</summary>
+    /// <summary>The Registration scene's jobs: first start, returning player, a game too old for the server, server not reachable.</summary>
     public class RegistrationTests
     {
         [Fact]
@@ -52,6 +53,23 @@ namespace Smokehead.Tests
                 }
             }
             finally { File.Delete(prefs); }
+        }
+
+        [Fact]
+        public void A_game_older_than_the_server_accepts_is_asked_to_update_and_stays()
+        {
+            Environment.SetEnvironmentVariable("SMOKEHEAD_SERVER_LOWEST_VERSION", "111");
+            try
+            {
+                using (var game = new Game(withServer: true))
+                {
+                    game.Run("wait 2");
+                    Assert.Equal("A new version of the game is available. Please update.", Game.TextOf("StatusText"));
+                    Assert.True(Game.Shown("NewVersionPanel"));
+                    Assert.Equal("Registration", Engine.ActiveScene);
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("SMOKEHEAD_SERVER_LOWEST_VERSION", null); }
         }
 
         [Fact]
