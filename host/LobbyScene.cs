@@ -109,12 +109,14 @@ namespace Host
             for (int i = 0; i < names.Length; i++)
             {
                 int buttonNo = i;
-                Engine.AddComponent<CustomToogle>(Child(buttons, names[i]), t =>
+                var toggle = Engine.AddComponent<CustomToogle>(Child(buttons, names[i]), t =>
                 {
                     t.buttonNo = buttonNo;
                     t.group = buttonGroup;
                     t.onValueChanged.AddListener(on => popupManager.Activate(t));
                 });
+                // Back (or a touch outside) closes the popup by switching its button off.
+                Engine.AddComponent<HideOnTouch>(lobbyPopups[i], h => h.currentToogle = toggle);
             }
         }
 

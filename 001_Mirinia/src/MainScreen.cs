@@ -308,11 +308,13 @@ public class MainScreen : ScreenBase
     public void UpdateRegion(CustomToogle toogle)
     {
         // Toggle groups also fire for the toggle being switched off; only the newly selected one
-        // acts, and only when it names another region than the one selected: Awake and
-        // OnJoinedLobby switch the toggle of the current region on, which is no new choice.
-        if (toogle.isOn && regions[toogle.buttonNo] != NetworkManager.instance.regionSelected)
+        // acts.
+        if (toogle.isOn)
         {
             currentRegion.text = string.Empty + regions[toogle.buttonNo];
+            // Awake and OnJoinedLobby switch the toggle of the current region on, which is no new choice.
+            if (regions[toogle.buttonNo] == NetworkManager.instance.regionSelected)
+                return;
             NetworkManager.instance.SetUpPlayerRegion(regions[toogle.buttonNo]);
             // Saved so that Awake restores this region and CONNECT skips best-region selection
             // next time.

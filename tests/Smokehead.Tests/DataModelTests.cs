@@ -70,7 +70,6 @@ namespace Smokehead.Tests
             var profile = data.playerProfile;
             profile.TotalKills = 7;
             profile.TotalDeath = 2;
-            profile.TotalExperiance = 1200;
             profile.TotalScore = 350;
             profile.TotalDeathMatchPlayed = 3;
             profile.TotalTeamMatchPlayed = 2;
@@ -81,7 +80,7 @@ namespace Smokehead.Tests
             game.Shell.Settle();
 
             string Row(int n) => GameObject.Find("Label" + n).GetComponent<UnityEngine.UI.Text>().text + "=" + GameObject.Find("Value" + n).GetComponent<UnityEngine.UI.Text>().text;
-            Assert.Equal("Total Experiance=1200", Row(3));
+            Assert.Equal("Total Experiance=350", Row(3));
             Assert.Equal("Kill Death Ratio=3.50", Row(12));
             Assert.Equal("Total GamePlay Time=01:02:05", Row(14));
             Assert.Equal("Total Match Played=5", Row(16));

@@ -18,6 +18,7 @@ namespace Smokehead.Tests
 
                 Assert.Contains("[ConnectingText] Connecting", printed);
                 Assert.Equal(PeerState.JoinedLobby, PhotonNetwork.connectionStateDetailed);
+                Assert.Equal("EU", Game.TextOf("CurrentRegionText"));
                 Assert.False(Game.Shown("LoadingBg"));
                 Assert.True(Game.Shown("StarterPack"));
 
@@ -109,6 +110,9 @@ namespace Smokehead.Tests
                 game.EnterProfile();
                 game.Run("press MainScreen OnHelpScreenClicked", "press TopMenu OnBackButtonClick");
                 Assert.False(Game.Shown("HelpScreen"));
+                Assert.False(Game.Shown("EXITPopup"));
+                game.Run("toggle GameListButton on", "press TopMenu OnBackButtonClick");
+                Assert.False(Game.Shown("GameListPopUp"));
                 Assert.False(Game.Shown("EXITPopup"));
 
                 game.Run("press TopMenu OnBackButtonClick");

@@ -159,10 +159,14 @@ namespace Mirinia.Smokehead.Player.Data
             set => previousRank = value;
         } 
 
+        /// <summary>
+        /// Reads and writes totalScore, so this and TotalScore share one value and totalExperiance
+        /// is not touched here.
+        /// </summary>
         public int TotalExperiance
         {
-            get => totalExperiance;
-            set => totalExperiance = value;
+            get => totalScore;
+            set => totalScore = value;
         }
 
         public int TotalScore
