@@ -46,7 +46,14 @@ namespace Host
             var selectTeam = Child(canvas, "SelectTeamPanel", false);
             Own<SelectTeamPanel>(selectTeam, s => { TeamSlot(s, "teamA", 0, selectTeam); TeamSlot(s, "teamB", 1, selectTeam); });
             var input = Child(canvas, "InputPanel", false);
-            Own<InputPanel>(input, p => { });
+            var crossHair = Engine.AddComponent<CrossHair>(Child(input, "CrossHair"), c => Set(c, "crossHairImages", new[] { Child(c.gameObject, "CrossHairImage").AddComponent<Image>() }));
+            Own<InputPanel>(input, p => Set(p, "crossHair", crossHair));
+            Engine.AddComponent<ZoomHandler>(input, z =>
+            {
+                Set(z, "crossHair", crossHair);
+                Set(z, "gunPointer", Child(input, "GunPointer", false));
+                Set(z, "uiScope", Child(input, "UIScope", false).AddComponent<Image>());
+            });
             Own<GamePlayUIManager>(input, g =>
             {
                 g.weapons = Enumerable.Range(0, 3).Select(i => Child(input, "WeaponSlot" + i).AddComponent<Image>()).ToArray();
@@ -57,9 +64,10 @@ namespace Host
             var pause = Child(canvas, "PausePanel", false);
             PlayerListBase list = mode == MPGameType.DeathMatch
                 ? (PlayerListBase)Engine.AddComponent<DeathMatchPlayerList>(pause, l => { l.currentPlayers = Rows(pause, "Player", 8); l.currentSpectrators = Rows(pause, "Spectator", 8); })
-                : Engine.AddComponent<TeamMatchPlayerList>(pause, l => { l.goodTeamPlayers = Rows(pause, "Good", 4); l.badTeamPlayers = Rows(pause, "Bad", 4); l.currentSpectrators = Rows(pause, "Spectator", 8); });
+                : Own<TeamMatchPlayerList>(pause, l => { l.goodTeamPlayers = Rows(pause, "Good", 4); l.badTeamPlayers = Rows(pause, "Bad", 4); l.currentSpectrators = Rows(pause, "Spectator", 8); });
             Engine.AddComponent<PausePanel>(pause, p => p.playerListBase = list);
-            Own<SettingsPanel>(Child(canvas, "SettingsPanel", false), s => { });
+            var settings = Child(canvas, "SettingsPanel", false);
+            Own<SettingsPanel>(settings, s => Sliders(settings, s));
             var respawn = Child(canvas, "RespawnPanel", false);
             var killed = Own<KilledScreen>(Child(respawn, "KilledScreen"), k => Set(k, "killerScreenDisableTime", 3f));
             Own<RespawnPanel>(respawn, r => { Set(r, "startRespawnTimer", 3f); Set(r, "killedScreen", killed); });
@@ -183,6 +191,7 @@ namespace Host
             Engine.AddComponent<GameInfoPanel>(info, p =>
             {
                 Set(p, "gameMode", banner);
+                Engine.AddComponent<GamePlayInfo>(Child(info, "bloodSprite", false), b => Set(p, "bloodSprite", b.gameObject));
                 foreach (var popup in new[] { "score", "kill", "doubleKill", "tripleKill", "quadKill", "rageKill", "longShot", "headShot", "mission", "achivement" })
                 {
                     var go = Child(info, popup, false);

@@ -104,9 +104,11 @@ namespace Host
             {
                 var depth = 0;
                 for (var t = go.transform.parent; t != null; t = t.parent) depth++;
-                var types = string.Join(", ", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
+                var types = string.Join(", ", go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : "")));
                 var text = go.GetComponent<Text>();
-                output.WriteLine(new string(' ', depth * 2) + go.name + (types.Length > 0 ? " (" + types + ")" : "") + (text != null && text.text.Length > 0 ? ": " + text.text : ""));
+                var slider = go.GetComponent<Slider>();
+                output.WriteLine(new string(' ', depth * 2) + go.name + (types.Length > 0 ? " (" + types + ")" : "") + (text != null && text.text.Length > 0 ? ": " + text.text : "")
+                    + (slider != null ? ": " + slider.value.ToString(CultureInfo.InvariantCulture) : ""));
             }
         }
 

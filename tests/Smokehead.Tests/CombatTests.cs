@@ -62,10 +62,17 @@ namespace Smokehead.Tests
         {
             using (var game = EnterRound())
             {
-                game.Run("press PlayerInput Zoom");
+                var crossHair = GameObject.Find("CrossHairImage").GetComponent<UnityEngine.UI.Image>();
+                game.Run("press PlayerInput Zoom", "wait 1");
                 Assert.True(Ours.m_CurrentHand.Weapon.isZooming);
+                Assert.False(crossHair.enabled);
+                Assert.True(Game.Shown("GunPointer"));
+                game.Run("press PlayerInput Fire", "press PlayerInput StopFire");
+                Assert.Equal("29\n90", Game.TextOf("ammoText"));
                 game.Run("press PlayerInput Zoom");
                 Assert.False(Ours.m_CurrentHand.Weapon.isZooming);
+                Assert.True(crossHair.enabled);
+                Assert.False(Game.Shown("GunPointer"));
 
                 void Switch(string input, string hand, int index)
                 {
@@ -82,7 +89,23 @@ namespace Smokehead.Tests
                 Switch("NextWeapon", "AK47(Clone)", 0);
                 Switch("PreviousWeapon", "Kukri(Clone)", 2);
                 Switch("PrimaryWeapon", "AK47(Clone)", 0);
-                Assert.Equal("30\n90", Game.TextOf("ammoText"));
+                Assert.Equal("29\n90", Game.TextOf("ammoText"));
+            }
+        }
+
+        [Fact]
+        public void A_gun_with_a_scope_bought_in_the_store_spawns_and_zooming_shows_the_scope()
+        {
+            using (var game = new Game(withServer: true))
+            {
+                game.EnterProfile();
+                game.Run("press MainScreen OnWeaponContainerClicked", "press MainStoreScreen OnWeaponsBtnClick", "toggle RifleTab on", "press WeaponScreen OnUpgradeBtnClick", "wait 1",
+                    "toggle ScopeTab on", "press GunAccessoriesScrollableItem#0 OnClick", "press WeaponeCoustomizationScreen OnUnlockBtnClick", "wait 1", "press ScreenManager GoOnHomeScreen", "wait 1",
+                    "toggle QuickMatchButton on", "press QuickMatchPopUp JoinQuickStartGame", "wait 2", "press LoadingPanel OnReadyButtonClick", "press SpawnPanel OnTapToPlay", "press PlayerInput Zoom", "wait 1");
+                Assert.Equal("SC_1", DataManager.instance.GetGun("G_RIFLE1").CurrentScopeID);
+                Assert.Empty(UnityEngine.CrashLog.CrashReporting.reports);
+                Assert.True(Game.Shown("UIScope"));
+                Assert.False(GameObject.Find("CrossHairImage").GetComponent<UnityEngine.UI.Image>().enabled);
             }
         }
 
@@ -128,6 +151,8 @@ namespace Smokehead.Tests
                 Assert.Equal("0", Game.TextOf("armorText"));
                 Assert.True(int.Parse(Game.TextOf("healthText")) < 100);
                 Assert.True(Game.Shown("bloodSprite"));
+                game.Run("wait 1.1");
+                Assert.False(Game.Shown("bloodSprite"));
 
                 game.Run("press PlayerInput Knife", "wait 0.1", "photon hit Ann Head 200", "wait 0.5");
                 Assert.True(Game.Shown("RespawnPanel"));
