@@ -210,7 +210,11 @@ namespace Host
                 poolType = t,
                 prefab = Engine.RegisterPrefab("Pool/" + t, go =>
                 {
-                    if (t.ToString().EndsWith("Projectile")) { go.AddComponent<AudioSource>(); go.AddComponent<GrenadeProjectile>(); }
+                    if (t.ToString().EndsWith("Projectile"))
+                    {
+                        go.AddComponent<AudioSource>();
+                        Engine.AddComponent<GrenadeProjectile>(go, p => Set(p, "explosionPoolType", Enum.Parse<PoolType>(t.ToString().Replace("Projectile", "Explosion"))));
+                    }
                     else Clear(Engine.AddComponent<DisableObject>(go, d => { Set(d, "isRecycle", true); Set(d, "disableTime", 2f); }), "photonView");
                 }),
             }).ToArray();
@@ -253,6 +257,7 @@ namespace Host
             foreach (var grenade in data.grenadeList)
             {
                 Hand(grenade, hand => Engine.AddComponent<Grenade>(hand, g => Set(g, "grenadeScriptableData", grenade)));
+                Set(Engine.Prefab("Pool/" + grenade.PoolType).GetComponent<GrenadeProjectile>(), "grenadeScriptableData", grenade);
                 Engine.RegisterPrefab(grenade.FullBodyPath(), go => { go.SetActive(false); go.AddComponent<FullBodyGrenade>(); });
             }
             foreach (var accessory in data.scopeList.Cast<Accessories>().Concat(data.silencerList).Concat(data.tacDeviceList))

@@ -16,7 +16,7 @@ namespace Host
     public class Shell
     {
         public const string Help = "commands: press <Type>[#n] <Method> [args...] | toggle <name> on|off | type <name> <text or slider value> | wait <seconds> | show"
-            + " | restart | server <ProfileProperty> <value> | photon room <name> <map> <mode> <players> <max> | photon join <name> <team> | photon spawn|leave <name> | photon hit <name> <body part> <damage> | photon die <name> | photon drop | help | quit";
+            + " | drag <name> <x> <y> [seconds] | look <x> <y> | restart | server <ProfileProperty> <value> | photon room <name> <map> <mode> <players> <max> | photon join <name> <team> | photon spawn|leave <name> | photon hit <name> <body part> <damage> | photon die <name> | photon drop | help | quit";
         readonly TextWriter output;
         readonly Server server;
         readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
@@ -61,6 +61,12 @@ namespace Host
                     output.WriteLine("server: " + words[1] + " = " + words[2]);
                     return true;
                 case "toggle": SwitchToggle(words.Skip(1).ToArray()); break;
+                case "drag": Drag(words); return true;
+                case "look":
+                    if (words.Length != 3 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
+                        || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var y)) { output.WriteLine("usage: look <x> <y>"); return true; }
+                    Input.Drag(x, y);
+                    break;
                 case "type": TypeText(line.Trim(), words); break;
                 default: output.WriteLine("unknown command; " + Help); return true;
             }
@@ -218,6 +224,34 @@ namespace Host
                     return true;
             }
             return false;
+        }
+
+        /// <summary>A finger on a named on-screen control (a joystick): pointer down, dragged by x y and held for the seconds
+        /// (one frame when not given), then lifted.</summary>
+        void Drag(string[] words)
+        {
+            var target = words.Length >= 4 ? GameObject.Find(words[1]) : null;
+            float seconds = 0;
+            if (target == null || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
+                || !float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out var y)
+                || (words.Length > 4 && !float.TryParse(words[4], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)))
+            {
+                output.WriteLine("usage: drag <name of an active control> <x> <y> [seconds]");
+                return;
+            }
+            var start = new UnityEngine.EventSystems.PointerEventData { position = Vector2.zero };
+            var moved = new UnityEngine.EventSystems.PointerEventData { position = new Vector2(x, y), delta = new Vector2(x, y) };
+            Engine.UserCall(() =>
+            {
+                foreach (var c in target.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) c.OnPointerDown(start);
+                foreach (var c in target.GetComponents<UnityEngine.EventSystems.IDragHandler>()) c.OnDrag(moved);
+            });
+            for (int frames = Math.Max(1, (int)Math.Ceiling(seconds / Engine.FrameLength)); frames > 0; frames--) Settle();
+            Engine.UserCall(() =>
+            {
+                foreach (var c in target.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) c.OnPointerUp(moved);
+            });
+            Settle();
         }
 
         /// <summary>Types text into a named InputField, or moves a named Slider to a value.</summary>

@@ -324,6 +324,7 @@ namespace UnityEngine
             RunCoroutines(true);
             foreach (var o in pendingDestroy.ToList()) DestroyNow(o);
             pendingDestroy.Clear();
+            Input.EndFrame();
             if (pendingScene != null) LoadSceneNow();
         }
 

@@ -179,7 +179,12 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
-        public static float GetAxis(string axis) { return 0f; }
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        /// <summary>An axis the host moved for this frame ("Mouse X", "Mouse Y": a drag on the touch screen), else 0.</summary>
+        public static float GetAxis(string axis) { return axes.TryGetValue(axis, out var value) ? value : 0f; }
+        /// <summary>The host's touch screen: a drag moves the "Mouse X" and "Mouse Y" axes for the next frame.</summary>
+        public static void Drag(float x, float y) { axes["Mouse X"] = x; axes["Mouse Y"] = y; }
+        internal static void EndFrame() { axes.Clear(); }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool multiTouchEnabled { get; set; }
     }

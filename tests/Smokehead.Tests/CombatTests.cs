@@ -36,7 +36,7 @@ namespace Smokehead.Tests
         }
 
         [Fact]
-        public void A_shot_spends_the_magazine_with_flash_and_sound_reload_refills_it_and_an_empty_gun_dry_fires()
+        public void A_shot_spends_the_magazine_with_flash_and_sound_reload_refills_it_an_emptied_one_reloads_itself_and_an_empty_gun_dry_fires()
         {
             using (var game = EnterRound())
             {
@@ -48,6 +48,11 @@ namespace Smokehead.Tests
 
                 game.Run("press PlayerInput Reload", "wait 0.1");
                 Assert.Equal("30\n89", Game.TextOf("ammoText"));
+
+                // The last round fired, the next pull reloads by itself and the gun fires on.
+                typeof(Gun).GetField("currentAmmo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gun, 1);
+                game.Run("press PlayerInput Fire", "wait 1.5", "press PlayerInput StopFire");
+                Assert.Equal("29\n59", Game.TextOf("ammoText"));
 
                 foreach (var field in new[] { "currentAmmo", "ammoLeft" })
                     typeof(Gun).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gun, 0);
@@ -110,6 +115,25 @@ namespace Smokehead.Tests
         }
 
         [Fact]
+        public void The_joystick_walks_the_look_turns_the_aim_away_and_the_knife_strikes_a_player_within_reach()
+        {
+            using (var game = EnterRound())
+            {
+                Hit(game, "Ann");
+                var hits = PhotonNetwork.Cloud.Delivered.Count;
+                game.Run("look 60 0");
+                for (int shot = 0; shot < 3; shot++) game.Run("press PlayerInput Fire", "wait 0.5", "press PlayerInput StopFire");
+                Assert.Equal(hits, PhotonNetwork.Cloud.Delivered.Count);
+
+                game.Run("look -60 0", "press PlayerInput Knife", "wait 0.5", "drag joyStick 0 100 0.8", "press PlayerInput Fire", "wait 0.2", "press PlayerInput StopFire");
+                var knife = PhotonNetwork.Cloud.Delivered.Last();
+                Assert.Equal(("Ann", "OnHit", "K_KNIFE1", 50f), (knife.receiver.name, knife.methodName, (string)knife.parameters[2], (float)knife.parameters[3]));
+                game.Run("photon die Ann", "wait 0.5");
+                Assert.Equal(1, DataManager.instance.playerProfile.KnifeKill);
+            }
+        }
+
+        [Fact]
         public void Crouching_lowers_the_view_and_shows_on_the_HUD_and_the_body_until_the_player_stands()
         {
             using (var game = EnterRound())
@@ -127,7 +151,7 @@ namespace Smokehead.Tests
         }
 
         [Fact]
-        public void A_grenade_lowers_the_count_flies_from_the_pool_and_the_hand_returns_to_the_gun()
+        public void A_grenade_lowers_the_count_flies_from_the_pool_and_explodes_hitting_each_player_in_range_and_the_hand_returns_to_the_gun()
         {
             using (var game = EnterRound())
             {
@@ -137,8 +161,17 @@ namespace Smokehead.Tests
                 Assert.Equal("DigiGrenadeProjectile(Clone)", projectile.name);
                 Assert.Equal("AK47(Clone)", Ours.m_CurrentHand.name);
                 game.Run("wait 3");
-                Assert.True(projectile.HasExploded);
                 Assert.False(projectile.gameObject.activeSelf);
+                Assert.True(Game.Shown("DigiGrenadeExplosion(Clone)"));
+
+                // It fell at Ann, 5 m ahead: within its 8 m it hits her and us (less our grenade resistance).
+                var hit = PhotonNetwork.Cloud.Delivered.Last(d => d.methodName == "OnHit").parameters;
+                Assert.Equal("Ann", PhotonNetwork.Cloud.Delivered.Last(d => d.methodName == "OnHit").receiver.name);
+                Assert.Equal(("DigiGrenade", 80f), ((string)hit[2], (float)hit[3]));
+                var taken = Mathf.RoundToInt(80f * (1f - Ours.GrenadeDamageResistancePercentage / 100f));
+                Assert.Equal(130 - taken, Ours.Health + Ours.ArmorHealth);
+                game.Run("photon die Ann", "wait 0.5");
+                Assert.Equal(1, DataManager.instance.playerProfile.GrenadeKill);
             }
         }
 

@@ -72,11 +72,13 @@ namespace Mirinia.Smokehead.Player
             weapon.StopFire();
         }
 
+        /// <summary>
+        /// A reload the weapon starts (here or when it fires empty) plays on the hand, whose end
+        /// refills it (PlayerRPC.Reload).
+        /// </summary>
         public void OnReload()
         {
             weapon.Reload();
-            if (weapon.isReloading)
-                playerHandAnimation.Reload();
         }
 
         public void OnReloadCompleted()

@@ -1,12 +1,13 @@
 using System.Collections;
+using Mirinia.Smokehead.Store;
 using UnityEngine;
 
 namespace Mirinia.Smokehead.Player
 {
     /// <summary>
     /// The hand's animations. Nothing is animated here: each one ends at once (putting a weapon
-    /// away, in the next frame), and what its end event does (the switched hand shown, the reloaded
-    /// magazine) happens then.
+    /// away, in the next frame), and what its events do (the switched hand shown, the reloaded
+    /// magazine, the knife's strike) happens then.
     /// </summary>
     public class PlayerHandAnimation : MonoBehaviour
     {
@@ -34,7 +35,15 @@ namespace Mirinia.Smokehead.Player
             hand.Transform.root.GetComponent<PlayerController>().ChangeHand();
         }
 
-        public void Fire() { animator.SetTrigger("Fire"); }
+        /// <summary>
+        /// The weapon's fire; a knife's swing strikes (its animation's event): the knife's ray deals the blow.
+        /// </summary>
+        public void Fire()
+        {
+            animator.SetTrigger("Fire");
+            if (hand.WeaponCategory == WeaponCategory.Knife)
+                hand.Weapon.RaycastWeapon();
+        }
         public void Zoom(bool isZooming) { animator.SetBool("Zoom", isZooming); }
 
         /// <summary>

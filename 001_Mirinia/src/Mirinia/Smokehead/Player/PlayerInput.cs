@@ -1,14 +1,17 @@
+using Mirinia.Inputcontrol;
 using UnityEngine;
 
 namespace Mirinia.Smokehead.Player
 {
     /// <summary>
     /// The player's controls: the touch buttons (and the host's typed presses) start and stop the
-    /// player's actions, and the joystick gives the move direction.
+    /// player's actions, the HUD's joystick gives the move direction and a drag on the touch screen
+    /// (the "Mouse" axes) the look.
     /// </summary>
     public class PlayerInput : MonoBehaviour
     {
         public PlayerAction PlayerAction { get; } = new PlayerAction();
+        private LFJoystick joyStick;
 
         /// <summary>
         /// The move direction, x sideways and z forward, each from -1 to 1.
@@ -16,12 +19,10 @@ namespace Mirinia.Smokehead.Player
         public Vector3 InputMove { get; private set; }
 
         /// <summary>
-        /// How far the view turns this frame: x around the up axis, y up and down, in degrees.
+        /// How far the view turns this frame: x around the up axis, y up and down, before the aim
+        /// sensitivity.
         /// </summary>
         public Vector2 InputLook { get; private set; }
-
-        public void Move(float x, float z) { InputMove = Vector3.ClampMagnitude(new Vector3(x, 0f, z), 1f); }
-        public void Look(float yaw, float pitch) { InputLook = new Vector2(yaw, pitch); }
 
         public void Fire() { PlayerAction.StartFireAction(); }
         public void StopFire() { PlayerAction.StopFireAction(); }
@@ -29,7 +30,6 @@ namespace Mirinia.Smokehead.Player
         public void Zoom() { PlayerAction.StartZoomAction(); PlayerAction.StopZoomAction(); }
         public void Crouch() { PlayerAction.StartCrouchAction(); }
         public void StandUp() { PlayerAction.StopCrouchAction(); }
-        public void Jump() { PlayerAction.StartJumpAction(); PlayerAction.StopJumpAction(); }
         public void Grenade() { PlayerAction.StartGrenadeAction(); }
         public void ThrowGrenade() { PlayerAction.StopGrenadeAction(); }
         public void Knife() { PlayerAction.StartChangeKnifeAction(); PlayerAction.StopChangeKnifeAction(); }
@@ -38,10 +38,14 @@ namespace Mirinia.Smokehead.Player
         public void NextWeapon() { PlayerAction.StartNextWeaponAction(); PlayerAction.StopNextWeaponAction(); }
         public void PreviousWeapon() { PlayerAction.StartPreviousWeaponAction(); PlayerAction.StopPreviousWeaponAction(); }
 
-        void LateUpdate()
+        void Update()
         {
-            // A look is a turn for one frame.
-            InputLook = Vector2.zero;
+            // The joystick is on the HUD, which shows once the player is in the match.
+            if (joyStick == null)
+                joyStick = FindObjectOfType<LFJoystick>();
+            Vector2 stick = joyStick == null ? Vector2.zero : joyStick.Value;
+            InputMove = new Vector3(stick.x, 0f, stick.y);
+            InputLook = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
         }
     }
 }

@@ -78,6 +78,8 @@ namespace Mirinia.Smokehead.Player
         {
             if (!playerController.PhotonView.isMine)
                 playerFullbody.Fire();
+            else
+                playerController.m_CurrentHand.playerHandAnimation.Fire();
         }
 
         [PunRPC]
@@ -95,6 +97,8 @@ namespace Mirinia.Smokehead.Player
         {
             if (!playerController.PhotonView.isMine)
                 playerFullbody.ReloadGun();
+            else
+                playerController.m_CurrentHand.playerHandAnimation.Reload();
         }
 
         [PunRPC]

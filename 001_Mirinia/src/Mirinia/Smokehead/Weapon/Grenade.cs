@@ -14,8 +14,6 @@ namespace Mirinia.Smokehead.Weapon
     {
         [SerializeField]
         private GrenadeScriptableData grenadeScriptableData;
-        [SerializeField]
-        private float throwRange = 20f;
 
         public override void Init()
         {
@@ -47,9 +45,9 @@ namespace Mirinia.Smokehead.Weapon
         /// </summary>
         protected override void ApplyDamage(Vector3 direction)
         {
-            Vector3 hitPoint = rayTransform.position + direction * throwRange;
+            Vector3 hitPoint = rayTransform.position + direction * grenadeScriptableData.Range;
             RaycastHit hit;
-            if (Physics.Raycast(new Ray(rayTransform.position, direction), out hit, throwRange, (int)raycastLayer))
+            if (Physics.Raycast(new Ray(rayTransform.position, direction), out hit, grenadeScriptableData.Range, (int)raycastLayer))
                 hitPoint = hit.point;
 
             PlayerController playerController = Root.GetComponent<PlayerController>();
