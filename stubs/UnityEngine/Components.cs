@@ -24,20 +24,9 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public bool isPlaying { get; private set; }
         /// <summary>The clips started with PlayOneShot, last one last.</summary>
         public AudioClip lastOneShot { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip shot) { lastOneShot = shot; }
-        public void PlayOneShot(AudioClip shot, float volumeScale) { lastOneShot = shot; }
     }
 
     public struct AnimatorStateInfo
@@ -49,16 +38,10 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
-        public float speed { get; set; } = 1f;
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
-        public void Play(string stateName) { parameters["state:" + stateName] = true; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = 1f }; }
     }
 
@@ -83,7 +66,6 @@ namespace UnityEngine
         }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 }
 
 namespace UnityEngine.Audio
@@ -93,6 +75,5 @@ namespace UnityEngine.Audio
     {
         readonly System.Collections.Generic.Dictionary<string, float> parameters = new System.Collections.Generic.Dictionary<string, float>();
         public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
-        public bool GetFloat(string name, out float value) { return parameters.TryGetValue(name, out value); }
     }
 }

@@ -284,7 +284,6 @@ namespace UnityEngine
         {
             scheduled.RemoveAll(s => s.owner == owner && (method == null || s.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return scheduled.Any(s => s.owner == owner && s.method == method); }
 
         static void RunInvokes()
         {
@@ -326,19 +325,6 @@ namespace UnityEngine
             pendingDestroy.Clear();
             Input.EndFrame();
             if (pendingScene != null) LoadSceneNow();
-        }
-
-        public static void RunFrames(int count) { for (int i = 0; i < count; i++) Step(); }
-        public static void RunSeconds(float seconds) { RunFrames((int)Math.Ceiling(seconds / FrameLength)); }
-        /// <summary>Runs frames until the condition holds; false when it did not within maxFrames.</summary>
-        public static bool RunUntil(Func<bool> condition, int maxFrames = 3000)
-        {
-            for (int i = 0; i < maxFrames; i++)
-            {
-                if (condition()) return true;
-                Step();
-            }
-            return condition();
         }
 
         // ---- scenes, prefabs, assets ------------------------------------------------------------------

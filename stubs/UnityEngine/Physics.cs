@@ -25,14 +25,10 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
-        public static int NameToLayer(string layerName) { return 0; }
     }
 
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, -1); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, -1); }
 
         /// <summary>The nearest collider of the mask's layers the ray meets within the distance; one the ray starts inside is not met, as in Unity.
         /// A character controller is the body's mover here, not a target.</summary>
@@ -58,11 +54,6 @@ namespace UnityEngine
             return found;
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius)
-        {
-            return Colliders(-1).Where(c => (c.transform.position - position).magnitude <= radius + c.Radius).ToArray();
-        }
-
         static System.Collections.Generic.IEnumerable<Collider> Colliders(int layerMask)
         {
             return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !c.isTrigger && !(c is CharacterController) && (layerMask & (1 << c.gameObject.layer)) != 0);
@@ -70,24 +61,13 @@ namespace UnityEngine
     }
 
     public class Collider : Component { public bool enabled { get; set; } = true; public bool isTrigger { get; set; } internal virtual float Radius { get { return 0.5f; } } }
-    public class BoxCollider : Collider { }
-    public class CapsuleCollider : Collider { }
     public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; internal override float Radius { get { return radius; } } }
 
     public class CharacterController : Collider
     {
         public bool isGrounded { get; set; } = true;
-        public float height { get; set; } = 2f;
         public Vector3 velocity { get; private set; }
         /// <summary>Moves by the motion; nothing stands in the way.</summary>
         public void Move(Vector3 motion) { velocity = motion / Mathf.Max(Time.deltaTime, 1e-5f); transform.position += motion; }
-    }
-
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public void AddForce(Vector3 force) { velocity += force; }
     }
 }

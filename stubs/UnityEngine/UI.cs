@@ -12,9 +12,6 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
     }
 
@@ -22,8 +19,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (var l in listeners.ToList()) l(arg0); }
     }
 }
@@ -43,33 +38,19 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public GameObject pointerPress { get; set; }
     }
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current { get { return FindObjectOfType<EventSystem>(); } }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-    }
 }
 
 namespace UnityEngine
 {
-    public class Canvas : Behaviour { public int sortingOrder { get; set; } }
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
 
@@ -77,12 +58,9 @@ namespace UnityEngine.UI
 {
     using UnityEngine.EventSystems;
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
     public class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
     }
     public class MaskableGraphic : Graphic { }
 
@@ -90,37 +68,21 @@ namespace UnityEngine.UI
     {
         [SerializeField] string m_Text = "";
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
-        public TextAnchor alignment { get; set; }
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
-        public Type type { get; set; }
-        public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
-        public void SetNativeSize() { }
     }
 
     public class LayoutElement : UIBehaviour
     {
         public float minWidth { get; set; } = -1f;
-        public float minHeight { get; set; } = -1f;
-        public float preferredWidth { get; set; } = -1f;
-        public float preferredHeight { get; set; } = -1f;
     }
-
-    public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
-        public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } }
     }
 
     public struct SpriteState
@@ -146,9 +108,6 @@ namespace UnityEngine.UI
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
         public bool allowSwitchOff { get; set; }
-        public bool AnyTogglesOn() { return toggles.Any(t => t.isOn); }
-        public IEnumerable<Toggle> ActiveToggles() { return toggles.Where(t => t.isOn); }
-        public void SetAllTogglesOff() { foreach (var t in toggles.ToList()) t.isOn = false; }
     }
 
     public class Toggle : Selectable, IPointerClickHandler
@@ -163,7 +122,6 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged { get; } = new ToggleEvent();
         ToggleGroup toggleGroup;
         bool on;
-        public Graphic graphic { get; set; }
 
         public ToggleGroup group
         {
@@ -205,7 +163,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-        public float normalizedValue { get { return maxValue == minValue ? 0 : (value - minValue) / (maxValue - minValue); } set { this.value = minValue + value * (maxValue - minValue); } }
     }
 
     public class InputField : Selectable
@@ -235,17 +192,10 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content { get; set; }
-        public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
-        public Vector2 normalizedPosition { get; set; }
         public float horizontalNormalizedPosition { get; set; }
-        public float verticalNormalizedPosition { get; set; }
-        public Vector2 velocity { get; set; }
-        public void StopMovement() { velocity = Vector2.zero; }
     }
 }
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }

@@ -9,9 +9,6 @@ public class EasyTween : MonoBehaviour
     public Vector2 endPosition;
     bool open;
 
-    /// <summary>Whether the object is in its open state.</summary>
-    public bool IsObjectOpened() { return open; }
-
     public void ChangeSetState(bool opened) { open = opened; }
 
     /// <summary>Opens a closed object and closes an open one.</summary>

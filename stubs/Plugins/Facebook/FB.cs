@@ -18,7 +18,6 @@ namespace Facebook.Unity
     /// <summary>The SDK's raw result as it arrives from the platform.</summary>
     public class ResultContainer
     {
-        public IDictionary<string, object> ResultDictionary { get; internal set; }
     }
 
     public interface IFacebookCallbackHandler { }
@@ -74,8 +73,6 @@ namespace Facebook.Unity
                 callback?.Invoke(result);
             });
         }
-
-        public static void LogOut() { token = null; }
 
         /// <summary>The Graph API: "/me" with the fields asked for (?fields=a,b) gives the signed-in user's values.</summary>
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)

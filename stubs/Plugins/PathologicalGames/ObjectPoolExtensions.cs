@@ -39,10 +39,4 @@ public static class ObjectPoolExtensions
         if (prefabOf.ContainsKey(obj)) obj.SetActive(false);
         else Object.Destroy(obj);
     }
-
-    /// <summary>How many copies of the prefab are out of the pool now.</summary>
-    public static int CountSpawned(this GameObject prefab)
-    {
-        return pools.TryGetValue(prefab, out var pool) ? pool.FindAll(o => o != null && o.activeSelf).Count : 0;
-    }
 }

@@ -59,17 +59,12 @@ public static class PhotonNetwork
     /// <summary>The room the client is in, or null.</summary>
     public static Room room { get; private set; }
     public static PhotonPlayer[] playerList { get { return room == null ? new[] { player } : room.players.ToArray(); } }
-    public static PhotonPlayer[] otherPlayers { get { return playerList.Where(p => !p.isLocal).ToArray(); } }
     public static PhotonPlayer masterClient { get { return room == null ? player : room.master; } }
     public static bool isMasterClient { get { return masterClient == player; } }
-    public static bool inRoom { get { return room != null; } }
     /// <summary>The server's time in seconds, shared by every client of a room.</summary>
     public static double time { get { return Time.unscaledTime; } }
 
     static bool Unreachable { get { return Environment.GetEnvironmentVariable("SMOKEHEAD_PHOTON_UNREACHABLE") == "1"; } }
-
-    /// <summary>Connects to the region the settings name; this stand-in's settings region is eu.</summary>
-    public static bool ConnectUsingSettings(string version) { return ConnectToRegion(CloudRegionCode.eu, version); }
 
     /// <summary>Every region answers alike here, so the best one is the first: eu.</summary>
     public static bool ConnectToBestCloudServer(string version) { return ConnectToRegion(CloudRegionCode.eu, version); }
@@ -163,16 +158,6 @@ public static class PhotonNetwork
         return true;
     }
 
-    public static bool LeaveRoom()
-    {
-        if (room == null) return false;
-        LeaveCurrentRoom();
-        connectionStateDetailed = autoJoinLobby ? PeerState.JoinedLobby : PeerState.ConnectedToMaster;
-        Engine.NextFrame(() => Engine.SendToAll("OnLeftRoom"));
-        if (autoJoinLobby) Engine.NextFrame(() => Engine.SendToAll("OnJoinedLobby"));
-        return true;
-    }
-
     static void LeaveCurrentRoom()
     {
         if (room == null) return;
@@ -216,10 +201,7 @@ public static class PhotonNetwork
         return go;
     }
 
-    public static void Destroy(GameObject targetGo) { UnityEngine.Object.Destroy(targetGo); }
-
     public static void LoadLevel(string levelName) { SceneManager.LoadScene(levelName); }
-    public static void LoadLevel(int levelNumber) { SceneManager.LoadScene(levelNumber); }
 
     /// <summary>The server side's own calls: what other players and the network do. Game code never calls them.</summary>
     public static class Cloud

@@ -34,16 +34,8 @@ public class PhotonStream
 {
     readonly Queue<object> data = new Queue<object>();
     public bool isWriting { get; }
-    public bool isReading { get { return !isWriting; } }
-    public PhotonStream(bool write, IEnumerable<object> incoming = null)
-    {
-        isWriting = write;
-        if (incoming != null) foreach (var o in incoming) data.Enqueue(o);
-    }
     public void SendNext(object obj) { data.Enqueue(obj); }
     public object ReceiveNext() { return data.Dequeue(); }
-    public int Count { get { return data.Count; } }
-    internal object[] ToArray() { return data.ToArray(); }
 }
 
 public class PhotonView : MonoBehaviour
@@ -85,23 +77,6 @@ public class PhotonView : MonoBehaviour
                 m.Invoke(script, args);
             }
         if (!found) Debug.LogError("PhotonView with ID " + viewID + " has no method \"" + methodName + "\" marked with the [PunRPC] attribute.");
-    }
-
-    /// <summary>The view's state as its owner writes it (OnPhotonSerializeView), for the other clients.</summary>
-    public object[] Serialize()
-    {
-        var stream = new PhotonStream(true);
-        foreach (var script in GetComponents<MonoBehaviour>())
-            Engine.CallMethod(script, "OnPhotonSerializeView", stream, new PhotonMessageInfo { sender = owner, timestamp = PhotonNetwork.time, photonView = this });
-        return stream.ToArray();
-    }
-
-    /// <summary>Applies another client's written state to this copy (OnPhotonSerializeView reading).</summary>
-    public void Deserialize(object[] data)
-    {
-        var stream = new PhotonStream(false, data);
-        foreach (var script in GetComponents<MonoBehaviour>())
-            Engine.CallMethod(script, "OnPhotonSerializeView", stream, new PhotonMessageInfo { sender = owner, timestamp = PhotonNetwork.time, photonView = this });
     }
 
     /// <summary>Destroys every object this view's owner instantiated.</summary>
