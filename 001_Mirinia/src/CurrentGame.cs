@@ -31,24 +31,50 @@ public class CurrentGame : ScriptableObject
     public string badTeamResult;
     public float gameDuration;
 
-    public void SetMapName(string mapName) { this.mapName = mapName; }
-    public string GetMapName() { return mapName; }
+    public void SetMapName(string mapName)
+    {
+        this.mapName = mapName;
+    }
+
+    public string GetMapName()
+    {
+        return mapName;
+    }
 
     /// <summary>
     /// The mode's id as missions name it: "0" death match, "1" team elimination, "2" flag match.
     /// </summary>
-    public void SetGameMode(string gameMode) { this.gameMode = gameMode; }
-    public string GetGameMode() { return gameMode; }
+    public void SetGameMode(string gameMode)
+    {
+        this.gameMode = gameMode;
+    }
+
+    public string GetGameMode()
+    {
+        return gameMode;
+    }
 
     /// <summary>
     /// A new round: every counter and result back to nothing; the map and mode stay.
     /// </summary>
     public void ResetCurrentGame()
     {
-        totalKills = totalScore = totalDeaths = totalHeadshot = totalLongShot = 0;
-        doubleKill = trippleKill = quadKill = rageKill = noAchivementComplete = 0;
-        overAllKill = overAllDeaths = goodTeamScore = badTeamScore = 0;
-        goodTeamResult = badTeamResult = string.Empty;
+        totalKills = 0;
+        totalScore = 0;
+        totalDeaths = 0;
+        totalHeadshot = 0;
+        totalLongShot = 0;
+        doubleKill = 0;
+        trippleKill = 0;
+        quadKill = 0;
+        rageKill = 0;
+        noAchivementComplete = 0;
+        overAllKill = 0;
+        overAllDeaths = 0;
+        goodTeamScore = 0;
+        badTeamScore = 0;
+        goodTeamResult = string.Empty;
+        badTeamResult = string.Empty;
         gameDuration = 0f;
     }
 
@@ -73,9 +99,20 @@ public class CurrentGame : ScriptableObject
         }
     }
 
-    public string MissionOneCompletedPercentage() { return MissionCompletedPercentage(0); }
-    public string MissionTwoCompletedPercentage() { return MissionCompletedPercentage(1); }
-    public string MissionThreeCompletedPercentage() { return MissionCompletedPercentage(2); }
+    public string MissionOneCompletedPercentage()
+    {
+        return MissionCompletedPercentage(0);
+    }
+
+    public string MissionTwoCompletedPercentage()
+    {
+        return MissionCompletedPercentage(1);
+    }
+
+    public string MissionThreeCompletedPercentage()
+    {
+        return MissionCompletedPercentage(2);
+    }
 
     /// <summary>
     /// How much of the mission is done, e.g. "40%"; a mission that overshot its total shows "100%".

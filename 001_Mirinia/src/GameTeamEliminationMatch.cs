@@ -8,6 +8,13 @@ public class GameTeamEliminationMatch : GameZoneMP
     private int nextGood;
     private int nextBad;
 
-    public SpawnPoint GetGoodPlayerSpawnPoint() { return Next(goodPlayerSpawnPoints, ref nextGood); }
-    public SpawnPoint GetBadPlayerSpawnPoint() { return Next(badPlayerSpawnPoints, ref nextBad); }
+    public SpawnPoint GetGoodPlayerSpawnPoint()
+    {
+        return Next(goodPlayerSpawnPoints, ref nextGood);
+    }
+
+    public SpawnPoint GetBadPlayerSpawnPoint()
+    {
+        return Next(badPlayerSpawnPoints, ref nextBad);
+    }
 }

@@ -6,5 +6,8 @@ public class GameZoneDeathMatch : GameZoneMP
     public SpawnPoint[] playerSpawnPoints = new SpawnPoint[0];
     private int next;
 
-    public SpawnPoint GetPlayerSpawnPoint() { return Next(playerSpawnPoints, ref next); }
+    public SpawnPoint GetPlayerSpawnPoint()
+    {
+        return Next(playerSpawnPoints, ref next);
+    }
 }

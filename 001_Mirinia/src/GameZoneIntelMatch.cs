@@ -21,8 +21,15 @@ public class GameZoneIntelMatch : GameZoneMP
         badFlagHome = badFlag.position;
     }
 
-    public SpawnPoint GetGoodPlayerSpawnPoint() { return Next(goodPlayerSpawnPoints, ref nextGood); }
-    public SpawnPoint GetBadPlayerSpawnPoint() { return Next(badPlayerSpawnPoints, ref nextBad); }
+    public SpawnPoint GetGoodPlayerSpawnPoint()
+    {
+        return Next(goodPlayerSpawnPoints, ref nextGood);
+    }
+
+    public SpawnPoint GetBadPlayerSpawnPoint()
+    {
+        return Next(badPlayerSpawnPoints, ref nextBad);
+    }
 
     public void OnGameOver()
     {

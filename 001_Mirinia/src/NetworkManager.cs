@@ -60,7 +60,10 @@ public class NetworkManager : MonoBehaviour
 
     public static bool IsConnected
     {
-        get { return PhotonNetwork.connected; }
+        get
+        {
+            return PhotonNetwork.connected;
+        }
     }
 
     void Awake()

@@ -21,7 +21,6 @@ public class StoreCharacter : MonoBehaviour
     [SerializeField] private int numberOfDances = 3;
 
     public bool isIdeal;
-    public CharacterScriptableData currentCharacter;
     private int currentDance;
 
     /// <summary>
@@ -53,7 +52,6 @@ public class StoreCharacter : MonoBehaviour
     /// </summary>
     public void UpdateBody(CharacterScriptableData character)
     {
-        currentCharacter = character;
         CustomiseModal(ArmourType.Jacket, character.CharacterJacket().CharacterAccessories);
         CustomiseModal(ArmourType.Mask, character.CharacterMask().CharacterAccessories);
     }

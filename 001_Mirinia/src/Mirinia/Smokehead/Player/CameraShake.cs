@@ -22,11 +22,6 @@ namespace Mirinia.Smokehead.Player
             decreaseFactor = shakeDecreaseFactor;
         }
 
-        public float ShakeAmount
-        {
-            get { return shakeAmount; }
-        }
-
         void Update()
         {
             if (shakeAmount <= 0f)

@@ -13,7 +13,10 @@ namespace Mirinia.Smokehead.Player
 
         public Transform Root
         {
-            get { return Transform.root; }
+            get
+            {
+                return Transform.root;
+            }
         }
 
         public PhotonView PhotonView
@@ -39,9 +42,20 @@ namespace Mirinia.Smokehead.Player
         /// <summary>
         /// Each frame while its hand is held; a part with nothing to do each frame keeps this.
         /// </summary>
-        public virtual void OnUpdate() { }
-        public virtual void OnLateUpdate() { }
-        public virtual void OnRespawn() { }
-        public virtual void OnPlayerDie() { }
+        public virtual void OnUpdate()
+        {
+        }
+
+        public virtual void OnLateUpdate()
+        {
+        }
+
+        public virtual void OnRespawn()
+        {
+        }
+
+        public virtual void OnPlayerDie()
+        {
+        }
     }
 }

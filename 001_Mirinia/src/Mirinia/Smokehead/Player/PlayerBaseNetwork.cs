@@ -22,17 +22,118 @@ namespace Mirinia.Smokehead.Player
 
         // Each is found on the player's root the first time it is asked for, so a script may use
         // them in its Awake before InitBase has run.
-        public PhotonView PhotonView { get { return photonView ?? (photonView = Transform.root.GetComponent<PhotonView>()); } }
-        public PlayerInput PlayerInput { get { return playerInput ?? (playerInput = Find<PlayerInput>()); } }
-        public PlayerMouseLook PlayerMouseLook { get { return playerMouseLook ?? (playerMouseLook = Find<PlayerMouseLook>()); } }
-        public PlayerMovement PlayerMovement { get { return playerMovement ?? (playerMovement = Find<PlayerMovement>()); } }
-        public PlayerEffects PlayerEffects { get { return playerEffects ?? (playerEffects = Find<PlayerEffects>()); } }
-        public PlayerRPC PlayerRPC { get { return playerRPC ?? (playerRPC = Find<PlayerRPC>()); } }
-        public PlayerSound PlayerSound { get { return playerSound ?? (playerSound = Find<PlayerSound>()); } }
-        public CharacterController CharacterController { get { return characterController ?? (characterController = Find<CharacterController>()); } }
-        public PlayerController PlayerController { get { return playerController ?? (playerController = Find<PlayerController>()); } }
+        public PhotonView PhotonView
+        {
+            get
+            {
+                if (photonView == null)
+                {
+                    photonView = Transform.root.GetComponent<PhotonView>();
+                }
+                return photonView;
+            }
+        }
 
-        T Find<T>() { return Transform.root.GetComponentInChildren<T>(true); }
+        public PlayerInput PlayerInput
+        {
+            get
+            {
+                if (playerInput == null)
+                {
+                    playerInput = Find<PlayerInput>();
+                }
+                return playerInput;
+            }
+        }
+
+        public PlayerMouseLook PlayerMouseLook
+        {
+            get
+            {
+                if (playerMouseLook == null)
+                {
+                    playerMouseLook = Find<PlayerMouseLook>();
+                }
+                return playerMouseLook;
+            }
+        }
+
+        public PlayerMovement PlayerMovement
+        {
+            get
+            {
+                if (playerMovement == null)
+                {
+                    playerMovement = Find<PlayerMovement>();
+                }
+                return playerMovement;
+            }
+        }
+
+        public PlayerEffects PlayerEffects
+        {
+            get
+            {
+                if (playerEffects == null)
+                {
+                    playerEffects = Find<PlayerEffects>();
+                }
+                return playerEffects;
+            }
+        }
+
+        public PlayerRPC PlayerRPC
+        {
+            get
+            {
+                if (playerRPC == null)
+                {
+                    playerRPC = Find<PlayerRPC>();
+                }
+                return playerRPC;
+            }
+        }
+
+        public PlayerSound PlayerSound
+        {
+            get
+            {
+                if (playerSound == null)
+                {
+                    playerSound = Find<PlayerSound>();
+                }
+                return playerSound;
+            }
+        }
+
+        public CharacterController CharacterController
+        {
+            get
+            {
+                if (characterController == null)
+                {
+                    characterController = Find<CharacterController>();
+                }
+                return characterController;
+            }
+        }
+
+        public PlayerController PlayerController
+        {
+            get
+            {
+                if (playerController == null)
+                {
+                    playerController = Find<PlayerController>();
+                }
+                return playerController;
+            }
+        }
+
+        T Find<T>()
+        {
+            return Transform.root.GetComponentInChildren<T>(true);
+        }
 
         /// <summary>
         /// Binds the script to the player it now belongs to: the player's scripts are found again on
@@ -40,35 +141,115 @@ namespace Mirinia.Smokehead.Player
         /// </summary>
         public void InitBase()
         {
-            photonView = null; playerInput = null; playerMouseLook = null; playerMovement = null; playerEffects = null;
-            playerRPC = null; playerSound = null; characterController = null; playerController = null;
+            photonView = null;
+            playerInput = null;
+            playerMouseLook = null;
+            playerMovement = null;
+            playerEffects = null;
+            playerRPC = null;
+            playerSound = null;
+            characterController = null;
+            playerController = null;
         }
 
-        public virtual void OnAwake() { }
-        public virtual void SerializeState(PhotonStream stream, PhotonMessageInfo info) { }
-        public virtual void OnPlayerDie() { }
+        public virtual void OnAwake()
+        {
+        }
 
-        public virtual void OnStartJumpReaction() { }
-        public virtual void OnStopJumpReaction() { }
-        public virtual void OnStartCrouchReaction() { }
-        public virtual void OnStopCrouchReaction() { }
-        public virtual void OnStartFireReaction() { }
-        public virtual void OnStopFireReaction() { }
-        public virtual void OnStartZoomReaction() { }
-        public virtual void OnStopZoomReaction() { }
-        public virtual void OnStartReloadReaction() { }
-        public virtual void OnStopReloadReaction() { }
-        public virtual void OnGrenadePinOutReaction() { }
-        public virtual void OnGrenadeThrowReaction() { }
-        public virtual void OnStartPrimaryWeaponChangeReaction() { }
-        public virtual void OnStopPrimaryWeaponChangeReaction() { }
-        public virtual void OnStartSecondaryWeaponChangeReaction() { }
-        public virtual void OnStopSecondaryWeaponChangeReaction() { }
-        public virtual void OnStartKnifeChangeReaction() { }
-        public virtual void OnStopKnifeChangeReaction() { }
-        public virtual void OnStartNextWeaponAction() { }
-        public virtual void OnStopNextWeaponAction() { }
-        public virtual void OnStartPreviousWeaponAction() { }
-        public virtual void OnStopPreviousWeaponAction() { }
+        public virtual void SerializeState(PhotonStream stream, PhotonMessageInfo info)
+        {
+        }
+
+        public virtual void OnPlayerDie()
+        {
+        }
+
+        public virtual void OnStartJumpReaction()
+        {
+        }
+
+        public virtual void OnStopJumpReaction()
+        {
+        }
+
+        public virtual void OnStartCrouchReaction()
+        {
+        }
+
+        public virtual void OnStopCrouchReaction()
+        {
+        }
+
+        public virtual void OnStartFireReaction()
+        {
+        }
+
+        public virtual void OnStopFireReaction()
+        {
+        }
+
+        public virtual void OnStartZoomReaction()
+        {
+        }
+
+        public virtual void OnStopZoomReaction()
+        {
+        }
+
+        public virtual void OnStartReloadReaction()
+        {
+        }
+
+        public virtual void OnStopReloadReaction()
+        {
+        }
+
+        public virtual void OnGrenadePinOutReaction()
+        {
+        }
+
+        public virtual void OnGrenadeThrowReaction()
+        {
+        }
+
+        public virtual void OnStartPrimaryWeaponChangeReaction()
+        {
+        }
+
+        public virtual void OnStopPrimaryWeaponChangeReaction()
+        {
+        }
+
+        public virtual void OnStartSecondaryWeaponChangeReaction()
+        {
+        }
+
+        public virtual void OnStopSecondaryWeaponChangeReaction()
+        {
+        }
+
+        public virtual void OnStartKnifeChangeReaction()
+        {
+        }
+
+        public virtual void OnStopKnifeChangeReaction()
+        {
+        }
+
+        public virtual void OnStartNextWeaponAction()
+        {
+        }
+
+        public virtual void OnStopNextWeaponAction()
+        {
+        }
+
+        public virtual void OnStartPreviousWeaponAction()
+        {
+        }
+
+        public virtual void OnStopPreviousWeaponAction()
+        {
+        }
     }
 }

@@ -16,12 +16,18 @@ namespace Mirinia.Smokehead.Player
 
         public WeaponCategory WeaponCategory
         {
-            get { return weapon.GetWeaponCategory(); }
+            get
+            {
+                return weapon.GetWeaponCategory();
+            }
         }
 
         public WeaponBase Weapon
         {
-            get { return weapon; }
+            get
+            {
+                return weapon;
+            }
         }
 
         public void OnAwake()

@@ -44,7 +44,11 @@ namespace Mirinia.Smokehead.Player
             if (hand.WeaponCategory == WeaponCategory.Knife)
                 hand.Weapon.RaycastWeapon();
         }
-        public void Zoom(bool isZooming) { animator.SetBool("Zoom", isZooming); }
+
+        public void Zoom(bool isZooming)
+        {
+            animator.SetBool("Zoom", isZooming);
+        }
 
         /// <summary>
         /// The magazine is changed; at the end the weapon is refilled and can fire again.

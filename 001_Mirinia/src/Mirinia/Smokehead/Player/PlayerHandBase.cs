@@ -25,7 +25,10 @@ namespace Mirinia.Smokehead.Player
 
         public WeaponCategory WeaponCategory
         {
-            get { return weapon.GetWeaponCategory(); }
+            get
+            {
+                return weapon.GetWeaponCategory();
+            }
         }
 
         protected PlayerInput PlayerInput
@@ -38,9 +41,20 @@ namespace Mirinia.Smokehead.Player
             }
         }
 
-        public virtual void OnAwake() { }
-        public virtual void OnUpdate() { }
-        public virtual void OnPlayerDie() { }
-        public virtual void OnRespawn() { }
+        public virtual void OnAwake()
+        {
+        }
+
+        public virtual void OnUpdate()
+        {
+        }
+
+        public virtual void OnPlayerDie()
+        {
+        }
+
+        public virtual void OnRespawn()
+        {
+        }
     }
 }

@@ -24,19 +24,77 @@ namespace Mirinia.Smokehead.Player
         /// </summary>
         public Vector2 InputLook { get; private set; }
 
-        public void Fire() { PlayerAction.StartFireAction(); }
-        public void StopFire() { PlayerAction.StopFireAction(); }
-        public void Reload() { PlayerAction.StartReloadAction(); PlayerAction.StopReloadAction(); }
-        public void Zoom() { PlayerAction.StartZoomAction(); PlayerAction.StopZoomAction(); }
-        public void Crouch() { PlayerAction.StartCrouchAction(); }
-        public void StandUp() { PlayerAction.StopCrouchAction(); }
-        public void Grenade() { PlayerAction.StartGrenadeAction(); }
-        public void ThrowGrenade() { PlayerAction.StopGrenadeAction(); }
-        public void Knife() { PlayerAction.StartChangeKnifeAction(); PlayerAction.StopChangeKnifeAction(); }
-        public void PrimaryWeapon() { PlayerAction.StartChangePrimaryWeaponAction(); PlayerAction.StopChangePrimaryWeaponAction(); }
-        public void SecondaryWeapon() { PlayerAction.StartChangeSecondaryWeaponAction(); PlayerAction.StopChangeSecondaryWeaponAction(); }
-        public void NextWeapon() { PlayerAction.StartNextWeaponAction(); PlayerAction.StopNextWeaponAction(); }
-        public void PreviousWeapon() { PlayerAction.StartPreviousWeaponAction(); PlayerAction.StopPreviousWeaponAction(); }
+        public void Fire()
+        {
+            PlayerAction.StartFireAction();
+        }
+
+        public void StopFire()
+        {
+            PlayerAction.StopFireAction();
+        }
+
+        public void Reload()
+        {
+            PlayerAction.StartReloadAction();
+            PlayerAction.StopReloadAction();
+        }
+
+        public void Zoom()
+        {
+            PlayerAction.StartZoomAction();
+            PlayerAction.StopZoomAction();
+        }
+
+        public void Crouch()
+        {
+            PlayerAction.StartCrouchAction();
+        }
+
+        public void StandUp()
+        {
+            PlayerAction.StopCrouchAction();
+        }
+
+        public void Grenade()
+        {
+            PlayerAction.StartGrenadeAction();
+        }
+
+        public void ThrowGrenade()
+        {
+            PlayerAction.StopGrenadeAction();
+        }
+
+        public void Knife()
+        {
+            PlayerAction.StartChangeKnifeAction();
+            PlayerAction.StopChangeKnifeAction();
+        }
+
+        public void PrimaryWeapon()
+        {
+            PlayerAction.StartChangePrimaryWeaponAction();
+            PlayerAction.StopChangePrimaryWeaponAction();
+        }
+
+        public void SecondaryWeapon()
+        {
+            PlayerAction.StartChangeSecondaryWeaponAction();
+            PlayerAction.StopChangeSecondaryWeaponAction();
+        }
+
+        public void NextWeapon()
+        {
+            PlayerAction.StartNextWeaponAction();
+            PlayerAction.StopNextWeaponAction();
+        }
+
+        public void PreviousWeapon()
+        {
+            PlayerAction.StartPreviousWeaponAction();
+            PlayerAction.StopPreviousWeaponAction();
+        }
 
         void Update()
         {

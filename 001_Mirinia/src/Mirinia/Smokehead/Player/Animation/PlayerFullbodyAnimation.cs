@@ -13,19 +13,38 @@ namespace Mirinia.Smokehead.Player.Animation
         private bool isCrouching;
         private WeaponType weaponType;
 
-        public bool IsDead { get; private set; }
-
+        /// <summary>
+        /// The body starts alive.
+        /// </summary>
         public void OnAwake()
         {
-            IsDead = false;
+            animator.SetBool("Dead", false);
         }
 
-        public void Fire() { animator.SetTrigger("Fire"); }
-        public void Reload() { animator.SetTrigger("Reload"); }
-        public void ChangeWeapon() { animator.SetTrigger("ChangeWeapon"); }
+        public void Fire()
+        {
+            animator.SetTrigger("Fire");
+        }
 
-        public void EnableCrouch() { SetCrouch(true); }
-        public void DisableCrouch() { SetCrouch(false); }
+        public void Reload()
+        {
+            animator.SetTrigger("Reload");
+        }
+
+        public void ChangeWeapon()
+        {
+            animator.SetTrigger("ChangeWeapon");
+        }
+
+        public void EnableCrouch()
+        {
+            SetCrouch(true);
+        }
+
+        public void DisableCrouch()
+        {
+            SetCrouch(false);
+        }
 
         void SetCrouch(bool crouch)
         {
@@ -36,14 +55,12 @@ namespace Mirinia.Smokehead.Player.Animation
         public void SetWeaponType(WeaponType type)
         {
             weaponType = type;
-            IsDead = false;
             animator.SetBool("Dead", false);
             animator.SetInteger("WeaponType", (int)type);
         }
 
         public void Die()
         {
-            IsDead = true;
             animator.SetBool("Dead", true);
         }
 

@@ -23,7 +23,10 @@ namespace Mirinia.Smokehead.UI.Screen
 
         PlayerProfile PlayerProfile
         {
-            get { return DataManager.instance.playerProfile; }
+            get
+            {
+                return DataManager.instance.playerProfile;
+            }
         }
 
         void Update()
