@@ -143,22 +143,26 @@ namespace UnityEngine
             {
                 foreach (var child in g.transform.children.ToList()) DestroyNow(child.gameObject);
                 bool wasActive = g.activeInHierarchy;
-                foreach (var c in g.components.ToList()) DestroyComponent(c, wasActive);
+                // As in Unity, every script of the object hears OnDisable and OnDestroy while all its parts are still there.
+                var scripts = g.components.OfType<MonoBehaviour>().Where(mb => !mb.destroyed).ToList();
+                foreach (var mb in scripts.Where(mb => wasActive && mb.enabled && mb.awoken)) CallMessage(mb, "OnDisable", null);
+                foreach (var mb in scripts.Where(mb => mb.awoken)) CallMessage(mb, "OnDestroy", null);
+                foreach (var c in g.components.ToList()) DestroyComponent(c, wasActive, false);
                 g.transform.parent?.children.Remove(g.transform);
                 roots.Remove(g);
                 g.destroyed = true;
             }
-            else if (o is Component c) DestroyComponent(c, c.gameObject.activeInHierarchy);
+            else if (o is Component c) DestroyComponent(c, c.gameObject.activeInHierarchy, true);
             else o.destroyed = true;
         }
 
-        static void DestroyComponent(Component c, bool wasActive)
+        static void DestroyComponent(Component c, bool wasActive, bool notify)
         {
             if (c.destroyed) return;
             if (c is MonoBehaviour mb)
             {
-                if (wasActive && mb.enabled && mb.awoken) CallMessage(mb, "OnDisable", null);
-                if (mb.awoken) CallMessage(mb, "OnDestroy", null);
+                if (notify && wasActive && mb.enabled && mb.awoken) CallMessage(mb, "OnDisable", null);
+                if (notify && mb.awoken) CallMessage(mb, "OnDestroy", null);
                 StopCoroutines(mb, x => true);
                 CancelInvokes(mb, null);
                 behaviours.Remove(mb);

@@ -267,6 +267,7 @@ namespace Smokehead.Tests
                 Assert.True(Feed("Ann</color> </b> has left game"));
                 Assert.Equal("2", Game.TextOf("teamBadScore"));
                 Assert.DoesNotContain(Object.FindObjectsOfType<PlayerController>(), c => !c.IsOwner);
+                Assert.Empty(UnityEngine.CrashLog.CrashReporting.reports);
                 game.Run("press GameTimerPanel OnPausePressed");
                 Assert.Null(GameObject.Find("PlayerRow2"));
             }
