@@ -251,7 +251,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.wait = y;
                 if (y is WaitForSeconds ws) c.until = Time.time + ws.seconds;
-                else if (y is WaitForSecondsRealtime wr) c.until = Time.realtimeSinceStartup + wr.seconds;
                 c.waitFrame = Time.frameCount;
                 return;
             }
@@ -266,9 +265,7 @@ namespace UnityEngine
             if (endOfFrame) return false;
             if (y == null) return c.waitFrame < Time.frameCount;
             if (y is WaitForSeconds) return Time.time >= c.until;
-            if (y is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= c.until;
             if (y is Coroutine other) return other.done;
-            if (y is CustomYieldInstruction ci) return !ci.keepWaiting;
             if (y is WWW www) return www.Finish();
             return c.waitFrame < Time.frameCount;
         }

@@ -135,19 +135,6 @@ namespace UnityEngine
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        internal readonly float seconds;
-        readonly float until;
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-    public abstract class CustomYieldInstruction : System.Collections.IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
 
     // ---- blank art ----
     public class Texture : Object { public int width { get; set; } public int height { get; set; } }
