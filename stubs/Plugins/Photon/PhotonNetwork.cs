@@ -1,6 +1,6 @@
 // Stand-in for Photon PUN (classic) (not Photon's code): one client in this process. Connecting reaches a master
-// server of the chosen region and joins the lobby; rooms are created, listed, joined (by name or at random with
-// expected properties) and left; callbacks go by name to every MonoBehaviour of the active objects, one frame after
+// server of the chosen region and joins the lobby; rooms are created, listed and joined (by name or at random with
+// expected properties); callbacks go by name to every MonoBehaviour of the active objects, one frame after
 // the call that causes them. The setting SMOKEHEAD_PHOTON_UNREACHABLE=1 makes every connect hang in Connecting, as
 // when the cloud does not answer. PhotonNetwork.Cloud holds the server side's own calls (rooms made by other
 // players, a lost connection), for tests and the host; game code never calls them. The project's own PUN enums and
