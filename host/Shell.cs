@@ -49,9 +49,9 @@ namespace Host
                 case "help": output.WriteLine(Help); return true;
                 case "show": Show(); return true;
                 case "wait":
-                    if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) { output.WriteLine("usage: wait <seconds>"); return true; }
-                    for (int frames = (int)Math.Ceiling(seconds / Engine.FrameLength); frames > 1; frames--) Settle();
-                    break;
+                    if (words.Length < 2 || !Number(words[1], out var seconds)) { output.WriteLine("usage: wait <seconds>"); return true; }
+                    RunFor(seconds);
+                    return true;
                 case "press": Press(words.Skip(1).ToArray()); break;
                 case "restart": Start(PlayerPrefs.File); return true;
                 case "photon": Photon(words); break;
@@ -63,8 +63,7 @@ namespace Host
                 case "toggle": SwitchToggle(words.Skip(1).ToArray()); break;
                 case "drag": Drag(words); return true;
                 case "look":
-                    if (words.Length != 3 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
-                        || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var y)) { output.WriteLine("usage: look <x> <y>"); return true; }
+                    if (words.Length != 3 || !Number(words[1], out var x) || !Number(words[2], out var y)) { output.WriteLine("usage: look <x> <y>"); return true; }
                     Input.Drag(x, y);
                     break;
                 case "type": TypeText(line.Trim(), words); break;
@@ -81,6 +80,17 @@ namespace Host
             server?.AdvanceClock(TimeSpan.FromSeconds(Engine.FrameLength));
             Engine.Step();
             PrintChanges();
+        }
+
+        /// <summary>Runs the frames of that much game time (one at least).</summary>
+        void RunFor(float seconds)
+        {
+            for (int frames = Math.Max(1, (int)Math.Ceiling(seconds / Engine.FrameLength)); frames > 0; frames--) Settle();
+        }
+
+        static bool Number(string word, out float value)
+        {
+            return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
 
         void PrintChanges()
@@ -205,7 +215,7 @@ namespace Host
                     PhotonNetwork.Cloud.Instantiate(other, path, ours.Position + ours.Forward * 5, Quaternion.identity, new object[] { (byte)other.GetPlayerTeam() });
                     output.WriteLine("photon: " + other.name + " is in the match");
                     return true;
-                case "hit" when ours != null && words.Length == 5 && float.TryParse(words[4], NumberStyles.Float, CultureInfo.InvariantCulture, out var damage):
+                case "hit" when ours != null && words.Length == 5 && Number(words[4], out var damage):
                     PhotonNetwork.Cloud.RPC(other, ours.PhotonView, "OnHit", words[3], ours.Position, "G_RIFLE1", damage, other.ID);
                     output.WriteLine("photon: " + other.name + " hit you (" + words[3] + ", " + damage + ")");
                     return true;
@@ -232,9 +242,7 @@ namespace Host
         {
             var target = words.Length >= 4 ? GameObject.Find(words[1]) : null;
             float seconds = 0;
-            if (target == null || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
-                || !float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out var y)
-                || (words.Length > 4 && !float.TryParse(words[4], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)))
+            if (target == null || !Number(words[2], out var x) || !Number(words[3], out var y) || (words.Length > 4 && !Number(words[4], out seconds)))
             {
                 output.WriteLine("usage: drag <name of an active control> <x> <y> [seconds]");
                 return;
@@ -246,7 +254,7 @@ namespace Host
                 foreach (var c in target.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) c.OnPointerDown(start);
                 foreach (var c in target.GetComponents<UnityEngine.EventSystems.IDragHandler>()) c.OnDrag(moved);
             });
-            for (int frames = Math.Max(1, (int)Math.Ceiling(seconds / Engine.FrameLength)); frames > 0; frames--) Settle();
+            RunFor(seconds);
             Engine.UserCall(() =>
             {
                 foreach (var c in target.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) c.OnPointerUp(moved);
@@ -265,7 +273,7 @@ namespace Host
             var text = line.Substring(start).Trim();
             if (slider != null)
             {
-                if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value)) { output.WriteLine("a slider takes a number"); return; }
+                if (!Number(text, out var value)) { output.WriteLine("a slider takes a number"); return; }
                 Engine.UserCall(() => slider.value = value);
                 return;
             }

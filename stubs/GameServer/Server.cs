@@ -116,7 +116,8 @@ namespace GameServer
             new Thread(Listen) { IsBackground = true, Name = "GameServer" }.Start();
         }
 
-        static int FreePort()
+        /// <summary>A loopback port nothing listens on now.</summary>
+        public static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();

@@ -142,27 +142,32 @@ namespace UnityEngine
             if (o is GameObject g)
             {
                 foreach (var child in g.transform.children.ToList()) DestroyNow(child.gameObject);
-                bool wasActive = g.activeInHierarchy;
                 // As in Unity, every script of the object hears OnDisable and OnDestroy while all its parts are still there.
-                var scripts = g.components.OfType<MonoBehaviour>().Where(mb => !mb.destroyed).ToList();
-                foreach (var mb in scripts.Where(mb => wasActive && mb.enabled && mb.awoken)) CallMessage(mb, "OnDisable", null);
-                foreach (var mb in scripts.Where(mb => mb.awoken)) CallMessage(mb, "OnDestroy", null);
-                foreach (var c in g.components.ToList()) DestroyComponent(c, wasActive, false);
+                Notify(g.components.OfType<MonoBehaviour>().Where(mb => !mb.destroyed).ToList(), g.activeInHierarchy);
+                foreach (var c in g.components.ToList()) DestroyComponent(c);
                 g.transform.parent?.children.Remove(g.transform);
                 roots.Remove(g);
                 g.destroyed = true;
             }
-            else if (o is Component c) DestroyComponent(c, c.gameObject.activeInHierarchy, true);
+            else if (o is Component c)
+            {
+                if (c is MonoBehaviour mb && !mb.destroyed) Notify(new[] { mb }, c.gameObject.activeInHierarchy);
+                DestroyComponent(c);
+            }
             else o.destroyed = true;
         }
 
-        static void DestroyComponent(Component c, bool wasActive, bool notify)
+        static void Notify(IList<MonoBehaviour> scripts, bool wasActive)
+        {
+            foreach (var mb in scripts.Where(mb => wasActive && mb.enabled && mb.awoken)) CallMessage(mb, "OnDisable", null);
+            foreach (var mb in scripts.Where(mb => mb.awoken)) CallMessage(mb, "OnDestroy", null);
+        }
+
+        static void DestroyComponent(Component c)
         {
             if (c.destroyed) return;
             if (c is MonoBehaviour mb)
             {
-                if (notify && wasActive && mb.enabled && mb.awoken) CallMessage(mb, "OnDisable", null);
-                if (notify && mb.awoken) CallMessage(mb, "OnDestroy", null);
                 StopCoroutines(mb, x => true);
                 CancelInvokes(mb, null);
                 behaviours.Remove(mb);

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -24,18 +22,9 @@ namespace Smokehead.Tests
         {
             Debug.Quiet = true;
             Server = withServer ? new Server() : null;
-            Environment.SetEnvironmentVariable("SMOKEHEAD_SERVER", withServer ? Server.Address : "127.0.0.1:" + ClosedPort());
+            Environment.SetEnvironmentVariable("SMOKEHEAD_SERVER", withServer ? Server.Address : "127.0.0.1:" + Server.FreePort());
             Shell = new Shell(Output, Server);
             Shell.Start(playerPrefsFile);
-        }
-
-        static int ClosedPort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         /// <summary>Registers a new player as a user does and waits for the profile scene's lobby; returns what it printed.</summary>

@@ -201,6 +201,12 @@ public static class PhotonNetwork
         return go;
     }
 
+    /// <summary>Destroys every networked object the player instantiated, active or not.</summary>
+    internal static void DestroyObjectsOf(PhotonPlayer owner)
+    {
+        foreach (var go in instantiated.Where(g => g != null && g.GetComponent<PhotonView>().owner == owner)) UnityEngine.Object.Destroy(go);
+    }
+
     public static void LoadLevel(string levelName) { SceneManager.LoadScene(levelName); }
 
     /// <summary>The server side's own calls: what other players and the network do. Game code never calls them.</summary>
@@ -260,7 +266,7 @@ public static class PhotonNetwork
         public static void LeavePlayer(PhotonPlayer left)
         {
             room.Remove(left);
-            foreach (var go in instantiated.Where(g => g != null && g.GetComponent<PhotonView>().owner == left)) UnityEngine.Object.Destroy(go);
+            DestroyObjectsOf(left);
             Engine.NextFrame(() => Engine.SendToAll("OnPhotonPlayerDisconnected", left));
         }
 

@@ -82,7 +82,7 @@ public class PhotonView : MonoBehaviour
     /// <summary>Destroys every object this view's owner instantiated.</summary>
     public void DestroyAll()
     {
-        foreach (var view in FindObjectsOfType<PhotonView>().Where(v => v.owner == owner).ToList()) Destroy(view.gameObject);
+        PhotonNetwork.DestroyObjectsOf(owner);
     }
 
     internal static int NextViewId() { return nextViewId++; }
