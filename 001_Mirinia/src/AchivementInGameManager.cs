@@ -24,7 +24,7 @@ public class AchivementInGameManager  {
             if (ach.IsCompleted)
             {
                 Debug.Log(ach.AchivementName);
-                SendMsgOnAchivementCompletionCompletion(GameDataType.Achivement);
+                SendMsgOnAchivementCompletionCompletion?.Invoke(GameDataType.Achivement);
             }
         }
     }

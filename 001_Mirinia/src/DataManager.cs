@@ -380,7 +380,12 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < scopeList.Length; i++)
         {
-            SetScopeScriptableData(scopeList[i], PlayerPrefSerialization.Load<ScopeData>(scopeList[i].ItemID));
+            ScopeData saved = PlayerPrefSerialization.Load<ScopeData>(scopeList[i].ItemID);
+            // An item with no saved entry (new to this catalogue) keeps its own values.
+            if (saved != null)
+            {
+                SetScopeScriptableData(scopeList[i], saved);
+            }
         }
     }
 
@@ -388,7 +393,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < silencerList.Length; i++)
         {
-            SetSilencerScriptableData(silencerList[i], PlayerPrefSerialization.Load<SilencerData>(silencerList[i].ItemID));
+            SilencerData saved = PlayerPrefSerialization.Load<SilencerData>(silencerList[i].ItemID);
+            if (saved != null)
+            {
+                SetSilencerScriptableData(silencerList[i], saved);
+            }
         }
     }
 
@@ -396,7 +405,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < bulletList.Length; i++)
         {
-            SetBulletScriptableData(bulletList[i], PlayerPrefSerialization.Load<BulletData>(bulletList[i].ItemID));
+            BulletData saved = PlayerPrefSerialization.Load<BulletData>(bulletList[i].ItemID);
+            if (saved != null)
+            {
+                SetBulletScriptableData(bulletList[i], saved);
+            }
         }
     }
 
@@ -404,7 +417,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < tacDeviceList.Length; i++)
         {
-            SetTacticalDeviceScriptableData(tacDeviceList[i], PlayerPrefSerialization.Load<TacticalDevice>(tacDeviceList[i].ItemID));
+            TacticalDevice saved = PlayerPrefSerialization.Load<TacticalDevice>(tacDeviceList[i].ItemID);
+            if (saved != null)
+            {
+                SetTacticalDeviceScriptableData(tacDeviceList[i], saved);
+            }
         }
     }
 
@@ -412,7 +429,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < weaponTextureList.Length; i++)
         {
-            SetWeaponeTextureScriptableData(weaponTextureList[i], PlayerPrefSerialization.Load<WeaponeTexture>(weaponTextureList[i].ItemID));
+            WeaponeTexture saved = PlayerPrefSerialization.Load<WeaponeTexture>(weaponTextureList[i].ItemID);
+            if (saved != null)
+            {
+                SetWeaponeTextureScriptableData(weaponTextureList[i], saved);
+            }
         }
     }
 
@@ -420,7 +441,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i <gunList.Length; i++)
         {
-            SetGunScriptableData(gunList[i], PlayerPrefSerialization.Load<GunScriptableData>(gunList[i].ItemID));
+            GunScriptableData saved = PlayerPrefSerialization.Load<GunScriptableData>(gunList[i].ItemID);
+            if (saved != null)
+            {
+                SetGunScriptableData(gunList[i], saved);
+            }
         }
     }
 
@@ -428,7 +453,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < grenadeList.Length; i++)
         {
-            SetGrenadeScriptableData(grenadeList[i], PlayerPrefSerialization.Load<GrenadeScriptableData>(grenadeList[i].ItemID));
+            GrenadeScriptableData saved = PlayerPrefSerialization.Load<GrenadeScriptableData>(grenadeList[i].ItemID);
+            if (saved != null)
+            {
+                SetGrenadeScriptableData(grenadeList[i], saved);
+            }
         }
     }
 
@@ -436,7 +465,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < knifeList.Length; i++)
         {
-            SetKnifeScriptableData(knifeList[i], PlayerPrefSerialization.Load<KnifeScriptableData>(knifeList[i].ItemID));
+            KnifeScriptableData saved = PlayerPrefSerialization.Load<KnifeScriptableData>(knifeList[i].ItemID);
+            if (saved != null)
+            {
+                SetKnifeScriptableData(knifeList[i], saved);
+            }
         }
     }
 
@@ -444,7 +477,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < maskList.Length; i++)
         {
-            SetMaskScriptableData(maskList[i], PlayerPrefSerialization.Load<MaskScriptableData>(maskList[i].ItemID));
+            MaskScriptableData saved = PlayerPrefSerialization.Load<MaskScriptableData>(maskList[i].ItemID);
+            if (saved != null)
+            {
+                SetMaskScriptableData(maskList[i], saved);
+            }
         }
     }
 
@@ -452,7 +489,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < jacketList.Length; i++)
         {
-            SetJacketScriptableData(jacketList[i], PlayerPrefSerialization.Load<JacketScriptableData>(jacketList[i].ItemID));
+            JacketScriptableData saved = PlayerPrefSerialization.Load<JacketScriptableData>(jacketList[i].ItemID);
+            if (saved != null)
+            {
+                SetJacketScriptableData(jacketList[i], saved);
+            }
         }
     }
 
@@ -460,7 +501,11 @@ public class DataManager : MonoBehaviour
     {
         for (int i = 0; i < characterList.Length; i++)
         {
-            SetCharacterScriptableData(characterList[i], PlayerPrefSerialization.Load<CharacterScriptableData>(characterList[i].ItemID));
+            CharacterScriptableData saved = PlayerPrefSerialization.Load<CharacterScriptableData>(characterList[i].ItemID);
+            if (saved != null)
+            {
+                SetCharacterScriptableData(characterList[i], saved);
+            }
         }
     }
 

@@ -21,10 +21,11 @@ public class GameOverPanel : Mirinia.Smokehead.GamePlayUI.PanelBase
 
     /// <summary>
     /// Each time the panel opens, the game results start centred and the player's results wait
-    /// off-screen on the left.
+    /// off-screen on the left, with no slide running (one cut short by a disable is over).
     /// </summary>
     void OnEnable()
     {
+        isMoving = false;
         next = yourResult.GetComponent<RectTransform>();
         current = gameResult.GetComponent<RectTransform>();
 

@@ -65,7 +65,7 @@ public class GameResultTeamMatch : MonoBehaviour
         // team.
         if (GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.none, out tempPlayerInfoList))
         {
-            EnableRequiredPredatorsPlayerItems(tempPlayerInfoList);
+            EnableRequiredSpectratorsPlayerItems(tempPlayerInfoList);
             spectrators.SetActive(true);
         }
         else

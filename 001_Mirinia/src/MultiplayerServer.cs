@@ -61,7 +61,7 @@ public class MultiplayerServer : GameBasic
     public int TotalNonePlayers;
 
     /// <summary>
-    /// Real seconds spent in GameOver. It is reset only by the two RPCs below.
+    /// Real seconds spent in GameOver. It is reset by the two RPCs below and by the master's restart.
     /// </summary>
     public float m_EndRoundTime;
     public float m_LastRealTime;
@@ -200,7 +200,8 @@ public class MultiplayerServer : GameBasic
                 {
                     // Players on no team count here. At least two are needed before a round
                     // starts.
-                    if( TotalNonePlayers >= 2 )
+                    // Once scheduled, later joins and property changes wait for the same start.
+                    if( TotalNonePlayers >= 2 && !IsInvoking( "RespawnMasterClient" ) )
                     {
                         // Starts the round 2 seconds later, by method name.
                         Invoke( "RespawnMasterClient", 2f );
@@ -229,7 +230,7 @@ public class MultiplayerServer : GameBasic
             case GameState.Waiting:
                 {
                     // A team round needs at least one player on each side.
-                    if( TotalBadPlayers >= 1 && TotalGoodPlayers >= 1 )
+                    if( TotalBadPlayers >= 1 && TotalGoodPlayers >= 1 && !IsInvoking( "RespawnMasterClient" ) )
                     {
                         Invoke( "RespawnMasterClient", 2f );
                     }
@@ -256,7 +257,7 @@ public class MultiplayerServer : GameBasic
         {
             case GameState.Waiting:
                 {
-                    if( TotalBadPlayers >= 1 && TotalGoodPlayers >= 1 )
+                    if( TotalBadPlayers >= 1 && TotalGoodPlayers >= 1 && !IsInvoking( "RespawnMasterClient" ) )
                     {
                         Invoke( "RespawnMasterClient", 2f );
                     }
@@ -428,6 +429,8 @@ public class MultiplayerServer : GameBasic
         // Running. A stale RS would make timePassed exceed TimeLimit again right away.
         PhotonNetwork.room.SetCustomProperties( props );
         photonView.RPC( "RestartAllClients", PhotonTargets.AllViaServer );
+        // The countdown starts again here, so the restart is sent once while its RPC is on the way.
+        m_EndRoundTime = 0;
     }
 
     public void OnGameOverFlagMatch()

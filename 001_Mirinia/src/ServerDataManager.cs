@@ -175,6 +175,8 @@ public class ServerDataManager: MonoBehaviour
 
     void LoadVersionDependableDataFromServer(VersionScriptableData newVersionData, VersionScriptableData oldVersionData)
     {
+        // Each category counts once it is loaded; a new load waits for all of them again.
+        count = 0;
         if (newVersionData.store_bullet_version != oldVersionData.store_bullet_version)
         {
             if (SetDataText != null)

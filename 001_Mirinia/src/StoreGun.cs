@@ -107,9 +107,8 @@ public class StoreGun : MonoBehaviour
                 continue;
             }
 
-            // activeInHierarchy is false whenever an ancestor is inactive, so such an entry keeps
-            // its own active flag here.
-            if (this.scilencer[i].obj.activeInHierarchy)
+            // activeSelf, not activeInHierarchy: a model under a hidden panel is switched off too.
+            if (this.scilencer[i].obj.activeSelf)
             {
                 this.scilencer[i].obj.SetActive(false);
             }
@@ -132,7 +131,7 @@ public class StoreGun : MonoBehaviour
                 continue;
             }
 
-            if (this.scope[i].obj.activeInHierarchy)
+            if (this.scope[i].obj.activeSelf)
             {
                 this.scope[i].obj.SetActive(false);
             }
@@ -153,7 +152,7 @@ public class StoreGun : MonoBehaviour
                 continue;
             }
 
-            if (this.tacDevice[i].obj.activeInHierarchy)
+            if (this.tacDevice[i].obj.activeSelf)
             {
                 this.tacDevice[i].obj.SetActive(false);
             }

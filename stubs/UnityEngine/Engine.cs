@@ -290,6 +290,7 @@ namespace UnityEngine
         {
             scheduled.RemoveAll(s => s.owner == owner && (method == null || s.method == method));
         }
+        internal static bool IsInvoking(MonoBehaviour owner, string method) { return scheduled.Any(s => s.owner == owner && s.method == method); }
 
         static void RunInvokes()
         {

@@ -134,6 +134,18 @@ namespace Smokehead.Tests
         }
 
         [Fact]
+        public void A_hit_beyond_the_guns_short_range_loses_damage_with_distance_from_its_full_damage()
+        {
+            using (var game = EnterRound())
+            {
+                // Backed off to about 30 m: past the AK's 20 m short range, nearer it than its 80 m range.
+                game.Run("drag joyStick 0 -100 5");
+                var gun = DataManager.instance.GetGun("G_RIFLE1");
+                Assert.InRange(Hit(game, "Ann"), (gun.Damage + gun.MinDamage) / 2f, gun.Damage - 1f);
+            }
+        }
+
+        [Fact]
         public void Crouching_lowers_the_view_and_shows_on_the_HUD_and_the_body_until_the_player_stands()
         {
             using (var game = EnterRound())

@@ -48,6 +48,27 @@ namespace Smokehead.Tests
         }
 
         [Fact]
+        public void A_team_that_leads_by_three_or_has_four_players_cannot_be_chosen_and_the_other_stays_open()
+        {
+            using (var game = EnterMatch(modeSteps: 1))
+            {
+                game.Run("photon join Ann good", "photon join Cy good", "photon join Dee good", "wait 1", "press LoadingPanel OnReadyButtonClick");
+                Assert.True(Game.Shown("teamAOverPowered"));
+                Assert.False(Game.Shown("teamBOverPowered"));
+                game.Run("press SelectTeamPanel OnSelectTeam 0");
+                Assert.True(Game.Shown("SelectTeamPanel"));
+
+                game.Run("photon join Eve good", "photon join Fay bad", "photon join Gus bad", "wait 1");
+                Assert.False(Game.Shown("teamAOverPowered"));
+                game.Run("press SelectTeamPanel OnSelectTeam 0");
+                Assert.True(Game.Shown("SelectTeamPanel"));
+                game.Run("press SelectTeamPanel OnSelectTeam 1", "wait 1");
+                Assert.True(Game.Shown("SpawnPanel"));
+                Assert.Equal(PlayerExtension.Team.bad, JsonConvert.DeserializeObject<PlayerInfo>(PhotonNetwork.player.GetLocalInfo()).team);
+            }
+        }
+
+        [Fact]
         public void Tap_to_play_creates_the_player_at_a_spawn_point_of_its_side_with_the_loadout()
         {
             using (var game = EnterMatch(modeSteps: 1))
@@ -71,8 +92,12 @@ namespace Smokehead.Tests
             {
                 game.Run("press LoadingPanel OnReadyButtonClick", "press SpawnPanel OnTapToPlay", "wait 1");
                 Assert.Equal(GameState.Waiting, PhotonNetwork.room.customProperties["GS"]);
-                game.Run("photon join Ann none", "wait 3");
+                // A second player joining within the start's delay starts no second round.
+                game.Run("photon join Ann none", "wait 1", "photon join Cy none", "wait 1.5");
                 Assert.Equal(GameState.Running, PhotonNetwork.room.customProperties["GS"]);
+                var roundStart = PhotonNetwork.room.customProperties["RS"];
+                game.Run("wait 1");
+                Assert.Equal(roundStart, PhotonNetwork.room.customProperties["RS"]);
                 Assert.True(Game.Shown("RespawnPanel"));
                 game.Run("press RespawnPanel OnRespawnClick", "wait 2");
                 var timer = Game.TextOf("gameTimer");
@@ -88,14 +113,16 @@ namespace Smokehead.Tests
         }
 
         [Fact]
-        public void A_team_round_without_a_lead_is_a_tie_won_by_neither_side()
+        public void A_team_round_without_a_lead_is_a_tie_won_by_neither_side_and_the_results_list_each_side_and_the_spectators()
         {
             using (var game = EnterMatch(modeSteps: 2))
             {
                 game.Run("press LoadingPanel OnReadyButtonClick", "press SelectTeamPanel OnSelectTeam 1", "press SpawnPanel OnTapToPlay",
-                    "photon join Ann good", "wait 4", "press RespawnPanel OnRespawnClick", "wait 12");
+                    "photon join Ann good", "photon join Cy none", "wait 4", "press RespawnPanel OnRespawnClick", "wait 12");
                 Assert.Equal("Tie", Game.TextOf("badTeamResult"));
                 Assert.Equal(0, DataManager.instance.playerProfile.TotalFlagMatchWon);
+                string Row(string name) => GameObject.Find(name)?.transform.Find("name").GetComponent<UnityEngine.UI.Text>().text;
+                Assert.Equal(("Ann", "Bob", "Cy"), (Row("GoodResultRow0"), Row("BadResultRow0"), Row("SpectatorResultRow0")));
             }
         }
 

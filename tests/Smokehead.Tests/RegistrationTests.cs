@@ -33,7 +33,7 @@ namespace Smokehead.Tests
         }
 
         [Fact]
-        public void A_returning_player_is_logged_in_with_the_servers_data_without_being_asked_a_name()
+        public void A_returning_player_is_logged_in_with_the_servers_data_without_being_asked_a_name_whatever_the_catalogue_gained()
         {
             var prefs = Path.GetTempFileName();
             File.Delete(prefs);
@@ -43,11 +43,14 @@ namespace Smokehead.Tests
                 {
                     game.Run("wait 1", "type NameField Bob", "press RegisterScreen OnRegisterClick", "wait 1");
                     game.Run("server Gold 4321");
+                    // A gun new to the catalogue has nothing saved yet.
+                    PlayerPrefs.SetString("G_SMG1", "");
 
                     var printed = game.Run("restart", "wait 1");
 
                     Assert.DoesNotContain("Enter your name", printed);
                     Assert.Equal("PlayerProfile", Engine.ActiveScene);
+                    Assert.Empty(CrashReporting.reports);
                     Assert.Equal(4321, DataManager.instance.playerProfile.Gold);
                     Assert.Equal("Bob", DataManager.instance.playerProfile.PlayerName);
                 }

@@ -69,6 +69,24 @@ namespace Smokehead.Tests
         }
 
         [Fact]
+        public void A_link_the_server_cannot_complete_leaves_a_guest_who_can_link_again()
+        {
+            using (var game = new Game(withServer: true))
+            {
+                game.EnterProfile();
+                FB.SetTestUserForTest("1003", "Lee", "Ray", "lee@example.org");
+                game.Server.Dispose();
+                game.Run(OpenSettings, "press SettingsPanel OnFBSyncBtnClick", "wait 1");
+                Assert.True(Game.Shown("RetryDataSyncPopup"));
+
+                game.Run("press ScreenManager GoOnHomeScreen", "wait 1", OpenSettings);
+                Assert.Equal(1, PlayerPrefs.GetInt("guestUser"));
+                Assert.True(Game.Shown("FacebookConnect"));
+                Assert.False(Game.Shown("FacebookConnected"));
+            }
+        }
+
+        [Fact]
         public void Linking_an_account_that_has_data_offers_both_directions_and_each_brings_its_side_over()
         {
             using (var game = new Game(withServer: true))

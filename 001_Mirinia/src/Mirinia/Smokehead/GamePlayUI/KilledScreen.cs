@@ -18,6 +18,12 @@ namespace Mirinia.Smokehead.GamePlayUI {
 		public void SetWhoKilledInfo(WhoKilled whoKilled)
 		{
 			PhotonPlayer photonPlayer = PhotonPlayer.Find(whoKilled.playerId);
+			// A killer who has left the room has no info to show: the card stays hidden.
+			if(photonPlayer == null)
+			{
+				gameObject.SetActive(false);
+				return;
+			}
 			string palyerInfoString = photonPlayer.GetLocalInfo();
 			PlayerInfo playerInfo = 
 					MyNewtonsoft.Json.JsonConvert.DeserializeObject<PlayerInfo>(palyerInfoString);

@@ -201,10 +201,17 @@ namespace Mirinia.Smokehead.GamePlayUI
                     }
                     else
                     {
+                        PlayerPrefs.SetInt("guestUser", 0);
+                        playerData.IsGuestUser = false;
                         loading.SetActive(false);
                         fbConnect.SetActive(false);
                         syncDataPopup.SetActive(true);
                     }
+                }
+                else
+                {
+                    loading.SetActive(false);
+                    retryDataSyncPopup.SetActive(true);
                 }
 
             }
@@ -227,6 +234,8 @@ namespace Mirinia.Smokehead.GamePlayUI
             {
                 PlayerPrefs.SetString("email_ID", email);
                 PlayerPrefs.SetInt("register", 1);
+                PlayerPrefs.SetInt("guestUser", 0);
+                playerData.IsGuestUser = false;
                 playerData.PlayerProfile().PlayerId = email;
                 alreadyConnectedToFbText.SetActive(true);
                 loading.SetActive(false);
@@ -324,12 +333,10 @@ namespace Mirinia.Smokehead.GamePlayUI
                     string firstName = graphResult.ResultDictionary["first_name"] as string;
                     string lastName = graphResult.ResultDictionary["last_name"] as string;
                     string id = graphResult.ResultDictionary["id"] as string;
-                    // Store guest user type
+                    // The guest user type changes once the server has linked the account.
                     PlayerPrefs.SetString("fbFirstName", firstName);
                     PlayerPrefs.SetString("fbLastName", lastName);
                     PlayerPrefs.SetString("fbUserID", id);
-                    PlayerPrefs.SetInt("guestUser", 0);
-                    playerData.IsGuestUser = false;
                     fbConnect.SetActive(false);
                     string emailID = null;
                     if (containEmail)

@@ -448,6 +448,7 @@ namespace Mirinia.Smokehead.Player
         [PunRPC]
         private void OnSuicideRPC()
         {
+            IsAlive = false;
             if (!PhotonView.isMine)
             {
                 fullBody.PlayerFullbodyAnimation.Die();

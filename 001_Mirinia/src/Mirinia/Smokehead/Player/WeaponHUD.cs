@@ -76,8 +76,10 @@ namespace Mirinia.Smokehead.Player
         public override void OnPlayerDie()
         {
             crossHair.Enable(false);
-            // Unlike OnUpdate, this does not check m_AmmoText for null.
-            m_AmmoText.text = string.Empty;
+            if (m_AmmoText != null)
+            {
+                m_AmmoText.text = string.Empty;
+            }
         }
 
         public override void OnRespawn()

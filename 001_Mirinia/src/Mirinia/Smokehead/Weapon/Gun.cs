@@ -434,12 +434,12 @@ namespace Mirinia.Smokehead.Weapon
             if (hitDistance < gunScriptableData.MinRange)
                 return gunScriptableData.Damage;
 
-            // Integer division: the step is whole units of distance per point of damage. Damage
-            // equal to MinDamage divides by zero.
-            int mult = (gunScriptableData.Range - gunScriptableData.MinRange) / (gunScriptableData.Damage - gunScriptableData.MinDamage);
+            // Units of distance per point of damage lost: full Damage at MinRange falls to MinDamage
+            // at Range. Damage equal to MinDamage gives an infinite step, so no fall-off.
+            float mult = (float)(gunScriptableData.Range - gunScriptableData.MinRange) / (gunScriptableData.Damage - gunScriptableData.MinDamage);
             // Example: Range 100, MinRange 20, Damage 50, MinDamage 10 gives mult 2, so a hit at
-            // 60 deals (60-20)/2+10 = 30.
-            return ((hitDistance - gunScriptableData.MinRange) / mult) + gunScriptableData.MinDamage;
+            // 40 deals 50-(40-20)/2 = 40.
+            return gunScriptableData.Damage - ((hitDistance - gunScriptableData.MinRange) / mult);
         }
 
         protected override void CalculateRecoil()

@@ -112,8 +112,8 @@ namespace Mirinia.Smokehead.GamePlayUI
             int noOfSpec = GameManager.instance.multiPlayerServer.TotalSpectrators;
 
             // The same helper serves both teams, with the arguments swapped.
-            SetTeam(teamA, noOfGoodPlayers, noOfBadPlayers);
-            SetTeam(teamB, noOfBadPlayers, noOfGoodPlayers);
+            SetTeam(ref teamA, noOfGoodPlayers, noOfBadPlayers);
+            SetTeam(ref teamB, noOfBadPlayers, noOfGoodPlayers);
 
             if (IsServerFull(noOfGoodPlayers, noOfBadPlayers))
             {
@@ -126,16 +126,16 @@ namespace Mirinia.Smokehead.GamePlayUI
             spectatorText.text = noOfSpec + " Spectators";
         }
 
-        void SetTeam(Team team, int noOfPlayersInTeam, int noOfPlayersInOtherTeam)
+        void SetTeam(ref Team team, int noOfPlayersInTeam, int noOfPlayersInOtherTeam)
         {
 
             team.noOfPlayers = noOfPlayersInTeam;
 
             team.noOfPlayersText.text =  noOfPlayersInTeam + " Players";
 
-            // Flagged when the gap reaches 3 (maxNoOfPlayersInOneTeam - 1), for example 3 against
-            // 0.
-            if (Mathf.Abs(team.noOfPlayers - noOfPlayersInOtherTeam) >= maxNoOfPlayersInOneTeam - 1)
+            // Flagged when this team leads by 3 (maxNoOfPlayersInOneTeam - 1), for example 3 against
+            // 0; the team behind stays open.
+            if (team.noOfPlayers - noOfPlayersInOtherTeam >= maxNoOfPlayersInOneTeam - 1)
             {
                 team.overPowerParentObj.SetActive(true);
                 team.overPowerText.text = overPoweredText;
@@ -145,10 +145,11 @@ namespace Mirinia.Smokehead.GamePlayUI
             else
             {
                 team.overPowerParentObj.SetActive(false);
+                team.isOverPowered = false;
             }
 
-            // Set from the other team's count, so it is true once the opposing team has 4 players.
-            team.isFull = (noOfPlayersInOtherTeam >= maxNoOfPlayersInOneTeam);
+            // True once this team has 4 players.
+            team.isFull = (noOfPlayersInTeam >= maxNoOfPlayersInOneTeam);
         }
 
         /// <summary>
