@@ -86,6 +86,14 @@ public class BundleMarketScreen : ScreenBase
 		if (www.error == null) 
 		{
 			ServerData dataFromServer = JsonConvert.DeserializeObject<ServerData>(UnityUtility.DecryptData(www.text));
+			// An error answer carries no bundles: shown as none found.
+			if (dataFromServer.error != string.Empty)
+			{
+				loadingImg.SetActive(false);
+				this.scrollView.SetActive(false);
+				this.itemNotFoundPopup.SetActive(true);
+				yield break;
+			}
 
 			bundleList = JsonConvert.DeserializeObject<List<BundleData>> (dataFromServer.data);
 

@@ -45,9 +45,7 @@ public class DisableObject : MiriniaMonoBehaviour
     {
         yield return new WaitForSeconds(time);
 
-        // Destroy gets disableTime as its delay after the wait above, so the object lives twice as
-        // long, e.g. 3 s gives 6 s.
-        Destroy(gameObject, disableTime);
+        Destroy(gameObject);
 
         if (photonView != null)
         {

@@ -169,6 +169,8 @@ public class ServerDataManager: MonoBehaviour
                 SetDataText("Local Version");
             }
 
+            // Offline, the game goes on with its local data; the player's own data is asked for next.
+            isDataLoaded = true;
             LoadVersionDependableDataFromServer(dataManager.versionData, dataManager.versionData);
         }
     }
@@ -1573,7 +1575,7 @@ public class ServerDataManager: MonoBehaviour
                     Accessories accessoriData = dataManager.GetSilencerData(list[i]);
                     if (accessoriData == null)
                     {
-                        break;
+                        continue;
                     }
                     accessoriData.IsPurchased = true;
                     accessoriData.IsInUse = false;
@@ -1586,7 +1588,7 @@ public class ServerDataManager: MonoBehaviour
                     Accessories accessoriData = dataManager.GetScopeData(list[i]);
                     if (accessoriData == null)
                     {
-                        break;
+                        continue;
                     }
                     accessoriData.IsPurchased = true;
                     accessoriData.IsInUse = false;
@@ -1599,7 +1601,7 @@ public class ServerDataManager: MonoBehaviour
                     Accessories accessoriData = dataManager.GetBulletData(list[i]);
                     if (accessoriData == null)
                     {
-                        break;
+                        continue;
                     }
                     accessoriData.IsPurchased = true;
                     accessoriData.IsInUse = false;
@@ -1612,7 +1614,7 @@ public class ServerDataManager: MonoBehaviour
                     Accessories accessoriData = dataManager.GetWeaponTextureData(list[i]);
                     if (accessoriData == null)
                     {
-                        break;
+                        continue;
                     }
                     accessoriData.IsPurchased = true;
                     accessoriData.IsInUse = false;
@@ -1625,7 +1627,7 @@ public class ServerDataManager: MonoBehaviour
                     Accessories accessoriData = dataManager.GetTacticleData(list[i]);
                     if (accessoriData == null)
                     {
-                        break;
+                        continue;
                     }
                     accessoriData.IsPurchased = true;
                     accessoriData.IsInUse = false;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.CrashLog;
 using Xunit;
@@ -33,7 +34,7 @@ namespace Smokehead.Tests
         }
 
         [Fact]
-        public void A_returning_player_is_logged_in_with_the_servers_data_without_being_asked_a_name_whatever_the_catalogue_gained()
+        public void A_returning_player_is_logged_in_with_the_servers_data_without_being_asked_a_name_whatever_the_catalogue_lost_or_gained()
         {
             var prefs = Path.GetTempFileName();
             File.Delete(prefs);
@@ -43,8 +44,12 @@ namespace Smokehead.Tests
                 {
                     game.Run("wait 1", "type NameField Bob", "press RegisterScreen OnRegisterClick", "wait 1");
                     game.Run("server Gold 4321");
-                    // A gun new to the catalogue has nothing saved yet.
+                    // A gun new to the catalogue has nothing saved yet; a scope bought once is no longer sold.
                     PlayerPrefs.SetString("G_SMG1", "");
+                    var player = game.Server.Find(PlayerPrefs.GetString("email_ID"));
+                    var data = JObject.Parse(player.playerData);
+                    data["purchasedScopeIDList"] = new JArray("SC_GONE", "SC_1");
+                    player.playerData = data.ToString();
 
                     var printed = game.Run("restart", "wait 1");
 
@@ -53,6 +58,7 @@ namespace Smokehead.Tests
                     Assert.Empty(CrashReporting.reports);
                     Assert.Equal(4321, DataManager.instance.playerProfile.Gold);
                     Assert.Equal("Bob", DataManager.instance.playerProfile.PlayerName);
+                    Assert.True(DataManager.instance.GetScopeData("SC_1").IsPurchased);
                 }
             }
             finally { File.Delete(prefs); }
@@ -76,11 +82,16 @@ namespace Smokehead.Tests
         }
 
         [Fact]
-        public void Without_the_server_start_up_shows_the_local_version_and_stays()
+        public void Without_the_server_start_up_shows_the_local_version_asks_a_name_and_offers_a_retry()
         {
             var game = new Game();
             var printed = game.Output.ToString() + game.Run("wait 2");
             Assert.Contains("[StatusText] Local Version", printed);
+            Assert.Contains("[StatusText] Enter your name", printed);
+            Assert.False(Game.Shown("LoadingAnimation"));
+            game.Run("type NameField Bob", "press RegisterScreen OnRegisterClick", "wait 2");
+            Assert.Equal("Player data could not be loaded", Game.TextOf("StatusText"));
+            Assert.True(Game.Shown("RetryPanel"));
             Assert.Equal("Registration", Engine.ActiveScene);
             Assert.Empty(CrashReporting.reports);
         }

@@ -122,6 +122,13 @@ namespace Smokehead.Tests
                 Assert.False(Game.Shown("SilencerSuppressor"));
                 Assert.Equal(32, rifle.Damage);
                 Assert.Equal("", (string)ServerData(game)["purchasedGunList"][0]["currentSilencerID"]);
+
+                // A gun the catalogue sells no silencer for opens with none selected, not the rifle's left in the list.
+                DataManager.instance.GetGun("G_PISTOL1").TypeOfSilencerAvilable = new string[0];
+                game.Run("press TopMenu OnBackButtonClick", "toggle PistolTab on", "press WeaponScreen OnUpgradeBtnClick", "wait 1");
+                Assert.True(Game.Shown("WeaponCustomizationScreen"));
+                Assert.Null(Mirinia.Smokehead.UI.Screen.Store.WeaponeCoustomizationScreen.currentSelectedItem);
+                Assert.False(Game.Shown("SilencerSuppressor"));
             }
         }
 

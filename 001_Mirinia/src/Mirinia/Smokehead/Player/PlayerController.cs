@@ -345,7 +345,7 @@ namespace Mirinia.Smokehead.Player
                 }
             }
 
-            GameManager.instance.OnWeaponChange(activeHandIndex);
+            GameManager.instance.OnWeaponChange((int)playerHandsArray[activeHandIndex].WeaponCategory);
             PhotonView.RPC("ChangeWeapon", PhotonTargets.AllViaServer, (int)playerFullBodyWeaponArray[activeHandIndex].weaponType);
             PhotonNetwork.player.SetCurrentHandIndex(activeHandIndex);
         }

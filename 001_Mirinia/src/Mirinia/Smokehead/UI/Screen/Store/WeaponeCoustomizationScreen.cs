@@ -252,6 +252,12 @@ namespace Mirinia.Smokehead.UI.Screen.Store
             {
                 return;
             }
+            // A category the gun has none of leaves its pooled items disabled, holding another
+            // gun's data: nothing is selected.
+            if (!selectedItem.gameObject.activeSelf)
+            {
+                return;
+            }
             weaponScreen.UpdateGunModal();
             // Hide the previous list's container before switching. Only one category list is
             // visible at a time.
