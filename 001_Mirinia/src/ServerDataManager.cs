@@ -1547,6 +1547,10 @@ public class ServerDataManager: MonoBehaviour
             {
                 gunData.IsInUse = true;
             }
+            else
+            {
+                gunData.IsInUse = false;
+            }
             gunData.CurrentSilencerID = playerData.purchasedGunList[i].currentSilencerID;
             gunData.CurrentScopeID = playerData.purchasedGunList[i].currentScopeID;
             gunData.CurrentBulletID = playerData.purchasedGunList[i].currentBulletID;
