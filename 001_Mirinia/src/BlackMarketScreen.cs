@@ -71,6 +71,7 @@ public class BlackMarketScreen : Mirinia.Smokehead.UI.Screen.ScreenBase
         form.AddField("email", UnityUtility.EncryptData(dataManager.playerProfile.PlayerId));
         WWW www = new WWW("http://game-api.example/api/v1/blackmarket/get", form);
         yield return www;
+        loadingImg.SetActive(false);
 
         if (www.error == null)
         {

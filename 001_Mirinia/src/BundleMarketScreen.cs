@@ -135,6 +135,7 @@ public class BundleMarketScreen : ScreenBase
 		}
         else
         {
+            loadingImg.SetActive(false);
             this.scrollView.SetActive(false);
             this.itemNotFoundPopup.SetActive(true);
         }

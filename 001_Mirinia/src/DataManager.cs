@@ -993,7 +993,7 @@ public class DataManager : MonoBehaviour
             {
                 if (fromItem[i].ItemID == characterList[j].ItemID)
                 {
-                    SetArmourScriptableData(characterList[j], fromItem[i]);
+                    SetCharacterScriptableData(characterList[j], fromItem[i]);
                     break;
                 }
             }

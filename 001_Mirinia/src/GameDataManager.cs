@@ -38,6 +38,7 @@ public class GameDataManager
         this.achivementManager = achivementManager;
 
         gameModeId = currentGame.GetGameMode();
+        mapId = currentGame.GetMapName();
         doubleKill = SetKills(3f, 2, KillType.DoubleKill);
         tripleKill = SetKills(2f, 3, KillType.TripleKill);
         quadKill = SetKills(1.5f, 4, KillType.QuadKill);

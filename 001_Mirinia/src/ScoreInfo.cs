@@ -25,6 +25,8 @@ public class ScoreInfo : MonoBehaviour
 
     void OnDisable()
     {
+        // Disabling stops the animation, so the next score starts afresh.
+        isActive = false;
     }
 
     public void SetScore(int gainScore)

@@ -178,8 +178,8 @@ namespace Mirinia.Smokehead.GamePlayUI {
 							}
 							break;
 						case FlagMessageType.RETURN:
-							displayMessage = " <b><color=red>Your </color> </b> flag has"+
-								" retured to its base";
+							displayMessage = " <b><color=red>Enemy </color> </b> flag has"+
+								" returned to its base";
 							break;
 						case FlagMessageType.PICKUP:
 							if(currentplayerId == flagMsg.playerId)

@@ -261,7 +261,12 @@ namespace Mirinia.Smokehead.GamePlayUI
         IEnumerator PostPlayerData()
         {
             yield return StartCoroutine(PostPlayerProfileToServer());
+            // A failed upload has shown the retry popup; the account is not shown as connected.
+            if (retryDataSyncPopup.activeSelf)
+                yield break;
             yield return StartCoroutine(PostPlayerDataToServer());
+            if (retryDataSyncPopup.activeSelf)
+                yield break;
             loading.SetActive(false);
             alreadyConnectedToFbText.SetActive(true);
         }

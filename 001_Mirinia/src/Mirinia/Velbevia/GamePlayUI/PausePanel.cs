@@ -24,7 +24,7 @@ namespace Mirinia.Smokehead.GamePlayUI
             playerListBase.gameObject.SetActive(true);
         }
 
-        void OnDesable()
+        void OnDisable()
         {
             playerListBase.gameObject.SetActive(false);
         }

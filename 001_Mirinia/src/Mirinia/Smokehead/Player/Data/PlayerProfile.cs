@@ -232,11 +232,15 @@ namespace Mirinia.Smokehead.Player.Data
                 // Float division, so zero deaths gives Infinity or NaN instead of throwing.
                 float temp = (int)totalKills / (float)((int)totalDeath);
 
-                // Only 0 kills over 0 deaths gives NaN, shown as "0". Kills over zero deaths still
-                // format as infinity.
+                // Only 0 kills over 0 deaths gives NaN, shown as "0". Kills over zero deaths show
+                // the kills, as if over one death.
                 if (temp.ToString("0.00").Equals("NaN"))
                 {
                     return string.Empty + 0;
+                }
+                if (float.IsInfinity(temp))
+                {
+                    return ((int)totalKills).ToString("0.00");
                 }
                 return temp.ToString("0.00");
             }

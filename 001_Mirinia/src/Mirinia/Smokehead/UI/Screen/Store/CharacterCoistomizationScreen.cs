@@ -113,6 +113,12 @@ namespace Mirinia.Smokehead.UI.Screen.Store
 
         }
 
+        // The selection handler added in SetScrollLists stays while the screen is hidden; it goes with the screen.
+        private void OnDestroy()
+        {
+            CharacterCustomizationScrollableItem.ItemSelected -= SetSelectedItem;
+        }
+
         #endregion
 
         #region PUBLIC_FUNCTION
