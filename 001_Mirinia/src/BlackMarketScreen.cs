@@ -7,7 +7,7 @@ using Mirinia.Smokehead.Store;
 using Mirinia.Smokehead.Store.Scriptable;
 using Mirinia.Smokehead.Store.Scriptable.Weapon;
 using Mirinia.Smokehead.UI;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using UnityEngine;
 
 #endregion

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.SimpleAndroidNotifications;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using Mirinia.Smokehead.Store;
 using Mirinia.Smokehead.Store.Scriptable;
 using Mirinia.Smokehead.Player.Data;

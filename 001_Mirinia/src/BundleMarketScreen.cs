@@ -1,4 +1,4 @@
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using System.Collections.Generic;
 using Mirinia.Smokehead.Player.Data;
 using Mirinia.Smokehead.Store;

@@ -1,5 +1,5 @@
 using Mirinia.Smokehead.Player.Data;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>

@@ -8,7 +8,7 @@ using Mirinia.Smokehead.Stats;
 using Mirinia.Smokehead.Store;
 using Mirinia.Smokehead.UI.Market;
 using System.Collections.Generic;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using Mirinia.Smokehead.Localization;
 
 public class DataManager : MonoBehaviour

@@ -1,6 +1,6 @@
 using Mirinia.Smokehead.UI;
 using Mirinia.Smokehead.UI.Market;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using System;
 using System.Collections;
 using System.Collections.Generic;

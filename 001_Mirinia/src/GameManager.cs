@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using System.Runtime.InteropServices;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using Mirinia.Smokehead.Player;
 using Mirinia.Smokehead.Player.Data;
 using Mirinia.Smokehead.GamePlayUI;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using Mirinia.Smokehead.UI.Screen;
 
 public class HelpScreen : MonoBehaviour {

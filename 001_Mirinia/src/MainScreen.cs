@@ -1,5 +1,5 @@
 using UnityEngine;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using System;
 using System.Collections;
 using Mirinia.Smokehead.UI.Screen;

@@ -3,7 +3,7 @@ using ExitGames.Client.Photon;
 using Mirinia.Smokehead.Player.Data;
 using Mirinia.Smokehead.Store.Scriptable;
 using Mirinia.Smokehead.Store.Scriptable.Weapon;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>

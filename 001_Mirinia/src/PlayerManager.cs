@@ -1,5 +1,5 @@
 using Mirinia.Smokehead.GamePlayUI;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 
 public class PlayerManager
 {

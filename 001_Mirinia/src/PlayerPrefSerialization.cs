@@ -1,4 +1,4 @@
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>

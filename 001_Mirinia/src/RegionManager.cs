@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 
 [System.Serializable]
 public class RegionData

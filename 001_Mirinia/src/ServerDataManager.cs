@@ -3,7 +3,7 @@ using UnityEngine.Networking;
 using System.Collections;
 using System.Collections.Generic;
 using SampleClassLibrary;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using Mirinia.Smokehead.Stats;
 using Mirinia.Smokehead.Player.Data;
 using Mirinia.Smokehead.Store.Scriptable;

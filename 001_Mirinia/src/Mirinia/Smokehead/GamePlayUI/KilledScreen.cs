@@ -26,7 +26,7 @@ namespace Mirinia.Smokehead.GamePlayUI {
 			}
 			string palyerInfoString = photonPlayer.GetLocalInfo();
 			PlayerInfo playerInfo = 
-					MyNewtonsoft.Json.JsonConvert.DeserializeObject<PlayerInfo>(palyerInfoString);
+					Newtonsoft.Json.JsonConvert.DeserializeObject<PlayerInfo>(palyerInfoString);
 
 			// A self-kill hides the card instead of showing one's own info.
 			if(whoKilled.playerId.Equals(PhotonNetwork.player.ID))

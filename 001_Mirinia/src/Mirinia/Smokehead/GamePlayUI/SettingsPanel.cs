@@ -192,7 +192,7 @@ namespace Mirinia.Smokehead.GamePlayUI
             yield return www;
             if (www.error == null)
             {
-                dataFromServer = MyNewtonsoft.Json.JsonConvert.DeserializeObject<DefaultPlayerDataFromServer>(UnityUtility.DecryptData(www.text));
+                dataFromServer = Newtonsoft.Json.JsonConvert.DeserializeObject<DefaultPlayerDataFromServer>(UnityUtility.DecryptData(www.text));
                 if (dataFromServer.error == string.Empty)
                 {
                     if (!dataFromServer.isExists)
@@ -284,7 +284,7 @@ namespace Mirinia.Smokehead.GamePlayUI
 
         public IEnumerator PostPlayerProfileToServer()
         {
-            string data = MyNewtonsoft.Json.JsonConvert.SerializeObject(playerData.PlayerProfile());
+            string data = Newtonsoft.Json.JsonConvert.SerializeObject(playerData.PlayerProfile());
             var form = new WWWForm();
             form.AddField("email", UnityUtility.EncryptData(playerData.PlayerProfile().PlayerId));
             form.AddField("data", UnityUtility.EncryptData(data));
@@ -299,7 +299,7 @@ namespace Mirinia.Smokehead.GamePlayUI
 
         IEnumerator PostPlayerDataToServer()
         {
-            string data = MyNewtonsoft.Json.JsonConvert.SerializeObject(playerData);
+            string data = Newtonsoft.Json.JsonConvert.SerializeObject(playerData);
             var form = new WWWForm();
             form.AddField("email", UnityUtility.EncryptData(playerData.PlayerProfile().PlayerId));
             form.AddField("data", UnityUtility.EncryptData(data));

@@ -1,7 +1,7 @@
 using Mirinia.Smokehead.GamePlayUI;
 using Mirinia.Smokehead.Store;
 using Mirinia.Smokehead.Weapon;
-using MyNewtonsoft.Json;
+using Newtonsoft.Json;
 using UnityEngine;
 using static PlayerExtension;
 
