@@ -5,14 +5,14 @@ using UnityEngine;
 
 public class AchivementInGameManager  {
 
-    public static event Action<GameDataType> SendMsgOnAchivementCompletionCompletion;
-    Mirinia.Smokehead.Player.Data.PlayerData palyerData;
+    public static event Action<GameDataType> SendMsgOnAchivementCompletion;
+    Mirinia.Smokehead.Player.Data.PlayerData playerData;
     Achivement[] achivementList;
 
     public AchivementInGameManager(Achivement[] achivementList)
     {
         this.achivementList = achivementList;
-        palyerData = DataManager.instance.playerData;
+        playerData = DataManager.instance.playerData;
     }
 	public void UpdateAchivement()
     {
@@ -24,7 +24,7 @@ public class AchivementInGameManager  {
             if (ach.IsCompleted)
             {
                 Debug.Log(ach.AchivementName);
-                SendMsgOnAchivementCompletionCompletion?.Invoke(GameDataType.Achivement);
+                SendMsgOnAchivementCompletion?.Invoke(GameDataType.Achivement);
             }
         }
     }

@@ -1074,9 +1074,9 @@ public class DataManager : MonoBehaviour
         if(toItem.GetGrenadeData("DigiGrenade") == null)
         {
             Debug.Log("sdf");
-            GrenadeServerData d = new GrenadeServerData();
-            d.id = "DigiGrenade";
-            toItem.grenadeData.Add(d);
+            GrenadeServerData grenade = new GrenadeServerData();
+            grenade.id = "DigiGrenade";
+            toItem.grenadeData.Add(grenade);
         }
         toItem.completedAchivement = fromItem.completedAchivement;
         toItem. Version = fromItem.Version;
@@ -1287,17 +1287,17 @@ public class DataManager : MonoBehaviour
     /// </summary>
     public BaseWeaponScriptableData GetWeapon(string id)
     {
-        BaseWeaponScriptableData b = GetGun(id);
-        if(b == null)
+        BaseWeaponScriptableData weapon = GetGun(id);
+        if(weapon == null)
         {
-            b = GetGrenade(id);
+            weapon = GetGrenade(id);
         }
 
-        if(b == null)
+        if(weapon == null)
         {
-            b = GetKnife(id);
+            weapon = GetKnife(id);
         }
-        return b;
+        return weapon;
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ public class DeathMatchPlayerList : PlayerListBase
 	public List<PlayerItemBar> currentPlayers;
 	[SerializeField]
 	public List<PlayerItemBar> currentSpectrators;
-	List<PlayerInfo> deathMatchPalyers;
+	List<PlayerInfo> deathMatchPlayers;
 	List<PlayerInfo> spectrators;
 	public GameObject spectrator;
 	/// <summary>
@@ -25,11 +25,11 @@ public class DeathMatchPlayerList : PlayerListBase
 		DisableAllPlayerItems ();
 		spectrator.SetActive (false);
 		DisableAllSpectratorItems ();
-		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.none, out deathMatchPalyers))
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.none, out deathMatchPlayers))
 		{
 			// Sorts the shared list in place, so the order GameManager holds changes too.
-			deathMatchPalyers.Sort();
-			EnableRequiredPlayerItems(deathMatchPalyers);
+			deathMatchPlayers.Sort();
+			EnableRequiredPlayerItems(deathMatchPlayers);
 		}
 		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.spectrator, out spectrators))
 		{
@@ -49,10 +49,10 @@ public class DeathMatchPlayerList : PlayerListBase
 		spectrator.SetActive (false);
 		DisableAllSpectratorItems ();
 		
-		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.none, out deathMatchPalyers))
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.none, out deathMatchPlayers))
 		{
-			deathMatchPalyers.Sort();
-			EnableRequiredPlayerItems(deathMatchPalyers);
+			deathMatchPlayers.Sort();
+			EnableRequiredPlayerItems(deathMatchPlayers);
 		}
 		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.spectrator, out spectrators))
 		{
@@ -72,11 +72,11 @@ public class DeathMatchPlayerList : PlayerListBase
 		}
 	}
 
-	void EnableRequiredPlayerItems(List<PlayerInfo> deathMatchPalyers)
+	void EnableRequiredPlayerItems(List<PlayerInfo> deathMatchPlayers)
 	{
 		// Needs at least as many bars as players; a larger list throws an index error.
-		for (int i = 0; i < deathMatchPalyers.Count; i++) {
-			currentPlayers[i].EnablePlayerItem(deathMatchPalyers[i]);
+		for (int i = 0; i < deathMatchPlayers.Count; i++) {
+			currentPlayers[i].EnablePlayerItem(deathMatchPlayers[i]);
 		}
 	}
 
@@ -87,10 +87,10 @@ public class DeathMatchPlayerList : PlayerListBase
 		}
 	}
 	
-	void EnableRequiredSpectratorItems(List<PlayerInfo> spectatePalyers)
+	void EnableRequiredSpectratorItems(List<PlayerInfo> spectatePlayers)
 	{
-		for (int i = 0; i < spectatePalyers.Count; i++) {
-			currentSpectrators[i].EnablePlayerItem(spectatePalyers[i]);
+		for (int i = 0; i < spectatePlayers.Count; i++) {
+			currentSpectrators[i].EnablePlayerItem(spectatePlayers[i]);
 		}
 	}
 }

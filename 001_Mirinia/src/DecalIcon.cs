@@ -12,17 +12,17 @@ public class DecalIcon : MonoBehaviour
     {
         if( Camera.main != null && !GameManager.instance.isGamePaused )
         {
-            Vector3 worldPosiiton = transform.position + Offset;
+            Vector3 worldPosition = transform.position + Offset;
 
             // The plane faces the camera's forward direction. Points behind it would project to
             // mirrored viewport positions, so they are skipped.
             Plane normal = new Plane( Camera.main.transform.forward, Camera.main.transform.position );
-            if( normal.GetSide( worldPosiiton ) == false )
+            if( normal.GetSide( worldPosition ) == false )
             {
                 return;
             }
 
-            Vector3 viewportPosition = Camera.main.WorldToViewportPoint( worldPosiiton );
+            Vector3 viewportPosition = Camera.main.WorldToViewportPoint( worldPosition );
             // The y value is flipped because GUI coordinates start at the top left. Viewport (0.5,
             // 0.25) on 1920x1080 gives (960, 810).
             Vector2 guiPosition = new Vector2( viewportPosition.x * Screen.width, ( Screen.height ) * ( 1.0f - viewportPosition.y ) );

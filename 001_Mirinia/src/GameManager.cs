@@ -92,7 +92,7 @@ public class GameManager : GameBasic
     {
         PanelBase.SendMessageToGameManager += InvokeEvent;
         MissonManager.SendMsgOnMissionCompletion += OnMissionCompleted;
-        AchivementInGameManager.SendMsgOnAchivementCompletionCompletion += OnMissionCompleted;
+        AchivementInGameManager.SendMsgOnAchivementCompletion += OnMissionCompleted;
         GameDataManager.ShowUI += OnKill;
         loadingObject.SetActive(false);
     }
@@ -101,7 +101,7 @@ public class GameManager : GameBasic
     {
         PanelBase.SendMessageToGameManager -= InvokeEvent;
         MissonManager.SendMsgOnMissionCompletion -= OnMissionCompleted;
-        AchivementInGameManager.SendMsgOnAchivementCompletionCompletion -= OnMissionCompleted;
+        AchivementInGameManager.SendMsgOnAchivementCompletion -= OnMissionCompleted;
         GameDataManager.ShowUI -= OnKill;
     }
 
@@ -198,9 +198,9 @@ public class GameManager : GameBasic
    
 
 
-    void SpawnPlayerInsideGame(SpawnPoint spawnPosition, object[] qucikInfo)
+    void SpawnPlayerInsideGame(SpawnPoint spawnPosition, object[] quickInfo)
     {
-        var player = PhotonNetwork.Instantiate(playerData.CurrentCharacter().GetCharacterPrefabPath(), spawnPosition.Transform.position, Quaternion.identity, 0, qucikInfo);
+        var player = PhotonNetwork.Instantiate(playerData.CurrentCharacter().GetCharacterPrefabPath(), spawnPosition.Transform.position, Quaternion.identity, 0, quickInfo);
         var mainRoot = player.transform.FindChild("MainRoot").gameObject;
         mainRoot.SetActive(true);
         playerController = player.GetComponentInParent<PlayerController>();
@@ -327,9 +327,9 @@ public class GameManager : GameBasic
         localPlayer.SetPlayerTeam(PlayerExtension.Team.none);
         playerManager.SetUserTeam(PlayerExtension.Team.none);
         playerManager.SyncLocalPlayerInfo();
-        object[] qucikInfo = new object[] { (byte)PlayerExtension.Team.none };
+        object[] quickInfo = new object[] { (byte)PlayerExtension.Team.none };
         var spawnPoint = ((GameZoneDeathMatch)multiPlayerServer.GameZoneMP).GetPlayerSpawnPoint();
-        SpawnPlayerInsideGame(spawnPoint, qucikInfo);
+        SpawnPlayerInsideGame(spawnPoint, quickInfo);
     }
 
     public void PlayTeamEliminationMatch(PlayerExtension.Team team)
@@ -338,18 +338,18 @@ public class GameManager : GameBasic
         localPlayer.SetPlayerTeam(team);
         playerManager.SetUserTeam(team);
         playerManager.SyncLocalPlayerInfo();
-        object[] qucikInfo = new object[] { (byte)team };
+        object[] quickInfo = new object[] { (byte)team };
 
         if (team == PlayerExtension.Team.bad)
         {
             var spawnPoint = ((GameTeamEliminationMatch)multiPlayerServer.GameZoneMP).GetBadPlayerSpawnPoint();
-            SpawnPlayerInsideGame(spawnPoint, qucikInfo);
+            SpawnPlayerInsideGame(spawnPoint, quickInfo);
         }
 
         if (team == PlayerExtension.Team.good)
         {
             var spawnPoint = ((GameTeamEliminationMatch)multiPlayerServer.GameZoneMP).GetGoodPlayerSpawnPoint();
-            SpawnPlayerInsideGame(spawnPoint, qucikInfo);
+            SpawnPlayerInsideGame(spawnPoint, quickInfo);
         }
     }
 
@@ -360,18 +360,18 @@ public class GameManager : GameBasic
         localPlayer.SetPlayerTeam(team);
         playerManager.SetUserTeam(team);
         playerManager.SyncLocalPlayerInfo();
-        object[] qucikInfo = new object[] { (byte)team };
+        object[] quickInfo = new object[] { (byte)team };
 
         if (team == PlayerExtension.Team.bad)
         {
             var spawnPoint = ((GameZoneIntelMatch)multiPlayerServer.GameZoneMP).GetBadPlayerSpawnPoint();
-            SpawnPlayerInsideGame(spawnPoint, qucikInfo);
+            SpawnPlayerInsideGame(spawnPoint, quickInfo);
         }
 
         if (team == PlayerExtension.Team.good)
         {
             var spawnPoint = ((GameZoneIntelMatch)multiPlayerServer.GameZoneMP).GetGoodPlayerSpawnPoint();
-            SpawnPlayerInsideGame(spawnPoint, qucikInfo);
+            SpawnPlayerInsideGame(spawnPoint, quickInfo);
         }
     }
     //Sample function to invoke events from other scripts

@@ -51,11 +51,11 @@ public class GameResultDeathMatch : MonoBehaviour
     /// Fills rows in list order; needs at least as many rows in playerItemList as there are
     /// players.
     /// </summary>
-    private void EnableRequiredPlayerItems(List<PlayerInfo> palyerInfoList)
+    private void EnableRequiredPlayerItems(List<PlayerInfo> playerInfoList)
     {
-        for (int index = 0; index < palyerInfoList.Count; index++)
+        for (int index = 0; index < playerInfoList.Count; index++)
         {
-            playerItemList[index].EnablePlayerItem(palyerInfoList[index]);
+            playerItemList[index].EnablePlayerItem(playerInfoList[index]);
         }
     }
 }

@@ -104,33 +104,33 @@ public class GameResultTeamMatch : MonoBehaviour
     /// <summary>
     /// Row count must be at least the team size, or indexing past the list end throws.
     /// </summary>
-    private void EnableRequiredProtectorPlayerItems(List<PlayerInfo> palyerInfoList)
+    private void EnableRequiredProtectorPlayerItems(List<PlayerInfo> playerInfoList)
     {
-        for (int index = 0; index < palyerInfoList.Count; index++)
+        for (int index = 0; index < playerInfoList.Count; index++)
         {
-            protectorPlayerItemList[index].EnablePlayerItem(palyerInfoList[index]);
+            protectorPlayerItemList[index].EnablePlayerItem(playerInfoList[index]);
         }
     }
 
     /// <summary>
     /// Same precondition as above, for predatorsPlayerItemList.
     /// </summary>
-    private void EnableRequiredPredatorsPlayerItems(List<PlayerInfo> palyerInfoList)
+    private void EnableRequiredPredatorsPlayerItems(List<PlayerInfo> playerInfoList)
     {
-        for (int index = 0; index < palyerInfoList.Count; index++)
+        for (int index = 0; index < playerInfoList.Count; index++)
         {
-            predatorsPlayerItemList[index].EnablePlayerItem(palyerInfoList[index]);
+            predatorsPlayerItemList[index].EnablePlayerItem(playerInfoList[index]);
         }
     }
 
     /// <summary>
     /// Same precondition as above, for spectratorsPlayerItemList.
     /// </summary>
-    private void EnableRequiredSpectratorsPlayerItems(List<PlayerInfo> palyerInfoList)
+    private void EnableRequiredSpectratorsPlayerItems(List<PlayerInfo> playerInfoList)
     {
-        for (int index = 0; index < palyerInfoList.Count; index++)
+        for (int index = 0; index < playerInfoList.Count; index++)
         {
-            spectratorsPlayerItemList[index].EnablePlayerItem(palyerInfoList[index]);
+            spectratorsPlayerItemList[index].EnablePlayerItem(playerInfoList[index]);
         }
     }
 }

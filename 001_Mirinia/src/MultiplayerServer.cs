@@ -122,7 +122,7 @@ public class MultiplayerServer : GameBasic
                 {
                     case MPGameType.DeathMatch:
                         {
-                            if( IsRoundFinisehd() )
+                            if( IsRoundFinished() )
                             {
                                 State = GameState.GameOver;
                                 GameManager.instance.GameOver();
@@ -138,7 +138,7 @@ public class MultiplayerServer : GameBasic
                         break;
                     case MPGameType.TeamEliminationMatch:
                         {
-                            if( IsRoundFinisehd() )
+                            if( IsRoundFinished() )
                             {
                                 State = GameState.GameOver;
                                 GameManager.instance.GameOver();
@@ -152,7 +152,7 @@ public class MultiplayerServer : GameBasic
                         break;
                     case MPGameType.TeamFlag:
                         {
-                            if( IsRoundFinisehd() )
+                            if( IsRoundFinished() )
                             {
                                 State = GameState.GameOver;
                                 GameManager.instance.GameOver();
@@ -512,7 +512,7 @@ public class MultiplayerServer : GameBasic
     /// True once TimeLimit seconds have passed since RS. For example, with 10 this happens 10 s
     /// after the round starts.
     /// </summary>
-    public bool IsRoundFinisehd()
+    public bool IsRoundFinished()
     {
         return ( ( timePassed >= GameSetup.TimeLimit ) );
     }
@@ -570,7 +570,7 @@ public class MultiplayerServer : GameBasic
     #endregion PlayerMethods
 
     #region UI Update
-    public float GetMSetTimeLeftStringaxAllowedTimeWithoutRespawn()
+    public float GetMaxAllowedTimeWithoutRespawn()
     {
         return GameSetup.MaximumTimeWithoutSpawn;
     }

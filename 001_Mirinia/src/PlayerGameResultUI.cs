@@ -53,18 +53,18 @@ public class PlayerGameResultUI : MonoBehaviour
         rageKills.text = string.Empty + currentGame.rageKill;
 
         // A best player must exist, because its fields are read without a null check.
-        PlayerInfo tempPlayerInfo = GameManager.instance.GetBestPlayerInMatch();
+        PlayerInfo bestPlayer = GameManager.instance.GetBestPlayerInMatch();
 
-        bestPlayerName.text = string.Empty + tempPlayerInfo.name;
+        bestPlayerName.text = string.Empty + bestPlayer.name;
 
         // The kill sign id is looked up in the kill sign data, and that entry's id, as a string,
         // is the sprite key.
-        bestPlayerKillsign.sprite = DataManager.instance.objectManager.GetSprite(TypeOfList.KillSign, GameManager.instance.KillSignData.GetKillSign(tempPlayerInfo.killSignId).id + string.Empty);
+        bestPlayerKillsign.sprite = DataManager.instance.objectManager.GetSprite(TypeOfList.KillSign, GameManager.instance.KillSignData.GetKillSign(bestPlayer.killSignId).id + string.Empty);
         // The rank sprite comes from the rank entry for the player's rankId.
-        bestPlayerRank.sprite = GameManager.instance.RankData.CurrentRank(tempPlayerInfo.rankId).image;
+        bestPlayerRank.sprite = GameManager.instance.RankData.CurrentRank(bestPlayer.rankId).image;
 
-        bestPlayerEarnedExp.text = string.Empty + tempPlayerInfo.score;
-        bestPlayerKills.text = string.Empty + tempPlayerInfo.kills;
-        bestPlayerDeaths.text = string.Empty + tempPlayerInfo.deaths;
+        bestPlayerEarnedExp.text = string.Empty + bestPlayer.score;
+        bestPlayerKills.text = string.Empty + bestPlayer.kills;
+        bestPlayerDeaths.text = string.Empty + bestPlayer.deaths;
     }
 }

@@ -39,17 +39,17 @@ public class ScoreInfo : MonoBehaviour
     {
         isActive = true;
         float currentTime = 0f;
-        int cureentScore = 0;
+        int currentScore = 0;
         scoreBase.gameObject.SetActive(true);
         score.gameObject.SetActive(true);
         score.text = "+"+0;
         int incri = gainScore / 15;
         incri = Mathf.Clamp(incri, 1, 10);
-        while (cureentScore < gainScore)
+        while (currentScore < gainScore)
         {
-            cureentScore += incri;
-            cureentScore = Mathf.Clamp(cureentScore, 0, gainScore);
-            score.text = "+" + cureentScore;
+            currentScore += incri;
+            currentScore = Mathf.Clamp(currentScore, 0, gainScore);
+            score.text = "+" + currentScore;
             currentTime += Time.deltaTime;
             yield return null;
         }

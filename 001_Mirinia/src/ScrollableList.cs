@@ -41,23 +41,23 @@ public class ScrollableList : MonoBehaviour
         {
             if (i % columnCount == 0)
                 j++;
-            ScrollableItem t = Instantiate(itemPrefab);
-            t.name = t.name + " " + i + "";
-            t.transform.SetParent(this.gameObject.transform);
-            t.transform.localPosition = Vector3.zero;
-            t.transform.localScale = Vector3.one;
-            itemsList[k] = t;
+            ScrollableItem item = Instantiate(itemPrefab);
+            item.name = item.name + " " + i + "";
+            item.transform.SetParent(this.gameObject.transform);
+            item.transform.localPosition = Vector3.zero;
+            item.transform.localScale = Vector3.one;
+            itemsList[k] = item;
             k++;
         }
     }
 
     private void CalculateScrollDifference()
     {
-        float t = scroll.GetComponent<RectTransform>().sizeDelta.x / scroll.content.GetChild(0).GetComponent<LayoutElement>().minWidth;
-        float t2 = scroll.content.childCount - (int)t;
+        float visibleItems = scroll.GetComponent<RectTransform>().sizeDelta.x / scroll.content.GetChild(0).GetComponent<LayoutElement>().minWidth;
+        float hiddenItems = scroll.content.childCount - (int)visibleItems;
 
-        if (t2 > 0)
-            scrollDifference = 1 / t2;
+        if (hiddenItems > 0)
+            scrollDifference = 1 / hiddenItems;
     }
 
     public void DisableAllItems()

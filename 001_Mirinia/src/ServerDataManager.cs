@@ -1089,7 +1089,7 @@ public class ServerDataManager: MonoBehaviour
 
 	IEnumerator LoadGoldCompleteDataFromServer()
 	{
-        bool isGoldtDataLoadedEarlier = PlayerPrefs.GetInt("goldsDataLoadeds") == 1? true: false;
+        bool isGoldDataLoadedEarlier = PlayerPrefs.GetInt("goldsDataLoadeds") == 1? true: false;
         WWW www = new WWW("http://gameserver.example/api/v1/gamedata/gold/get");
 		yield return www;
 		if (www.error == null)
@@ -1109,7 +1109,7 @@ public class ServerDataManager: MonoBehaviour
 			}
 			else
 			{
-                if (isGoldtDataLoadedEarlier)
+                if (isGoldDataLoadedEarlier)
                 {
                     dataManager.LoadGoldListDataScriptableDataFromLocal();
                 }
@@ -1119,7 +1119,7 @@ public class ServerDataManager: MonoBehaviour
 		}
 		else
 		{
-            if (isGoldtDataLoadedEarlier)
+            if (isGoldDataLoadedEarlier)
             {
                 dataManager.LoadGoldListDataScriptableDataFromLocal();
             }

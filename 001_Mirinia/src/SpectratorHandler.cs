@@ -14,13 +14,13 @@ public class SpectratorHandler : MonoBehaviour
     [SerializeField] private GameObject spectratorCamera;
     private Transform trans;
     private Vector3 defaultPosition;
-    private Quaternion defaultRottion;
+    private Quaternion defaultRotation;
 
     private void Awake()
     {
         trans = transform;
         defaultPosition = trans.position;
-        defaultRottion = trans.rotation;
+        defaultRotation = trans.rotation;
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ public class SpectratorHandler : MonoBehaviour
     public void SetToDefault()
     {
         trans.position = defaultPosition;
-        trans.rotation = defaultRottion;
+        trans.rotation = defaultRotation;
     }
 
     public void SetCamera(bool isOn)

@@ -197,9 +197,9 @@ public class StoreGun : MonoBehaviour
     /// canRotate is always the opposite of automaticRotation. True means the model spins by itself,
     /// and false hands rotation to the player.
     /// </summary>
-    public void SetModalRotation(bool b)
+    public void SetModalRotation(bool automatic)
     {
-        if (b)
+        if (automatic)
         {
             this.modalRotation.canRotate = false;
         }
@@ -208,6 +208,6 @@ public class StoreGun : MonoBehaviour
             this.modalRotation.canRotate = true;
         }
 
-        this.modalRotation.automaticRotation = b;
+        this.modalRotation.automaticRotation = automatic;
     }
 }

@@ -27,17 +27,17 @@ public class TeamMatchPlayerList : PlayerListBase
 		
 		spectrator.SetActive (false);
 		DisableAllSpectratorItems ();
-		List<PlayerInfo> goodTeamPalyers;
+		List<PlayerInfo> goodTeamPlayerInfos;
 		// A team with no entry in the dictionary leaves its column empty.
-		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.good, out goodTeamPalyers))
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.good, out goodTeamPlayerInfos))
 		{
-			EnableRequiredGoodPlayerItems(goodTeamPalyers);
+			EnableRequiredGoodPlayerItems(goodTeamPlayerInfos);
 		}
 
-		List<PlayerInfo> badTeamPalyers;
-		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.bad, out badTeamPalyers))
+		List<PlayerInfo> badTeamPlayerInfos;
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.bad, out badTeamPlayerInfos))
 		{
-			EnableRequiredBadPlayerItems(badTeamPalyers);
+			EnableRequiredBadPlayerItems(badTeamPlayerInfos);
 		}
 
 		List<PlayerInfo> spectrators;
@@ -66,16 +66,16 @@ public class TeamMatchPlayerList : PlayerListBase
 		
 		spectrator.SetActive (false);
 		DisableAllSpectratorItems ();
-		List<PlayerInfo> goodTeamPalyers;
-		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.good, out goodTeamPalyers))
+		List<PlayerInfo> goodTeamPlayerInfos;
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.good, out goodTeamPlayerInfos))
 		{
-			EnableRequiredGoodPlayerItems(goodTeamPalyers);
+			EnableRequiredGoodPlayerItems(goodTeamPlayerInfos);
 		}
 		
-		List<PlayerInfo> badTeamPalyers;
-		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.bad, out badTeamPalyers))
+		List<PlayerInfo> badTeamPlayerInfos;
+		if(GameManager.playerInfoPerTeam.TryGetValue(PlayerExtension.Team.bad, out badTeamPlayerInfos))
 		{
-			EnableRequiredBadPlayerItems(badTeamPalyers);
+			EnableRequiredBadPlayerItems(badTeamPlayerInfos);
 		}
 		
 		List<PlayerInfo> spectrators;
@@ -103,19 +103,19 @@ public class TeamMatchPlayerList : PlayerListBase
 		}
 	}
 	
-	void EnableRequiredGoodPlayerItems(List<PlayerInfo> goodTeamPalyers)
+	void EnableRequiredGoodPlayerItems(List<PlayerInfo> goodTeamPlayerInfos)
 	{
 		// The good team list cannot outnumber goodTeamPlayers bars, or indexing fails.
-		for (int i = 0; i < goodTeamPalyers.Count; i++) {
-			goodTeamPlayers[i].EnablePlayerItem(goodTeamPalyers[i]);
+		for (int i = 0; i < goodTeamPlayerInfos.Count; i++) {
+			goodTeamPlayers[i].EnablePlayerItem(goodTeamPlayerInfos[i]);
 		}
 	}
 
-	void EnableRequiredBadPlayerItems(List<PlayerInfo> badTeamPalyers)
+	void EnableRequiredBadPlayerItems(List<PlayerInfo> badTeamPlayerInfos)
 	{
 		// Same bound for the bad team column.
-		for (int i = 0; i < badTeamPalyers.Count; i++) {
-			badTeamPlayers[i].EnablePlayerItem(badTeamPalyers[i]);
+		for (int i = 0; i < badTeamPlayerInfos.Count; i++) {
+			badTeamPlayers[i].EnablePlayerItem(badTeamPlayerInfos[i]);
 		}
 	}
 	
@@ -126,10 +126,10 @@ public class TeamMatchPlayerList : PlayerListBase
 		}
 	}
 	
-	void EnableRequiredSpectratorItems(List<PlayerInfo> spectatePalyers)
+	void EnableRequiredSpectratorItems(List<PlayerInfo> spectatePlayers)
 	{
-		for (int i = 0; i < spectatePalyers.Count; i++) {
-			currentSpectrators[i].EnablePlayerItem(spectatePalyers[i]);
+		for (int i = 0; i < spectatePlayers.Count; i++) {
+			currentSpectrators[i].EnablePlayerItem(spectatePlayers[i]);
 		}
 	}
 }

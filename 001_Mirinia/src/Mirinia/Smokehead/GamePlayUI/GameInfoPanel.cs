@@ -96,18 +96,18 @@ namespace Mirinia.Smokehead.GamePlayUI {
 				gameMessages.ShowInfo(displayMessage);
 				break;
 			case MessageType.Disconnected:
-				PhotonPlayer photonPlayer1 = (PhotonPlayer)message;
-				displayMessage = "<b><color=red>"+photonPlayer1.name+"</color> </b> has left game";
+				PhotonPlayer leavingPlayer = (PhotonPlayer)message;
+				displayMessage = "<b><color=red>"+leavingPlayer.name+"</color> </b> has left game";
 				gameMessages.ShowInfo(displayMessage);
 				break;
 			case MessageType.KilledType:
 				WhoKilled whoKilled = (WhoKilled)message;
 				// Either player may have left the room already; then no kill line is shown.
 				PhotonPlayer killer = PhotonPlayer.Find(whoKilled.playerId);
-				PhotonPlayer whoHasKilled = PhotonPlayer.Find(whoKilled.playerIdWhoGotKilled);
-				if(killer != null && whoHasKilled!=null)
+				PhotonPlayer killedPlayer = PhotonPlayer.Find(whoKilled.playerIdWhoGotKilled);
+				if(killer != null && killedPlayer!=null)
 				{
-					displayMessage = "<b>"+killer.name+"<color=red> Killed </color>"+whoHasKilled.name+"</b>";
+					displayMessage = "<b>"+killer.name+"<color=red> Killed </color>"+killedPlayer.name+"</b>";
 					gameMessages.ShowInfo(displayMessage);
 				}
 				break;

@@ -24,9 +24,9 @@ namespace Mirinia.Smokehead.GamePlayUI {
 				gameObject.SetActive(false);
 				return;
 			}
-			string palyerInfoString = photonPlayer.GetLocalInfo();
+			string playerInfoString = photonPlayer.GetLocalInfo();
 			PlayerInfo playerInfo = 
-					Newtonsoft.Json.JsonConvert.DeserializeObject<PlayerInfo>(palyerInfoString);
+					Newtonsoft.Json.JsonConvert.DeserializeObject<PlayerInfo>(playerInfoString);
 
 			// A self-kill hides the card instead of showing one's own info.
 			if(whoKilled.playerId.Equals(PhotonNetwork.player.ID))

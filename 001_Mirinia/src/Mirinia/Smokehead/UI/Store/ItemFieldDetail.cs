@@ -23,13 +23,9 @@ namespace Mirinia.Smokehead.UI.Store
             totalValueText.text = exactValueSliderMaxValue + string.Empty;
         }
 
-         /// <summary>
-         /// These float parameters hide the Text fields of the same names and are passed straight
-         /// to the bar.
-         /// </summary>
-         public void SetItemData(float baseValueText,float totalValueText,bool plus)
+         public void SetItemData(float baseValue,float totalValue,bool plus)
         {
-            bar.SetDataCurrentData(baseValueText, totalValueText, plus);
+            bar.SetDataCurrentData(baseValue, totalValue, plus);
         }
     }
 }

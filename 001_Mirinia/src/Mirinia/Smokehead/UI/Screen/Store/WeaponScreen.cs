@@ -667,12 +667,12 @@ namespace Mirinia.Smokehead.UI.Screen.Store
         /// Sets scroll activation.
         /// </summary>
         /// <param name="scroll">Scroll object to be activated or deactivated.</param>
-        /// <param name="b">If set to <c>true</c>.</param>
-        void SetScrollActivaton(ScrollableList scroll, bool b)
+        /// <param name="enable">If set to <c>true</c> enable.</param>
+        void SetScrollActivaton(ScrollableList scroll, bool enable)
         {
             // The parent object holds the whole scroll view, so that is what gets toggled rather
             // than the list itself.
-            scroll.transform.parent.gameObject.SetActive(b);
+            scroll.transform.parent.gameObject.SetActive(enable);
         }
 
         /// <summary>
