@@ -20,7 +20,7 @@ public class AchivementInGameManager  {
         {
             if (ach.IsCompleted)
                 continue;
-            int status = ach.SetCurrentValue();
+            ach.SetCurrentValue();
             if (ach.IsCompleted)
             {
                 Debug.Log(ach.AchivementName);

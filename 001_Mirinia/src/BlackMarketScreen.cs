@@ -172,8 +172,8 @@ public class BlackMarketScreen : Mirinia.Smokehead.UI.Screen.ScreenBase
                 playerData.CurrentCharacterID = item.ItemID;
                 Texture2D texture2d = Resources.Load<Texture2D>(characterScriptableData.HandTexturePath());
                 playerHandMaterial.mainTexture = texture2d;
-                OnItemPurchased(((CharacterScriptableData)item).CharacterMask());
-                OnItemPurchased(((CharacterScriptableData)item).CharacterJacket());
+                OnItemPurchased(characterScriptableData.CharacterMask());
+                OnItemPurchased(characterScriptableData.CharacterJacket());
                 break;
 
             case StoreItemCategory.Grenade:

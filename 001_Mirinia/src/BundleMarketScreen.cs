@@ -182,8 +182,8 @@ public class BundleMarketScreen : ScreenBase
 				Texture2D texture2d = Resources.Load<Texture2D>(characterScriptableData.HandTexturePath());
 				playerHandMaterial.mainTexture = texture2d;
 
-				OnItemPurchased(((CharacterScriptableData)item).CharacterMask());
-				OnItemPurchased(((CharacterScriptableData)item).CharacterJacket());
+				OnItemPurchased(characterScriptableData.CharacterMask());
+				OnItemPurchased(characterScriptableData.CharacterJacket());
 				break;
 
 			case StoreItemCategory.Grenade:

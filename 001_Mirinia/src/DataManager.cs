@@ -201,7 +201,6 @@ public class DataManager : MonoBehaviour
 
         if (www.error == null)
         {
-            string returnData = www.text;
         }
     }
 

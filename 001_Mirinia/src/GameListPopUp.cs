@@ -65,7 +65,7 @@ public class GameListPopUp : MonoBehaviour
 
     public void AddNewRoomItem(RoomInfo roomInfo)
     {
-        GameObject newRoomItem = (GameObject)Instantiate(roomItem, new Vector3(1, 1, 1), Quaternion.identity);
+        GameObject newRoomItem = Instantiate(roomItem, new Vector3(1, 1, 1), Quaternion.identity);
         newRoomItem.transform.SetParent(roomItemParent);
         newRoomItem.transform.localScale = new Vector3(1, 1, 1);
         RoomItem item = newRoomItem.GetComponent<RoomItem>();

@@ -252,7 +252,6 @@ public class GameManager : GameBasic
 
         if (allPlayersInGame.ContainsKey(player.ID))
         {
-            PlayerController controller = allPlayersInGame[player.ID];
             allPlayersInGame.Remove(player.ID);
         }
 
@@ -288,7 +287,7 @@ public class GameManager : GameBasic
 
         foreach (var i in allConstants)
         {
-            playerInfoPerTeam[(PlayerExtension.Team)(byte)i] = new List<PlayerInfo>();
+            playerInfoPerTeam[(PlayerExtension.Team)i] = new List<PlayerInfo>();
         }
     }
 
@@ -299,7 +298,7 @@ public class GameManager : GameBasic
         Array allConstants = Enum.GetValues(typeof(PlayerExtension.Team));
         foreach (var i in allConstants)
         {
-            playerInfoPerTeam[(PlayerExtension.Team)(byte)i].Clear();
+            playerInfoPerTeam[(PlayerExtension.Team)i].Clear();
         }
         for (int i = 0; i < PhotonNetwork.playerList.Length; i++)
         {
@@ -492,7 +491,7 @@ public class GameManager : GameBasic
             case UIActionType.SELECT_TEAM:
                 panelManager.TogglePanel(PanelType.SPAWN, true);
                 panelManager.TogglePanel(PanelType.TEAM_SELECT, false);
-                selectedTeam = (PlayerExtension.Team)(byte)objectType;
+                selectedTeam = (PlayerExtension.Team)objectType;
                 playerManager.SetUserTeam(selectedTeam);
                 playerManager.SyncLocalPlayerInfo();
                 panelManager.TogglePanel(PanelType.MINI_MAP, false);

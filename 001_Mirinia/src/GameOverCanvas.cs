@@ -35,8 +35,6 @@ public class GameOverCanvas : MonoBehaviour
         int seconds = Mathf.FloorToInt((float)timeLeft) % 60;
         minutes = ( minutes >= 0 ) ? minutes : 0;
         seconds = ( seconds >= 0 ) ? seconds : 0;           
-        string timerStr = ( ( minutes.ToString() ) + ":" + ( seconds.ToString( "00" ) ) );
-
-        return timerStr;
+        return ( ( minutes.ToString() ) + ":" + ( seconds.ToString( "00" ) ) );
     }
 }

@@ -587,25 +587,21 @@ public class MultiplayerServer : GameBasic
     public void SetTimeLeftString(double timePassed)
     {
         double timeLeft = GameSetup.TimeLimit - timePassed;
-        int minutes = Mathf.FloorToInt( ( float )timeLeft / ( float )60 );
+        int minutes = Mathf.FloorToInt( ( float )timeLeft / 60 );
         int seconds = Mathf.FloorToInt( ( float )timeLeft ) % 60;
         minutes = ( minutes >= 0 ) ? minutes : 0;
         seconds = ( seconds >= 0 ) ? seconds : 0;
-        string timerStr = ( ( minutes.ToString() ) + ":" + ( seconds.ToString( "00" ) ) );
-
-        TimeLeftString = timerStr;
+        TimeLeftString = ( ( minutes.ToString() ) + ":" + ( seconds.ToString( "00" ) ) );
     }
     public string GetRoundRestartTimer()
     {      
         // With GameTimeOut 30 and 12.5 passed, this gives 17.5, shown as "0:17".
         double timeLeft = GameTimeOut - m_EndRoundTime;
-        int minutes = Mathf.FloorToInt( ( float )timeLeft / ( float )60 );
+        int minutes = Mathf.FloorToInt( ( float )timeLeft / 60 );
         int seconds = Mathf.FloorToInt( ( float )timeLeft ) % 60;
         minutes = ( minutes >= 0 ) ? minutes : 0;
         seconds = ( seconds >= 0 ) ? seconds : 0;
-        string timerStr = ( ( minutes.ToString() ) + ":" + ( seconds.ToString( "00" ) ) );
-
-        return timerStr;
+        return ( ( minutes.ToString() ) + ":" + ( seconds.ToString( "00" ) ) );
     }
 
     #endregion UI Update

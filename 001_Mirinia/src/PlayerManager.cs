@@ -47,8 +47,7 @@ public class PlayerManager
     {
         if (score > 0)
         {
-            int userScore = this.localPlayerInfo.score + score;
-            this.localPlayerInfo.score = userScore;
+            this.localPlayerInfo.score += score;
         }
         else if (this.localPlayerInfo.score > 0)
         {
@@ -58,8 +57,7 @@ public class PlayerManager
             }
             else
             {
-                int userScore = this.localPlayerInfo.score + score;
-                this.localPlayerInfo.score = userScore;
+                this.localPlayerInfo.score += score;
             }
         }
         else

@@ -47,7 +47,6 @@ public class RegionManager : MonoBehaviour {
         yield return www;
         if (www.error == null)
         {
-            string returnData = UnityUtility.DecryptData(www.text);
             ServerRegionData data = JsonConvert.DeserializeObject<ServerRegionData>(UnityUtility.DecryptData(www.text));
             // Keeps the previous list when the server reports an error; SetData still redraws it.
             if(data.error == string.Empty)

@@ -11,8 +11,6 @@ public class ScrollableList : MonoBehaviour
     [SerializeField]
     public ScrollableItem[] itemsList;
 
-    private int columnCount = 10;
-
     private int previousLenght;
 
     [SerializeField]
@@ -35,19 +33,14 @@ public class ScrollableList : MonoBehaviour
 
     private void SetItemInScrollView(int itemCount)
     {
-        int k = 0;
-        int j = 0;
         for (int i = 0; i < itemCount; i++)
         {
-            if (i % columnCount == 0)
-                j++;
             ScrollableItem item = Instantiate(itemPrefab);
             item.name = item.name + " " + i + "";
             item.transform.SetParent(this.gameObject.transform);
             item.transform.localPosition = Vector3.zero;
             item.transform.localScale = Vector3.one;
-            itemsList[k] = item;
-            k++;
+            itemsList[i] = item;
         }
     }
 

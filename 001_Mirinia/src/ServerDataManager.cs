@@ -1176,7 +1176,6 @@ public class ServerDataManager: MonoBehaviour
         yield return www;
         if (www.error == null)
         {
-            string data = UnityUtility.DecryptData(www.text);
            
                 ServerData dataFromServer = JsonConvert.DeserializeObject<ServerData>(UnityUtility.DecryptData(www.text));
                 if (dataFromServer.error == string.Empty)
@@ -1343,8 +1342,6 @@ public class ServerDataManager: MonoBehaviour
         yield return www;
         if (www.error == null)
         {
-            string returnData = UnityUtility.DecryptData(www.text);
-
             LocalEnergy dataFromServer = JsonConvert.DeserializeObject<LocalEnergy>(UnityUtility.DecryptData(www.text));
             if (dataFromServer.error == string.Empty)
             {

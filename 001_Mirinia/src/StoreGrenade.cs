@@ -23,6 +23,6 @@ public class StoreGrenade : MonoBehaviour
 		// Resources.Load returns null for a missing path. Reading material gives this renderer its
 		// own material copy.
 		Texture tex=Resources.Load<Texture2D>(path);
-		gunRenderer.material.mainTexture = tex as Texture;
+		gunRenderer.material.mainTexture = tex;
 	}
 }

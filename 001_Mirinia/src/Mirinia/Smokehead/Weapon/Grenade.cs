@@ -47,7 +47,7 @@ namespace Mirinia.Smokehead.Weapon
         {
             Vector3 hitPoint = rayTransform.position + direction * grenadeScriptableData.Range;
             RaycastHit hit;
-            if (Physics.Raycast(new Ray(rayTransform.position, direction), out hit, grenadeScriptableData.Range, (int)raycastLayer))
+            if (Physics.Raycast(new Ray(rayTransform.position, direction), out hit, grenadeScriptableData.Range, raycastLayer))
                 hitPoint = hit.point;
 
             PlayerController playerController = Root.GetComponent<PlayerController>();

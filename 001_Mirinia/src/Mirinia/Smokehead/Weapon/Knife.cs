@@ -69,7 +69,7 @@ namespace Mirinia.Smokehead.Weapon
             Ray ray = new Ray(rayTransform.position, direction);
             RaycastHit hit;
             // The ray is unlimited in length, so the reach check below is what limits the strike.
-            if (Physics.Raycast(ray, out hit, Mathf.Infinity, (int)raycastLayer))
+            if (Physics.Raycast(ray, out hit, Mathf.Infinity, raycastLayer))
             {
                 // Only hits within 1 unit deal damage; farther hits are ignored.
                 if(hit.distance <= 1.0f)

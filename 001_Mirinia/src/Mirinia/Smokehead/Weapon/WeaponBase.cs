@@ -75,8 +75,7 @@ namespace Mirinia.Smokehead.Weapon
         {
             // Takes the first transform tagged CameraParent under Root; if none is found,
             // rayTransform stays null.
-            Transform[] temp = Root.GetComponentsInChildren<Transform>();
-            foreach (Transform rootChild in temp)
+            foreach (Transform rootChild in Root.GetComponentsInChildren<Transform>())
             {
                 if (rootChild.CompareTag("CameraParent"))
                 {

@@ -306,8 +306,7 @@ namespace Mirinia.Smokehead.Player.Data
         {
             get
             {
-                int sum = totalDeathMatchWon + totalTeamMatchWon + totalIntelMatchWon;
-                return sum;
+                return totalDeathMatchWon + totalTeamMatchWon + totalIntelMatchWon;
             }
         }
 
@@ -317,8 +316,7 @@ namespace Mirinia.Smokehead.Player.Data
             {
                 // Sum of the per-mode counters, so each mode's count has to be kept current for
                 // the total to be right.
-                int sum = totalDeathMatchPlayed + totaIntelMatchPlayed + totalTeamMatchPlayed;
-                return sum;
+                return totalDeathMatchPlayed + totaIntelMatchPlayed + totalTeamMatchPlayed;
             }
         }
 

@@ -26,7 +26,6 @@ namespace Mirinia.Smokehead.UI.Screen
             // stat; at least 25 StatisticsBar children are needed or Referesh throws
             // IndexOutOfRange.
             statisticsBarList = GetComponentsInChildren<StatisticsBar>();
-            int count = statisticsBarList.Length;
             Referesh();
 
         }

@@ -63,8 +63,7 @@ namespace Mirinia.Smokehead.Store.Scriptable.Weapon
 
         public int Accuracy
         {
-            // The explicit cast unwraps the obscured value into a plain int.
-            get => (int)accuracy;
+            get => accuracy;
             set => accuracy = value;
         }
         public int BaseAccuracy
@@ -556,17 +555,11 @@ namespace Mirinia.Smokehead.Store.Scriptable.Weapon
             // gives 28.
             SetBaseValue();
 
-            Accessories accerssorie = CurrentSilencer();
-            AddAccessoriesToGun(accerssorie);
-            accerssorie = CurrentScope();
-            AddAccessoriesToGun(accerssorie);
-            accerssorie = CurrentBullet();
-            AddAccessoriesToGun(accerssorie);
-            // CurrentTexture must return something castable to Accessories; a null result is
-            // skipped by AddAccessoriesToGun.
-            accerssorie = (Accessories)CurrentTexture();
-            AddAccessoriesToGun(accerssorie);
-            accerssorie = CurrentTacticalDevice();
+            AddAccessoriesToGun(CurrentSilencer());
+            AddAccessoriesToGun(CurrentScope());
+            AddAccessoriesToGun(CurrentBullet());
+            // A null texture is skipped by AddAccessoriesToGun.
+            AddAccessoriesToGun(CurrentTexture());
             AddAccessoriesToGun(CurrentTacticalDevice());
         }
         /// <summary>

@@ -48,10 +48,6 @@ namespace Mirinia.Smokehead.UI.Screen.Store
         /// </summary>
         public static GunAccessoriesScrollableItem currentSelectedItem;
 
-        public WeaponeCoustomizationScreen() : base()
-        {
-        }
-
 
         protected override void OnEnable()
         {
