@@ -178,9 +178,9 @@ public class BlackMarketScreen : Mirinia.Smokehead.UI.Screen.ScreenBase
 
             case StoreItemCategory.Grenade:
                 playerData.purchasedGrenadeList.Add(item.ItemID);
-                playerData.CurrentWeaponList()[3].IsInUse = false;
-                playerData.CurrentWeaponIDList[3] = item.ItemID;
-                playerData.CurrentWeaponList()[3] = (GrenadeScriptableData)item;
+                playerData.CurrentWeaponList()[(int)WeaponType.GRENADE].IsInUse = false;
+                playerData.CurrentWeaponIDList[(int)WeaponType.GRENADE] = item.ItemID;
+                playerData.CurrentWeaponList()[(int)WeaponType.GRENADE] = (GrenadeScriptableData)item;
                 break;
 
             case StoreItemCategory.Gun:
@@ -218,15 +218,15 @@ public class BlackMarketScreen : Mirinia.Smokehead.UI.Screen.ScreenBase
         BaseWeaponScriptableData oldWeapon;
         if (itemData.ItemCategory == StoreItemCategory.Pistol)
         {
-            oldWeapon = playerData.CurrentWeaponList()[1];
-            playerData.CurrentWeaponList()[1] = itemData;
-            playerData.CurrentWeaponIDList[1] = itemData.ItemID;
+            oldWeapon = playerData.CurrentWeaponList()[(int)WeaponType.PISTOLS];
+            playerData.CurrentWeaponList()[(int)WeaponType.PISTOLS] = itemData;
+            playerData.CurrentWeaponIDList[(int)WeaponType.PISTOLS] = itemData.ItemID;
         }
         else
         {
-            oldWeapon = playerData.CurrentWeaponList()[0];
-            playerData.CurrentWeaponList()[0] = itemData;
-            playerData.CurrentWeaponIDList[0] = itemData.ItemID;
+            oldWeapon = playerData.CurrentWeaponList()[(int)WeaponType.RIFLES];
+            playerData.CurrentWeaponList()[(int)WeaponType.RIFLES] = itemData;
+            playerData.CurrentWeaponIDList[(int)WeaponType.RIFLES] = itemData.ItemID;
         }
 
         oldWeapon.IsInUse = false;

@@ -189,10 +189,10 @@ public class BundleMarketScreen : ScreenBase
 			case StoreItemCategory.Grenade:
 				playerData.purchasedGrenadeList.Add(item.ItemID);
 
-				playerData.CurrentWeaponList()[3].IsInUse = false;
-				playerData.CurrentWeaponIDList[3] = item.ItemID;
+				playerData.CurrentWeaponList()[(int)WeaponType.GRENADE].IsInUse = false;
+				playerData.CurrentWeaponIDList[(int)WeaponType.GRENADE] = item.ItemID;
          
-				playerData.CurrentWeaponList()[3] = (GrenadeScriptableData)item;
+				playerData.CurrentWeaponList()[(int)WeaponType.GRENADE] = (GrenadeScriptableData)item;
 				break;
 
 			case StoreItemCategory.Gun:
@@ -231,16 +231,16 @@ public class BundleMarketScreen : ScreenBase
 		BaseWeaponScriptableData oldWeapon;
 		if (itemData.ItemCategory == StoreItemCategory.Pistol)
 		{
-			oldWeapon = playerData.CurrentWeaponList()[1];
-			playerData.CurrentWeaponList()[1] = itemData;
-			playerData.CurrentWeaponIDList[1] = itemData.ItemID;
+			oldWeapon = playerData.CurrentWeaponList()[(int)WeaponType.PISTOLS];
+			playerData.CurrentWeaponList()[(int)WeaponType.PISTOLS] = itemData;
+			playerData.CurrentWeaponIDList[(int)WeaponType.PISTOLS] = itemData.ItemID;
 		}
 		else
 		{
-			oldWeapon = playerData.CurrentWeaponList()[0];
+			oldWeapon = playerData.CurrentWeaponList()[(int)WeaponType.RIFLES];
 
-			playerData.CurrentWeaponList()[0] = itemData;
-			playerData.CurrentWeaponIDList[0] = itemData.ItemID;
+			playerData.CurrentWeaponList()[(int)WeaponType.RIFLES] = itemData;
+			playerData.CurrentWeaponIDList[(int)WeaponType.RIFLES] = itemData.ItemID;
 		}
 
 		oldWeapon.IsInUse = false;

@@ -6,6 +6,7 @@ using Mirinia.Smokehead.UI.Screen;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using Mirinia.Smokehead.Player.Data;
+using Mirinia.Smokehead.Store;
 using UnityEngine.UI;
 
 /// <summary>
@@ -290,14 +291,14 @@ public class MainScreen : ScreenBase
     {
         // Slots 0, 1 and 2 show entries 0, 1 and 3 of the current weapon list; entry 2 is skipped,
         // so the list needs at least four items.
-        weaponeContainerList[0].img.sprite=objectManager.GetSprite(TypeOfList.MainScreen, playerData.CurrentWeaponList()[0].ItemName);
-        weaponeContainerList[0].text.text = playerData.CurrentWeaponList()[0].ItemDisplatName;
+        weaponeContainerList[0].img.sprite=objectManager.GetSprite(TypeOfList.MainScreen, playerData.CurrentWeaponList()[(int)WeaponType.RIFLES].ItemName);
+        weaponeContainerList[0].text.text = playerData.CurrentWeaponList()[(int)WeaponType.RIFLES].ItemDisplatName;
 
-        weaponeContainerList[1].img.sprite=objectManager.GetSprite(TypeOfList.MainScreen, playerData.CurrentWeaponList()[1].ItemName);
-        weaponeContainerList[1].text.text = playerData.CurrentWeaponList()[1].ItemDisplatName;
+        weaponeContainerList[1].img.sprite=objectManager.GetSprite(TypeOfList.MainScreen, playerData.CurrentWeaponList()[(int)WeaponType.PISTOLS].ItemName);
+        weaponeContainerList[1].text.text = playerData.CurrentWeaponList()[(int)WeaponType.PISTOLS].ItemDisplatName;
 
-        weaponeContainerList[2].img.sprite=objectManager.GetSprite(TypeOfList.MainScreen, playerData.CurrentWeaponList()[3].ItemName);
-        weaponeContainerList[2].text.text = playerData.CurrentWeaponList()[3].ItemDisplatName;
+        weaponeContainerList[2].img.sprite=objectManager.GetSprite(TypeOfList.MainScreen, playerData.CurrentWeaponList()[(int)WeaponType.GRENADE].ItemName);
+        weaponeContainerList[2].text.text = playerData.CurrentWeaponList()[(int)WeaponType.GRENADE].ItemDisplatName;
     }
     /// <summary>
     /// Toogle button callack for different region

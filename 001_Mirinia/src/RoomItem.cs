@@ -49,18 +49,18 @@ public class RoomItem : MonoBehaviour, IPointerClickHandler
         }
         if (roomInfo.customProperties.ContainsKey("GT"))
         {
-            // GT is expected to be stored as a byte; codes other than 0 to 2 show "NAN".
+            // GT is expected to be stored as a byte; codes other than the three modes show "NAN".
             byte gameTypeCode = (byte)roomInfo.customProperties["GT"];
 
-            if (gameTypeCode == 0)
+            if (gameTypeCode == (byte)MPGameType.DeathMatch)
             {
                 gameMode.text = "DeathMatch";
             }
-            else if (gameTypeCode == 1)
+            else if (gameTypeCode == (byte)MPGameType.TeamFlag)
             {
                 gameMode.text = "TeamFlag";
             }
-            else if (gameTypeCode == 2)
+            else if (gameTypeCode == (byte)MPGameType.TeamEliminationMatch)
             {
                 gameMode.text = "TeamElimination";
             }

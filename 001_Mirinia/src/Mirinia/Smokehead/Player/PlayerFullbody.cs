@@ -134,7 +134,7 @@ namespace Mirinia.Smokehead.Player
                     PlayerController.FullBodyWeapon.weaponCategory == WeaponCategory.Pistol)
                     return (FullBodyGun)PlayerController.FullBodyWeapon.weapon;
                 else         
-                    return (FullBodyGun)PlayerController.playerFullBodyWeaponArray[0].weapon;          
+                    return (FullBodyGun)PlayerController.playerFullBodyWeaponArray[(int)WeaponType.RIFLES].weapon;          
             }
         }
 
@@ -146,7 +146,7 @@ namespace Mirinia.Smokehead.Player
         {
             get
             {
-                return (FullBodyKnife)PlayerController.playerFullBodyWeaponArray[2].weapon;
+                return (FullBodyKnife)PlayerController.playerFullBodyWeaponArray[(int)WeaponType.KNIFE].weapon;
             }
         }
 
@@ -154,7 +154,7 @@ namespace Mirinia.Smokehead.Player
         {
             get
             {
-                return (FullBodyGrenade)PlayerController.playerFullBodyWeaponArray[3].weapon;
+                return (FullBodyGrenade)PlayerController.playerFullBodyWeaponArray[(int)WeaponType.GRENADE].weapon;
             }
         }
 

@@ -2,6 +2,8 @@ using System;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 
+using Mirinia.Smokehead.Store;
+
 using ExitGames.Client.Photon;
 
 using UnityEngine;
@@ -73,10 +75,10 @@ namespace Mirinia.Smokehead.Player.Data
             // A fresh array each call, so references handed out earlier by CurrentWeaponList keep
             // the old loadout.
             currentWeaponList = new Mirinia.Smokehead.Store.Scriptable.Weapon.BaseWeaponScriptableData[4];
-            currentWeaponList[0] = DataManager.instance.GetGun(currentWeaponIDList[0]);
-            currentWeaponList[1] = DataManager.instance.GetGun(currentWeaponIDList[1]);
-            currentWeaponList[2] = DataManager.instance.GetKnife(currentWeaponIDList[2]);
-            currentWeaponList[3] = DataManager.instance.GetGrenade(currentWeaponIDList[3]);
+            currentWeaponList[(int)WeaponType.RIFLES] = DataManager.instance.GetGun(currentWeaponIDList[(int)WeaponType.RIFLES]);
+            currentWeaponList[(int)WeaponType.PISTOLS] = DataManager.instance.GetGun(currentWeaponIDList[(int)WeaponType.PISTOLS]);
+            currentWeaponList[(int)WeaponType.KNIFE] = DataManager.instance.GetKnife(currentWeaponIDList[(int)WeaponType.KNIFE]);
+            currentWeaponList[(int)WeaponType.GRENADE] = DataManager.instance.GetGrenade(currentWeaponIDList[(int)WeaponType.GRENADE]);
         }
 
         /// <summary>

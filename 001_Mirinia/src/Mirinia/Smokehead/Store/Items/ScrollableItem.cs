@@ -124,23 +124,23 @@ namespace Mirinia.Smokehead.Store.Items
                     playerData.CurrentCharacterID = data.ItemID;
                     break;
                 case StoreItemCategory.Grenade:
-                    playerData.CurrentWeaponIDList[3] = data.ItemID;
-                    playerData.CurrentWeaponList()[3] = (GrenadeScriptableData)data;
+                    playerData.CurrentWeaponIDList[(int)WeaponType.GRENADE] = data.ItemID;
+                    playerData.CurrentWeaponList()[(int)WeaponType.GRENADE] = (GrenadeScriptableData)data;
                     break;
                 case StoreItemCategory.Gun:
-                    playerData.CurrentWeaponIDList[0] = data.ItemID;
-                    playerData.CurrentWeaponList()[0] = (GunScriptableData)data;
+                    playerData.CurrentWeaponIDList[(int)WeaponType.RIFLES] = data.ItemID;
+                    playerData.CurrentWeaponList()[(int)WeaponType.RIFLES] = (GunScriptableData)data;
                     break;
                 case StoreItemCategory.knife:
-                    playerData.CurrentWeaponIDList[2] = data.ItemID;
-                    playerData.CurrentWeaponList()[2] = (KnifeScriptableData)data;
+                    playerData.CurrentWeaponIDList[(int)WeaponType.KNIFE] = data.ItemID;
+                    playerData.CurrentWeaponList()[(int)WeaponType.KNIFE] = (KnifeScriptableData)data;
                     break;
                 case StoreItemCategory.Mask:
                     playerData.CurrentMaskID = data.ItemID;
                     break;
                 case StoreItemCategory.Pistol:
-                    playerData.CurrentWeaponIDList[1] = data.ItemID;
-                    playerData.CurrentWeaponList()[1] = (GunScriptableData)data;
+                    playerData.CurrentWeaponIDList[(int)WeaponType.PISTOLS] = data.ItemID;
+                    playerData.CurrentWeaponList()[(int)WeaponType.PISTOLS] = (GunScriptableData)data;
                     break;
             }
             PlayerPrefSerialization.Save(playerData.id, playerData);

@@ -13,8 +13,8 @@ namespace Mirinia.Smokehead.UI.Screen.Store
 {
     /// <summary>
     /// Screen for customizing the chosen gun. It fills one pooled list per accessory category and
-    /// drives buying, equipping, removing and the preview. btns must be indexed 0 muzzle, 1 scope,
-    /// 2 bullet, 3 texture, 4 tactical device.
+    /// drives buying, equipping, removing and the preview. btns hold one tab per GunAccessoriesCategory,
+    /// in the order of that enum.
     /// </summary>
     public class WeaponeCoustomizationScreen : UIScreen
     {
@@ -107,11 +107,11 @@ namespace Mirinia.Smokehead.UI.Screen.Store
             // A gun with no silencers hides the muzzle tab. Its list stays fully disabled.
             if (length <= 0)
             {
-                btns[0].SetActive(false);
+                btns[(int)GunAccessoriesCategory.Silencer].SetActive(false);
                 return;
             }
 
-            btns[0].SetActive(true);
+            btns[(int)GunAccessoriesCategory.Silencer].SetActive(true);
             for (int i = 0; i < gunData.TypeOfSilencerAvilable.Length; i++)
             {
                 muzzelScroll.itemsList[i].gameObject.SetActive(true);
@@ -128,11 +128,11 @@ namespace Mirinia.Smokehead.UI.Screen.Store
 
             if (length <= 0)
             {
-                btns[1].SetActive(false);
+                btns[(int)GunAccessoriesCategory.Scope].SetActive(false);
                 return;
             }
 
-            btns[1].SetActive(true);
+            btns[(int)GunAccessoriesCategory.Scope].SetActive(true);
             for (int i = 0; i < gunData.TypeOfScopeAvilable.Length; i++)
             {
                 scopeScroll.itemsList[i].gameObject.SetActive(true);
@@ -149,11 +149,11 @@ namespace Mirinia.Smokehead.UI.Screen.Store
 
             if (length <= 0)
             {
-                btns[2].SetActive(false);
+                btns[(int)GunAccessoriesCategory.Bullet].SetActive(false);
                 return;
             }
 
-            btns[2].SetActive(true);
+            btns[(int)GunAccessoriesCategory.Bullet].SetActive(true);
             for (int i = 0; i < gunData.BulletsList.Length; i++)
             {
                 bulletScroll.itemsList[i].gameObject.SetActive(true);
@@ -169,11 +169,11 @@ namespace Mirinia.Smokehead.UI.Screen.Store
             var length = gunData.AvilableTextures.Length;
             if (length <= 0)
             {
-                btns[3].SetActive(false);
+                btns[(int)GunAccessoriesCategory.Texture].SetActive(false);
                 return;
             }
 
-            btns[3].SetActive(true);
+            btns[(int)GunAccessoriesCategory.Texture].SetActive(true);
             for (int i = 0; i < gunData.AvilableTextures.Length; i++)
             {
                 textureScroll.itemsList[i].gameObject.SetActive(true);
@@ -190,11 +190,11 @@ namespace Mirinia.Smokehead.UI.Screen.Store
 
             if (length <= 0)
             {
-                btns[4].SetActive(false);
+                btns[(int)GunAccessoriesCategory.TacDevice].SetActive(false);
                 return;
             }
 
-            btns[4].SetActive(true);
+            btns[(int)GunAccessoriesCategory.TacDevice].SetActive(true);
             for (int i = 0; i < gunData.TypeOfTacticalDeviceAvilable.Length; i++)
             {
                 tacDviceScroll.itemsList[i].gameObject.SetActive(true);
