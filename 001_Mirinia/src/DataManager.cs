@@ -728,7 +728,6 @@ public class DataManager : MonoBehaviour
         toItem.NoOfTimeSelectedByPlayer = fromItem.NoOfTimeSelectedByPlayer;
         toItem.ShotFired = fromItem.ShotFired;
         toItem.AccuracyPercentage = fromItem.AccuracyPercentage;
-        toItem.AccuracyPercentage = fromItem.AccuracyPercentage;
         toItem.DoubleKill = fromItem.DoubleKill;
         toItem.TripleKill = fromItem.TripleKill;
 
@@ -822,7 +821,6 @@ public class DataManager : MonoBehaviour
 
         toItem.GunAccessories = fromItem.GunAccessories;
         toItem.GunAccessoriesCategory = fromItem.GunAccessoriesCategory;
-        toItem.GunAccessories = fromItem.GunAccessories;
         toItem.Accuracy = fromItem.Accuracy;
         toItem.Recoil = fromItem.Recoil;
         toItem.Range = fromItem.Range;
@@ -1047,7 +1045,6 @@ public class DataManager : MonoBehaviour
         toItem.purchasedGunList = fromItem.purchasedGunList;
         toItem.purchasedGrenadeList = fromItem.purchasedGrenadeList;
         toItem.purchasedSilencerIDList = fromItem.purchasedSilencerIDList;
-        toItem.purchasedGrenadeList = fromItem.purchasedGrenadeList;
         toItem.purchasedScopeIDList = fromItem.purchasedScopeIDList;
         toItem.purchasedBulletIDList = fromItem.purchasedBulletIDList;
         toItem.purchasedTextureIDList = fromItem.purchasedTextureIDList;

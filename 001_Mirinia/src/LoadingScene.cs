@@ -71,7 +71,7 @@ public class LoadingScene : ScreenBase
     {
         // Three steps per second across four states. Example: at 1.5 s, floor(4.5 % 4) = 0 dots.
         int dotCount = Mathf.FloorToInt((Time.timeSinceLevelLoad * 3f) % 4);
-        string dots = string.Empty; ;
+        string dots = string.Empty;
         for (int i = 0; i < dotCount; i++)
         {
             dots += " .";

@@ -76,7 +76,7 @@ public class QuickMatchPopUp : MonoBehaviour
         }
         else
         {
-            currentGameModeSelected = 0; ;
+            currentGameModeSelected = 0;
         }
         gameModeText.text = string.Empty + gameModes[currentGameModeSelected].name;
     }
@@ -88,7 +88,7 @@ public class QuickMatchPopUp : MonoBehaviour
     {
         if (currentMapSelected == 0)
         {
-            currentMapSelected = gameMaps.Length - 1; ;
+            currentMapSelected = gameMaps.Length - 1;
         }
         else
         {
@@ -105,7 +105,7 @@ public class QuickMatchPopUp : MonoBehaviour
         }
         else
         {
-            currentMapSelected = 0; ;
+            currentMapSelected = 0;
         }
         mapText.text = string.Empty + gameMaps[currentMapSelected].name;
     }

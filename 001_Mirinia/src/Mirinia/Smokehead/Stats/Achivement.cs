@@ -341,14 +341,6 @@ namespace Mirinia.Smokehead.Stats
             {
                 IsCompleted = false;
             }
-            if (currentValue >= targetValue)
-            {
-                IsCompleted = true;
-            }
-            else
-            {
-                IsCompleted = false;
-            }
             return currentValue;
         }
 

@@ -157,7 +157,6 @@ namespace Mirinia.Smokehead.UI.Screen.Store
             SetMaskScrollView();
             currentActiveScroll=jacketScroll;
             CharacterCustomizationScrollableItem.ItemSelected += SetSelectedItem;
-            currentActiveScroll=jacketScroll;
 			OnArmourBtnClick(armourBtn);
         }
 
