@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.CrashLog;
 
 public class ThrowMeAnException : MonoBehaviour {
-    public ThrowMeAnException() {
-    }
-
     /// <summary>
     /// Runs before any button press can call CrashForMe.
     /// </summary>
